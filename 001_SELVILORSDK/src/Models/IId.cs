@@ -1,0 +1,9 @@
+using System;
+
+namespace SELVILOR.SDK.Models
+{
+    public interface IId
+    {
+        Guid Id { get; }
+    }
+}
