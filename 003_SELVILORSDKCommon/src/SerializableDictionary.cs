@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace SELVILOR.SDK.Common
+{
+    public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+    }
+}
