@@ -6,25 +6,6 @@ using SELVILOR.SDK.Models;
 
 namespace SELVILOR.SDK.Mgt
 {
-    /// <summary>
-    /// Bit flags: combine with | and test with &amp;. SuppressAcls only affects login loading.
-    /// </summary>
-    [Flags]
-    public enum LoadOptions
-    {
-        SuppressAcls        = 0b_0000_0001,
-        LoadProducts        = 0b_0000_0010,
-        LoadLogins          = 0b_0000_0100,
-        LoadCoverPages      = 0b_0000_1000,
-
-        AllAcls             = LoadProducts | LoadLogins | LoadCoverPages,
-        /// <summary>
-        /// SuppressAcls is not part of AllAcls, so this has the same value as AllAcls. ACLs are
-        /// left out only when SuppressAcls is set explicitly.
-        /// </summary>
-        AllNoAcls           = AllAcls & ~SuppressAcls,
-    }
-
     public class BulkData
     {
         public List<Product>        Products        { get; internal set; } = new List<Product>();

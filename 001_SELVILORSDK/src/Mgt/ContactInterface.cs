@@ -144,8 +144,8 @@ namespace SELVILOR.SDK.Mgt
             var result_s = ContactInterfaceRaw.SaveContact(
                 username: username,
                 password: password,
-                c: c.ToContactItem(),
-                prodId: prodId
+                contact: c.ToContactItem(),
+                productId: prodId
             );
             var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true);
 
@@ -177,7 +177,7 @@ namespace SELVILOR.SDK.Mgt
             var result_s = ContactInterfaceRaw.DeleteContact(
                 username: username,
                 password: password,
-                c: c.ToContactItem()
+                contact: c.ToContactItem()
             );
             var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true);
 

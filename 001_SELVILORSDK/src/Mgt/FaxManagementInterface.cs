@@ -75,7 +75,7 @@ namespace SELVILOR.SDK.Mgt
         }
 
         /// <summary>
-        /// The boolean filter maps to PrintableData when true and None when false. The overload
+        /// The boolean filter maps to IncludeOnlyFaxesWithAvailableFile when true and None when false. The overload
         /// that takes AdditionalFaxInfo allows other filters.
         /// </summary>
         public static ApiResult<List<FaxDesc>> GetFaxesByStatus(string username, string password, Guid productId, 
@@ -85,7 +85,7 @@ namespace SELVILOR.SDK.Mgt
             // count defaults to 100 and is passed through without a range check.
             string response = FaxManagementInterfaceRaw.GetFaxesByStatus(
                 username, password, productId, applicationName.ToString(), applicationState.ToString(), startDateUtc, endDateUtc, direction, count, 
-                onlyFaxesWithAvailableFile ? AdditionalFaxInfo.PrintableData : AdditionalFaxInfo.None, includeHidden);
+                onlyFaxesWithAvailableFile ? AdditionalFaxInfo.IncludeOnlyFaxesWithAvailableFile : AdditionalFaxInfo.None, includeHidden);
             return ParseFaxesByStatusResponse(response);
         }
 

@@ -36,7 +36,7 @@ namespace SELVILOR.SDK.Mgt
             var json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetF2EPeriodicDetailReport(username, password, productId, startDateUTC, endDateUTC);
             // The wire format carries FileItem models; they are converted to the public FileDetail
             // type only on success.
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<List<FileDetail>>();
 
             if (result_internal.Success)
@@ -63,7 +63,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<FileDetail>> GetF2EPeriodicExceptionReport(string username, string password, Guid productId, DateTime startDateUTC, DateTime endDateUTC)
         {
             var json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetF2EPeriodicExceptionReport(username, password, productId, startDateUTC, endDateUTC);
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<List<FileDetail>>();
 
             if (result_internal.Success)
@@ -90,7 +90,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<FileDetail>> GetF2EUserMfaReport(string username, string password)
         {
             string json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetF2EUserMfaReport(username, password);
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<List<FileDetail>>();
 
             if (result_internal.Success)
@@ -115,7 +115,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<FileDetail>> GetF2EUserMfaReport(string username, string password, Guid accountId)
         {
             var json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetF2EUserMfaReport(username, password, accountId);
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<List<SELVILOR.SDK.Models.Internal.FileItem>>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<List<FileDetail>>();
 
             if (result_internal.Success)
@@ -148,7 +148,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<AccountSummary> GetAccountDashboard(string username, string password, Guid accountId)
         {
             var json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetAccountDashboard(username, password, accountId);
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<AccountSummary>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<AccountSummary>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<AccountSummary>();
 
             if (result_internal.Success)
@@ -172,7 +172,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<ResellerSummary> GetResellerDashboard(string username, string password, Guid resellerId)
         {
             var json = SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw.GetResellerDashboard(username, password, resellerId);
-            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<ResellerSummary>>(json, overloadable: true);
+            var result_internal = JSONSerializerHelper.Deserialize<ApiResult<ResellerSummary>>(json, isWrappedInApiResult: true);
             var result = new ApiResult<ResellerSummary>();
 
             if (result_internal.Success)

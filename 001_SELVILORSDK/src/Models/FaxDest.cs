@@ -16,7 +16,7 @@ namespace SELVILOR.SDK.Models
         /// callbacks always get a new Guid. Unknown types give null, and a null item or type name
         /// throws.
         /// </summary>
-        public static FaxDest Create(Internal.ContainerItem item, Guid? id)
+        public static FaxDest Create(Internal.ContainerItem item, Guid? id = null)
         {
             if (item.ItemTypeName.ToLower() == "FFCallback".ToLower())
             {

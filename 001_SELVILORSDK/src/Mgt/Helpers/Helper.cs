@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SELVILOR.SDK.Models;
 
 namespace SELVILOR.SDK.Mgt.Helpers
 {
@@ -141,7 +142,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         /// Maps a public destination model to its internal item by DeliveryType; the cast must
         /// match that type, and Print or any unlisted type falls back to the base conversion.
         /// </summary>
-        public static Models.Internal.BaseDeliveryDestinationItem ToDeliveryDesinationItem(Models.BaseDeliveryDestination destination)
+        public static Models.Internal.BaseDeliveryDestinationItem ToDeliveryDesinationItem(this Models.BaseDeliveryDestination destination)
         {
             switch (destination.DeliveryType)
             {
@@ -189,7 +190,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         /// Copies dictionary pairs in enumeration order; the list is presized to dict.Count. A null
         /// dict throws.
         /// </summary>
-        public static List<Models.Internal.NameValueItem> ToNameValueItems(Dictionary<string, string> dict)
+        public static List<Models.Internal.NameValueItem> ToNameValueItems(this Dictionary<string, string> dict)
         {
             List<Models.Internal.NameValueItem> retVal = new List<Models.Internal.NameValueItem>(dict.Count);
 
@@ -205,7 +206,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         /// Unlike the overloads below, this has no null check on the deserialized reply, so an
         /// unreadable reply throws at the Success check.
         /// </summary>
-        public static Models.ApiResult<T> ProcessResults<T>(string rawResult)
+        public static Models.ApiResult<T> ProcessResults<T>(this string rawResult)
         {
             // Convert the raw result to our Models.ApiResult_Internal
             // We need to do it as an internal type, since the Result thats serialized by the API is an
@@ -253,7 +254,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         /// Deserializes into the internal model type and converts the payload with
         /// transformFunction only when the service reports success.
         /// </summary>
-        public static Models.ApiResult<ResultType> ProcessResults<ResultType, InternalModelType>(string rawResult, Func<InternalModelType, ResultType> transformFunction)
+        public static Models.ApiResult<ResultType> ProcessResults<ResultType, InternalModelType>(this string rawResult, Func<InternalModelType, ResultType> transformFunction)
         {
             // Convert the raw result to our Models.ApiResult_Internal
             // We need to do it as an internal type, since the Result thats serialized by the API is an
@@ -314,7 +315,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         /// List form of the overload above: each element of the internal list is converted
         /// separately.
         /// </summary>
-        public static Models.ApiResult<List<TExternal>> ProcessResultList<TExternal, TInternal>(string rawResult, Func<TInternal, TExternal> transformFunction)
+        public static Models.ApiResult<List<TExternal>> ProcessResultList<TExternal, TInternal>(this string rawResult, Func<TInternal, TExternal> transformFunction)
         {
             // Convert the raw result to our Models.ApiResult_Internal
             // We need to do it as an internal type, since the Result thats serialized by the API is an

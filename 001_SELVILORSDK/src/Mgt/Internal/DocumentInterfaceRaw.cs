@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using SuperCommon;
 using SELVILOR.SDK.Common;
-using SELVILOR.SDK.Common.Internal;
 using SELVILOR.SDK.Models;
 using SELVILOR.SDK.Models.Internal;
 using System;

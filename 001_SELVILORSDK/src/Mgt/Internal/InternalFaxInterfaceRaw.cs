@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SELVILOR.SDK.Models.Internal;
 using SELVILOR.SDK.Models;
-using SELVILOR.SDK.Models.External;
 using SELVILOR.SDK.Common;
 using System;
 
