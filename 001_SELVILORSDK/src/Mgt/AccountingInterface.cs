@@ -102,13 +102,13 @@ namespace SELVILOR.SDK.Mgt
 
         public static wf_accts.ApiResult<bool> CreateInvoiceAndMakePayment(IEnumerable<wf_accts.AccountingDocument> invoicesToPay, string username, string password, wf_accts.PmtCard pmtCard = null, decimal paymentAmount = 0, decimal tempAmount = 0, Guid? accountId = null)
         {
-            var ret = AccountingInterfaceRaw.CreateInvoiceAndMakePayment(invoicesToPay, username, password, pmtCard.ToPmtCardItem(), paymentAmount, tempAmount, accountId);
+            var ret = AccountingInterfaceRaw.CreateInvoiceAndMakePayment(invoicesToPay, username, password, pmtCard?.ToPmtCardItem(), paymentAmount, tempAmount, accountId);
             return ret.ProcessResults<bool>();
         }
 
         public static wf_accts.ApiResult<bool> MakePayment(string username, string password, IEnumerable<wf_accts.AccountingDocument> invoicesToPay, wf_accts.PmtCard pmtCard = null, decimal paymentAmount = 0.0m, Guid? accountId = null)
         {
-            var ret = AccountingInterfaceRaw.MakePayment(username, password, invoicesToPay, pmtCard.ToPmtCardItem(), paymentAmount, accountId);
+            var ret = AccountingInterfaceRaw.MakePayment(username, password, invoicesToPay, pmtCard?.ToPmtCardItem(), paymentAmount, accountId);
             return ret.ProcessResults<bool>();
         }
 
