@@ -8,6 +8,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using Newtonsoft.Json;
 using SELVILOR.SDK.Models;
 using SELVILOR.SDK.Models.Internal;
 
@@ -39,7 +40,6 @@ namespace FaxApi
 	class LedgerCharge
 	{
 		public string ProductAlias;
-		public Guid? PlanId;
 		public Billing20Charge Charge;
 	}
 
@@ -71,7 +71,7 @@ namespace FaxApi
 		object Accounting_SetPlan(Request r)
 		{
 			BillingState b = Billing(r);
-			var plan = Newtonsoft.Json.JsonConvert.DeserializeObject<PlanWithPricingItem>(r["PlanInfo"] ?? throw new Fail("No plan was given."));
+			var plan = JsonConvert.DeserializeObject<PlanWithPricingItem>(r["PlanInfo"] ?? throw new Fail("No plan was given."));
 			b.Plans.RemoveAll(p => p.Id == plan.Id);
 			b.Plans.Add(plan);
 			return true;
@@ -195,19 +195,20 @@ namespace FaxApi
 			return new FileItem { Filename = "OpenInvoices-" + b.AccountNumber + ".zip", ContentType = "application/zip", ContentLength = bytes.Length, FileContents = bytes };
 		}
 
-		static void AddCharge(BillingState b, string alias, Guid? planId, Billing20Charge charge) =>
-			b.Charges.Add(new LedgerCharge { ProductAlias = alias, PlanId = planId, Charge = charge });
+		static void AddCharge(BillingState b, string alias, Billing20Charge charge) =>
+			b.Charges.Add(new LedgerCharge { ProductAlias = alias, Charge = charge });
 
 		/// <summary>A ledger charge from the posted template; the time period only matters for periods the account set up, and it has none.</summary>
 		object Accounting_CreateLedgerCharge(Request r)
 		{
 			BillingState b = Billing(r);
-			Guid? planId = r["PlanId"] == null ? (Guid?)null : Plan(b, r).Id;
+			if (r["PlanId"] != null)
+				Plan(b, r);
 			string alias = MethodParam(r, "ProductAlias");
 			if (string.IsNullOrEmpty(alias))
 				throw new Fail("No product alias was given.");
-			var charge = Newtonsoft.Json.JsonConvert.DeserializeObject<Billing20Charge>(r["ChargeTemplate"] ?? throw new Fail("No charge was given."));
-			AddCharge(b, alias, planId, charge);
+			var charge = JsonConvert.DeserializeObject<Billing20Charge>(r["ChargeTemplate"] ?? throw new Fail("No charge was given."));
+			AddCharge(b, alias, charge);
 			return true;
 		}
 
@@ -223,7 +224,7 @@ namespace FaxApi
 			string used = numbers.FirstOrDefault(n => b.Numbers.Contains(n) || St.Products.Any(p => p.FaxNumber == n));
 			if (used != null)
 				throw new Fail("The number is in use: " + used);
-			AddCharge(b, plan.ProductType, plan.Id, new Billing20Charge { Type = ChargeType.NewNumberPurchase, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "New numbers: " + string.Join(", ", numbers) });
+			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPurchase, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "New numbers: " + string.Join(", ", numbers) });
 			b.Numbers.AddRange(numbers);
 			return numbers;
 		}
@@ -233,7 +234,7 @@ namespace FaxApi
 			BillingState b = Billing(r);
 			PlanWithPricingItem plan = Plan(b, r);
 			int quantity = int.Parse(r["Quantity"]);
-			AddCharge(b, plan.ProductType, plan.Id, new Billing20Charge { Type = ChargeType.NewNumberPortFee, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "Porting of " + quantity + " number(s)" });
+			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPortFee, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "Porting of " + quantity + " number(s)" });
 			return true;
 		}
 
@@ -243,7 +244,7 @@ namespace FaxApi
 		object Accounting_SetCreditCard(Request r)
 		{
 			BillingState b = Billing(r);
-			var card = Newtonsoft.Json.JsonConvert.DeserializeObject<PmtCardItem>(r["PmtCard"] ?? throw new Fail("No card was given."));
+			var card = JsonConvert.DeserializeObject<PmtCardItem>(r["PmtCard"] ?? throw new Fail("No card was given."));
 			string digits = new string((card.CardNumber ?? "").Where(char.IsDigit).ToArray());
 			if (digits.Length < 12)
 				throw new Fail("Invalid card number.");

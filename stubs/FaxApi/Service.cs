@@ -88,7 +88,8 @@ namespace FaxApi
 			}
 			catch (Exception e)
 			{
-				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name, Result = (object)null };
+				// No Result, like the SDK's own failure replies: a null Result would not read into a bool or other value type.
+				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name };
 			}
 			string json = JsonConvert.SerializeObject(reply);
 			Console.WriteLine(method + ": " + (json.Length > 200 ? json.Substring(0, 200) + "..." : json));
