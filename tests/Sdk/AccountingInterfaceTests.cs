@@ -16,7 +16,7 @@ namespace Tests.Sdk
 	public class AccountingInterfaceTests
 	{
 		const string User = "alice", Pass = "alice-pass", Key = "alice-api-key-0001";
-		static readonly Guid Account = new Guid("a1000000-0000-4000-8000-000000000001"), Plan = new Guid("91000000-0000-4000-8000-000000000001"),
+		static readonly Guid Account = new Guid("a1000000-0000-4000-8000-000000000001"), Plan = new Guid("a2000000-0000-4000-8000-000000000001"),
 			F2E = new Guid("b1000000-0000-4000-8000-000000000002");
 
 		public AccountingInterfaceTests(FaxApiFixture api)
