@@ -868,8 +868,7 @@ namespace SELVILOR.SDK.Mgt
                     httpDest.DeliveryType = deliveryType;
                     httpDest.DeliveryContentType = gimmickType;
 
-                    // The Id is not set for HTTP destinations, so it stays at the item's default
-                    // and deliveryDesinationId is not used here.
+                    httpDest.Id = deliveryDesinationId;
                     return new HttpDeliveryDestination(httpDest);
 
                 case DeliveryMethodType.Http_Upload_:

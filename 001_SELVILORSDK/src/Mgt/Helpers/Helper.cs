@@ -108,12 +108,12 @@ namespace SELVILOR.SDK.Mgt.Helpers
                         items.Add(new Models.Internal.NameValueItem("FileName_TemplateOnly", i.FileName_TemplateOnly));
                         items.Add(new Models.Internal.NameValueItem("FileName_NoExt", i.FileName_NoExt));
 
-                        // Each header becomes "Headers.<name>", e.g. a header named Accept gives
-                        // "Headers.Accept". Two headers with the same name produce duplicate keys,
+                        // Each header becomes "Header.<name>", e.g. a header named Accept gives
+                        // "Header.Accept". Two headers with the same name produce duplicate keys,
                         // which are not merged here.
                         foreach(var h in i.Headers)
                         {
-                            items.Add(new Models.Internal.NameValueItem(string.Format("Headers.{0}", h.Item1), h.Item2));
+                            items.Add(new Models.Internal.NameValueItem(string.Format("Header.{0}", h.Item1), h.Item2));
                         }
 
                         break;
