@@ -1,38 +1,13 @@
-// Stand-in for the fax service's Profile_* and Security_* methods that SELVILOR.SDK.Mgt.BulkLoader calls through
-// ProfileInterfaceRaw and SecurityInterfaceRaw: the account's product ids and products, login ids and logins, cover pages.
+// Stand-in for the fax service's Security_* methods that SELVILOR.SDK.Mgt.BulkLoader calls through SecurityInterfaceRaw:
+// the account's login ids and logins.
 using System.Collections.Generic;
 using System.Linq;
 using SELVILOR.SDK.Models.Internal;
 
 namespace FaxApi
 {
-	partial class State
-	{
-		public List<FaxCoverPageItem> CoverPages { get; set; }
-	}
-
 	partial class Service
 	{
-		object Profile_GetProductIdList(Request r)
-		{
-			SignIn(r);
-			return St.Products.Select(p => p.Id).ToList();
-		}
-
-		/// <summary>The products of the posted Ids; all of them when none are posted.</summary>
-		object Profile_GetProductList(Request r)
-		{
-			SignIn(r);
-			List<string> ids = r.List("Ids");
-			return St.Products.Where(p => ids.Count == 0 || ids.Contains(p.Id.ToString())).ToList();
-		}
-
-		object Profile_GetCoverPages(Request r)
-		{
-			SignIn(r);
-			return St.CoverPages;
-		}
-
 		object Security_GetLoginIdList(Request r)
 		{
 			SignIn(r);
