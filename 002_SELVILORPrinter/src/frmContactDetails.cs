@@ -20,7 +20,7 @@ namespace SELVILOR.Printer
             lblErr.Visible = false;
 
             foreach (ContactVisibility v in Enum.GetValues(typeof(ContactVisibility))) cboType.Items.Add(v);
-            txtCompany.Text = contact.Company;
+            txtCompany.Text = contact.CompanyName;
             txtFirstName.Text = contact.FirstName;
             txtLastName.Text = contact.LastName;
             txtFax.Text = contact.FaxNumber;
@@ -30,7 +30,7 @@ namespace SELVILOR.Printer
 
         private void Fill(string company, string firstName, string lastName, string faxNumber, string email, ContactVisibility type)
         {
-            _contact.Company = company;
+            _contact.CompanyName = company;
             _contact.FirstName = firstName;
             _contact.LastName = lastName;
             _contact.FaxNumber = faxNumber;
@@ -41,7 +41,7 @@ namespace SELVILOR.Printer
         private void cmdOK_Click(object sender, EventArgs e)
         {
             var c = _contact;
-            string company = c.Company, firstName = c.FirstName, lastName = c.LastName, faxNumber = c.FaxNumber, email = c.Email;
+            string company = c.CompanyName, firstName = c.FirstName, lastName = c.LastName, faxNumber = c.FaxNumber, email = c.Email;
             var type = c.Type;
             Fill(txtCompany.Text, txtFirstName.Text, txtLastName.Text, txtFax.Text, txtEmail.Text, (ContactVisibility)cboType.SelectedItem);
 
