@@ -5,6 +5,7 @@ using System.IO;
 using System.Drawing.Imaging;
 
 using SELVILOR.SDK.Fax;
+using SELVILOR.SDK.Mgt;
 using SELVILOR.SDK.Models;
 
 
@@ -21,6 +22,7 @@ namespace SELVILOR.Printer
 		{
 			//Set up the SDK
 			FaxInterface.RestUrlTemplate = AppState.RestUrlTemplate;
+			ContactInterface.RestUrlTemplate = AppState.RestUrlTemplate;
 		}
 
 
@@ -33,6 +35,7 @@ namespace SELVILOR.Printer
 			AppState.APIEndpoint = newEp;
 			//Change the SDK
 			FaxInterface.RestUrlTemplate = AppState.RestUrlTemplate;
+			ContactInterface.RestUrlTemplate = AppState.RestUrlTemplate;
 		}
 
 		#region Public Funcs

@@ -73,6 +73,11 @@ namespace SELVILOR.Printer
             }
         }
         
+        public Product GetProduct(Guid id)
+        {
+            return this.Products.FirstOrDefault(i => i.Id == id);
+        }
+
         public List<Product> F2EProducts
         {
             get
@@ -109,7 +114,7 @@ namespace SELVILOR.Printer
         }
         public List<AllowedSender> GetAllowedSenders(string username, string password, Guid productId)
         {
-            var result = ProfileInterface.GetAllowedSenders(username, password, productId);
+            var result = ProfileInterface.GetAllowedSenderList(username, password, productId);
             return result.Result;
         }
         public bool SetAllowedSenders(string username, string password, Guid productId, List<AllowedSender> senders)
@@ -148,7 +153,7 @@ namespace SELVILOR.Printer
         /// </summary>
         public List<AllowedSender> GetProductDetail(string username, string password, Guid productId)
         {
-            var result = ProfileInterface.GetAllowedSenders(username, password, productId);
+            var result = ProfileInterface.GetAllowedSenderList(username, password, productId);
             return result.Result;
         }
 

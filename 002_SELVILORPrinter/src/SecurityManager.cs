@@ -186,6 +186,10 @@ namespace SELVILOR.Printer
             }
             return result.Result;
         }
+        private LoginInfo GetLogin(System.Guid id)
+        {
+            return Logins.FirstOrDefault(i => i.Id == id);
+        }
         public void FlushCache()
         {
             // The next read of Logins or Permissions refetches and rebuilds both.

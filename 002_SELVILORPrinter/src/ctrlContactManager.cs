@@ -187,7 +187,7 @@ namespace SELVILOR.Printer
 
             // The first UpdateOlvData reads SelectedColumn as its sort column, so the list starts
             // sorted by company.
-            olv.SelectedColumn = olv.Columns["colCompany"];
+            olv.SelectedColumn = (OLVColumn)olv.Columns["colCompany"];
         }
         
         /// <summary>

@@ -33,7 +33,7 @@ namespace SELVILOR.Printer
 
             // The preview gets its own copy of the page paths here, so later changes to FaxPages
             // do not reach ctrlPreview.Files.
-            this.FaxPages = UIState.AppDocs.Pages;
+            this.FaxPages = AppState.AppDocs.Pages;
             this.ctrlPreview.Files = this.FaxPages.Select(i => i.PagePath).ToList();
             
             this.DialogResult = DialogResult.Cancel;

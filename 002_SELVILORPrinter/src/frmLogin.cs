@@ -52,7 +52,7 @@ namespace SELVILOR.Printer
                         AppState.AppSettings.SaveUserSettings(
                             AppState.AppAuth.User,
                             AppState.AppAuth.Pass,
-                            productId: Guid.Empty);
+                            prodId: Guid.Empty);
                     }
 
                     AppState.FormInstance_Set_StatusBar(FormName.Main, "Status: User Authenticated.");

@@ -22,12 +22,12 @@ namespace SELVILOR.Printer
             // In the designer, skip the logger, the startup thread and the pipe server.
             if (DesignMode) return;
 
-            //because this is the startup form, 'true' starts our logger
-            AppState.Debug_StartForm(autoStartLogger:true);
+            //because this is the startup form, 'true' starts a fresh logger
+            AppState.Debug_StartForm(destroyexisting:true);
 
             // Startup runs off the UI thread and ends by calling Update_View, which is what
             // enables the buttons.
-            var ta = new GenericArg(Startup_Threaded);
+            var ta = new GenericArg(Startup_Threaded, null);
             Run_ThreadedTask(ta);
 
             //start the pipe server to receive messages from the local client 
