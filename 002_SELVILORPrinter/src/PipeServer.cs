@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
@@ -79,33 +80,38 @@ namespace SELVILOR.Printer
 
 		private void Listen()
 		{
+			pipe = NewPipe();
 			while (!stopped)
 			{
+				var connection = pipe;
 				try
 				{
-					// Byte mode: Mono has no message mode, and the client writes plain lines anyway.
-					using (pipe = new NamedPipeServerStream(PipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte))
+					connection.WaitForConnection();
+					// The next instance opens before this one is read and closed, so a client that
+					// connects meanwhile is kept (on Mono it queues on the socket the instances share).
+					pipe = NewPipe();
+					using (var reader = new StreamReader(connection))
 					{
-						pipe.WaitForConnection();
-						using (var reader = new StreamReader(pipe))
+						string line;
+						while ((line = reader.ReadLine()) != null)
 						{
-							string line;
-							while ((line = reader.ReadLine()) != null)
-							{
-								if (line != "") AddMessage(line);
-							}
+							if (line != "") AddMessage(line);
 						}
 					}
 				}
-				catch (IOException)
+				catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
 				{
-					//the client went away mid-line; wait for the next one
-				}
-				catch (System.ObjectDisposedException)
-				{
-					//DestroyServer closed the pipe
+					//a client that broke off, or DestroyServer closing the pipe
+					connection.Dispose();
+					if (pipe == connection && !stopped) pipe = NewPipe();
 				}
 			}
+		}
+
+		// Byte mode: Mono has no message mode, and the client writes plain lines anyway.
+		private static NamedPipeServerStream NewPipe()
+		{
+			return new NamedPipeServerStream(PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte);
 		}
 	}
 }
