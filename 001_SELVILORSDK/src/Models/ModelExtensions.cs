@@ -33,12 +33,12 @@ namespace SELVILOR.SDK.Models
 		}
 
 		/// <summary>
-		/// A login may create contacts when it holds a role of its own (an ACL with a role that is
-		/// not inherited; inherited ACLs are read-only). False for no login.
+		/// A login may create contacts when it holds an ACL of its own: inherited ACLs are
+		/// read-only. False for no login, or one fetched without its ACLs.
 		/// </summary>
 		public static bool CanCreateContact(this LoginInfo login)
 		{
-			return login?.AclList != null && login.AclList.Any(a => !a.Inherited && a.UserRoleLevel != UserRoleLevel.None);
+			return login?.AclList != null && login.AclList.Any(a => !a.Inherited);
 		}
 
 		/// <summary>
