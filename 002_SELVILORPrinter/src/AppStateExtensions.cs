@@ -1,27 +1,25 @@
-using System.Linq;
-
 using SELVILOR.SDK.Models;
 
 
 namespace SELVILOR.Printer
 {
 	/// <summary>
-	/// Model lookups that need the app's caches (logins, products).
+	/// Model lookups that need the app's state (signed-in login, product cache).
 	/// </summary>
-	public static class CacheExtensions
+	public static class AppStateExtensions
 	{
 		/// <summary>
-		/// The login that owns the contact, or null when it is not among the logins this user sees.
+		/// The signed-in login when it owns the contact; null for any other owner (the app does not
+		/// load other logins: SecurityInterface is not pointed at the endpoint).
 		/// </summary>
 		public static ContactOwner ContactOwner(this Contact c)
 		{
 			var me = AppState.AppAuth.CurrentUser;
-			var owner = me != null && me.Id == c.OwnerId ? me : AppState.SecurityManager.Logins?.FirstOrDefault(i => i.Id == c.OwnerId);
-			if (owner == null)
+			if (me == null || me.Id != c.OwnerId)
 			{
 				return null;
 			}
-			return new ContactOwner() { OwnerId = c.OwnerId, ContactId = c.Id, Name = owner.UserName, Type = c.Type };
+			return new ContactOwner() { OwnerId = c.OwnerId, ContactId = c.Id, Name = me.UserName, Type = c.Type };
 		}
 
 		/// <summary>
