@@ -136,9 +136,9 @@ namespace SELVILOR.Printer
             // lblErr
             // 
             this.lblErr.ForeColor = System.Drawing.Color.Red;
-            this.lblErr.Location = new System.Drawing.Point(12, 197);
+            this.lblErr.Location = new System.Drawing.Point(12, 192);
             this.lblErr.Name = "lblErr";
-            this.lblErr.Size = new System.Drawing.Size(328, 20);
+            this.lblErr.Size = new System.Drawing.Size(328, 28);
             this.lblErr.TabIndex = 12;
             this.lblErr.Text = "The contact could not be saved.";
             // 
