@@ -156,9 +156,8 @@ namespace SELVILOR.Printer
                 for (int i = 0; i < cnt; i++)
                 {
                     string fileName = string.Format("File{0}", i);
-                    // Paths are lowercased. Missing FileN keys are skipped, so fewer than Count
-                    // files may be recorded.
-                    string srcfile = ini.IniReadValue(section, fileName, "barf").ToLower();
+                    // Missing FileN keys are skipped, so fewer than Count files may be recorded.
+                    string srcfile = ini.IniReadValue(section, fileName, "barf");
                     if (srcfile != "barf")
                     {
                         if (add)
