@@ -28,7 +28,8 @@ namespace SELVILOR.SDK.Common.Imaging
                     {
                         image.SelectActiveFrame(FrameDimension.Page, i);
                         var page = new Bitmap(image);
-                        page.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+                        //A file without a resolution reads as 0 dpi on Mono, where .NET on Windows gives 96
+                        page.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
                         pages.Add(new PageImage(page));
                     }
                 }
