@@ -145,6 +145,7 @@ namespace SELVILOR.Printer
 				//Save the files to a path so we can remove them later if needed
 				Doc.ProcessDocFile(doc, AppState.TempDirectory);
 			}
+			else doc.DocumentStatus = DocumentStatus.Failed;
 
 			AppState.Debug_WriteLine("ApiHelper.LoadLocalFile() returned: " + doc.DocumentStatus.ToString());
 
