@@ -473,8 +473,10 @@ namespace SELVILOR.Printer
 
         private void frmMain_FormClosed(object sender, FormClosedEventArgs evtArgs)
         {
-            // The pipe server is stopped when the main form closes.
+            // The pipe server is stopped when the main form closes, and with DeleteFiles the
+            // program's temp folder goes too.
             PipeServer.DestroyServer();
+            if (AppState.DeleteFiles) Directory.Delete(AppState.TempDirectory, true);
         }
 
         private void olv_CellRightClick(object sender, BrightIdeasSoftware.CellRightClickEventArgs e)
