@@ -95,8 +95,8 @@ namespace SELVILOR.Printer
             {
                 if (isNew)
                 {
-                    try { _contacts.Add(c); }
-                    catch { /*PASS*/ }
+                    // A new contact gets its id from the service, so the list is fetched again.
+                    FlushCache();
                 }
             }
 

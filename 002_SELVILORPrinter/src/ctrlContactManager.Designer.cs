@@ -106,6 +106,7 @@ namespace SELVILOR.Printer
             // 
             this.ctx.Name = "ctx";
             this.ctx.Size = new System.Drawing.Size(61, 4);
+            this.ctx.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.ctx_ItemClicked);
             // 
             // pnlMgr
             // 
@@ -173,6 +174,7 @@ namespace SELVILOR.Printer
             this.cboFilterType.Name = "cboFilterType";
             this.cboFilterType.Size = new System.Drawing.Size(122, 21);
             this.cboFilterType.TabIndex = 3;
+            this.cboFilterType.SelectedIndexChanged += new System.EventHandler(this.cboFilterType_SelectedIndexChanged);
             // 
             // labelCboFilterType
             // 

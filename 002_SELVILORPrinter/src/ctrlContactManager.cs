@@ -67,7 +67,7 @@ namespace SELVILOR.Printer
             // keeps the user's sort column but resets the order to ascending.
             var oldSortColumn = olv.SelectedColumn;
 
-            var data = AppState.ContactManager.Contacts;
+            var data = AppState.ContactManager.GetContactsBy(SelectedContactFilter);
 
             olv.SetObjects(data);
 
@@ -228,7 +228,7 @@ namespace SELVILOR.Printer
             pnlMgr.Dock = DockStyle.Fill;
 
             // Check to allow simple view due to basic user rights
-            if (!AppState.AppAuth.CurrentUser.CanCreateContact())
+            if (ViewMode != ViewMode.None && !AppState.AppAuth.CurrentUser.CanCreateContact())
             {
                 cmdChangeViewMode.Visible = false;
                 ViewMode = ViewMode.Simple;
@@ -326,6 +326,7 @@ namespace SELVILOR.Printer
             {
                 f = new frmContactDetails(ViewMode.Edit, (Contact)olv.SelectedObject);
                 DialogResult dr = f.ShowDialog();
+                if (dr == DialogResult.OK) UpdateOlvData();
             }
             catch (Exception)
             { }
@@ -383,17 +384,8 @@ namespace SELVILOR.Printer
         {
             if (cboFilterType_SuspendEvent) return;
 
-            if (SelectedContactFilter == ContactFilter.All)
-            {
-                olv.ResetColumnFiltering();
-            }
-            else
-            {
-                // This matches contacts whose displayed text contains the filter name, such as
-                // "Public". The type filter and the search box share ModelFilter, so whichever is
-                // set last replaces the other.
-                olv.ModelFilter = TextMatchFilter.Contains(olv, SelectedContactFilter.ToString());
-            }
+            // The type filter picks the rows loaded; the search box's ModelFilter applies on top.
+            UpdateOlvData();
         }
 
         private void cmdCancel_Click(object sender, EventArgs e)
@@ -418,22 +410,23 @@ namespace SELVILOR.Printer
 
         private void ctx_ItemClicked(object sender, ToolStripItemClickedEventArgs evtArgs)
         {
-            Recipient r = null;
-            if (olv.SelectedObject is Recipient)
+            Contact r = null;
+            if (olv.SelectedObject is Contact)
             {
-                r = (Recipient)olv.SelectedObject; 
+                r = (Contact)olv.SelectedObject; 
             }
 
             if (r == null) return;
 
             switch (evtArgs.ClickedItem.Text.ToLower())
             {
-                case "edit":
+                case "edit...":
                     cmdEditContact_Click(sender, new EventArgs());
 
                     break;
 
                 case "delete":
+                    cmdDeleteContact_Click(sender, new EventArgs());
                     break;
 
                 default: break;
