@@ -410,6 +410,7 @@ namespace SELVILOR.Printer
 
         private void ctx_ItemClicked(object sender, ToolStripItemClickedEventArgs evtArgs)
         {
+            ctx.Close();
             Contact r = null;
             if (olv.SelectedObject is Contact)
             {
