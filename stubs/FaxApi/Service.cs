@@ -88,7 +88,8 @@ namespace FaxApi
 			}
 			catch (Exception e)
 			{
-				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name, Result = (object)null };
+				// No Result: the SDK reads it as the default of the result type (null would not fit a bool).
+				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name };
 			}
 			string json = JsonConvert.SerializeObject(reply);
 			Console.WriteLine(method + ": " + (json.Length > 200 ? json.Substring(0, 200) + "..." : json));

@@ -386,15 +386,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             {
                 new NameValueItem()
                 {
-                    // A toll-free search sends "TollFree". Any other search sends the other
-                    // SearchType value exactly as written.
+                    // A toll-free search sends "TollFree", any other search "Local".
                     Name = "Count",
                     Value = count.ToString()
                 },
                 new NameValueItem()
                 {
                     Name = "SearchType",
-                    Value = tollFree ? "TollFree" : "Potato"
+                    Value = tollFree ? "TollFree" : "Local"
                 }
             };
 
@@ -417,15 +416,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             {
                 new NameValueItem()
                 {
-                    // A toll-free search sends "TollFree". Any other search sends the other
-                    // SearchType value exactly as written.
+                    // A toll-free search sends "TollFree", any other search "Local".
                     Name = "Count",
                     Value = count.ToString()
                 },
                 new NameValueItem()
                 {
                     Name = "SearchType",
-                    Value = tollFree ? "TollFree" : "Potato"
+                    Value = tollFree ? "TollFree" : "Local"
                 }
             };
 
