@@ -82,7 +82,7 @@ namespace FaxApi
 				if (!Handlers.TryGetValue(method, out MethodInfo handler))
 					throw new Fail("Unknown method: " + method);
 				object result;
-				try { result = handler.Invoke(this, new object[] { new Request(c.Request) }); }
+				try { result = handler.Invoke(this, new object[] { new Request(c.Request) { Context = c } }); }
 				catch (TargetInvocationException e) { throw e.InnerException; }
 				reply = new { Success = true, ErrorString = (string)null, InfoString = (string)null, Result = result };
 			}
@@ -112,6 +112,8 @@ namespace FaxApi
 	{
 		readonly Dictionary<string, string> keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		public readonly List<FilePart> Files = new List<FilePart>();
+		/// <summary>The exchange itself, for what a method reads or sets beyond the post (cookies).</summary>
+		public HttpListenerContext Context;
 
 		public Request(HttpListenerRequest req)
 		{
