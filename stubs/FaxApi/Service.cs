@@ -4,7 +4,7 @@
 // the in-memory State (seeded from data.json beside the exe) and the request: writes change the state, reads return it.
 //
 // Adding a family of methods: write a new file holding `partial class Service` with methods named exactly like the REST
-// method and shaped `object Family_Method(Request r)` (e.g. FaxManagement_GetFaxList). They are found by reflection at
+// method and shaped `object Method(Request r)` (e.g. FaxManagement_GetFaxList, AuthenticateWithToken). They are found by reflection at
 // start-up; nothing here needs to change. Return the Result (an SDK wire DTO where one exists); throw Fail for a
 // Success false reply. SignIn(r) checks the posted credentials and answers the signed-in Login; r[key], r.Guid(key),
 // r.List(name) and r.Files read the post. Data the new methods keep goes in a `partial class State` of their own file
@@ -31,7 +31,7 @@ namespace FaxApi
 	{
 		static readonly Dictionary<string, MethodInfo> Handlers = typeof(Service)
 			.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-			.Where(m => m.Name.Contains("_") && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Request))
+			.Where(m => m.ReturnType == typeof(object) && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Request))
 			.ToDictionary(m => m.Name, StringComparer.OrdinalIgnoreCase);
 
 		readonly State St;
@@ -88,7 +88,8 @@ namespace FaxApi
 			}
 			catch (Exception e)
 			{
-				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name, Result = (object)null };
+				// No Result, like the SDK's own transport-failure reply: a bool or int Result then reads as its default.
+				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name };
 			}
 			string json = JsonConvert.SerializeObject(reply);
 			Console.WriteLine(method + ": " + (json.Length > 200 ? json.Substring(0, 200) + "..." : json));
