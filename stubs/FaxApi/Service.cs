@@ -88,8 +88,7 @@ namespace FaxApi
 			}
 			catch (Exception e)
 			{
-				// No Result, like the SDK's own transport-failure reply: a bool or int Result then reads as its default.
-				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name };
+				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name, Result = (object)null };
 			}
 			string json = JsonConvert.SerializeObject(reply);
 			Console.WriteLine(method + ": " + (json.Length > 200 ? json.Substring(0, 200) + "..." : json));
