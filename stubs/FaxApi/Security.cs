@@ -127,9 +127,8 @@ namespace FaxApi
 			return login;
 		}
 
-		/// <summary>The login as others see it: no passwords, ACLs only when asked for.</summary>
-		static LoginInfoItem View(Login l, bool acls = true) =>
-			new LoginInfoItem { Id = l.Info.Id, UserName = l.Info.UserName, NameId = l.Info.NameId, AclList = acls ? l.Info.AclList : null };
+		/// <summary>The login as others see it: without passwords.</summary>
+		static LoginInfoItem View(Login l) => new LoginInfoItem { Id = l.Info.Id, UserName = l.Info.UserName, NameId = l.Info.NameId, AclList = l.Info.AclList };
 
 		/// <summary>
 		/// Sets what is given: a null user name or password is kept, an empty digit password too. A new password ends
@@ -325,14 +324,7 @@ namespace FaxApi
 			return true;
 		}
 
-		// Logins
-
-		object Security_GetLogins(Request r)
-		{
-			SignInTo(r);
-			List<string> ids = r.List("Ids");
-			return St.Logins.Where(l => ids.Count == 0 || ids.Contains(l.Info.Id.ToString())).Select(l => View(l, Param(r, "SuppressAcls") != "True")).ToList();
-		}
+		// Logins (Security_GetLogins and Security_GetLoginIdList are in BulkLoad.cs)
 
 		/// <summary>User names starting with searchString, sorted by last or first name (else user name).</summary>
 		object Security_GetLogins_PagedSearch(Request r)
@@ -343,7 +335,7 @@ namespace FaxApi
 			var found = St.Logins.Where(l => l.Info.UserName.StartsWith(Param(r, "searchString") ?? "", StringComparison.OrdinalIgnoreCase)).OrderBy(key).ToList();
 			if (Param(r, "sortDir") == "desc")
 				found.Reverse();
-			return new Page<LoginInfoItem> { PageNumber = page, ItemsPerPage = count, TotalItems = found.Count, Items = found.Skip((page - 1) * count).Take(count).Select(l => View(l)).ToList() };
+			return new Page<LoginInfoItem> { PageNumber = page, ItemsPerPage = count, TotalItems = found.Count, Items = found.Skip((page - 1) * count).Take(count).Select(View).ToList() };
 		}
 
 		object Security_GetLogins_All_NoPermissions(Request r)
@@ -360,19 +352,13 @@ namespace FaxApi
 			return St.Logins.Count;
 		}
 
-		object Security_GetLoginIdList(Request r)
-		{
-			SignInTo(r);
-			return St.Logins.Take(500).Select(l => l.Info.Id).ToList();
-		}
-
 		/// <summary>The logins with a name id, when the account signs in through the named identity provider.</summary>
 		object Security_GetLoginInfoByIdentityName(Request r)
 		{
 			SignIn(r);
 			if (St.AccountIdentityProvider != Param(r, "IdentityName"))
 				throw new Fail("The account does not use the identity provider " + Param(r, "IdentityName"));
-			return St.Logins.Where(l => !string.IsNullOrEmpty(l.Info.NameId)).Select(l => View(l)).ToList();
+			return St.Logins.Where(l => !string.IsNullOrEmpty(l.Info.NameId)).Select(View).ToList();
 		}
 
 		object Security_CheckUserName(Request r) => St.Logins.Any(l => string.Equals(l.Info.UserName, r["Username"], StringComparison.OrdinalIgnoreCase));
