@@ -131,8 +131,8 @@ namespace FaxApi
 		static LoginInfoItem View(Login l) => new LoginInfoItem { Id = l.Info.Id, UserName = l.Info.UserName, NameId = l.Info.NameId, AclList = l.Info.AclList };
 
 		/// <summary>
-		/// Sets what is given: a null user name or password is kept, an empty digit password too. A new password ends
-		/// the login's open website sessions.
+		/// Sets what is given: a null user name or password, or an empty digit password, keeps the old one. A new
+		/// password ends the login's open website sessions.
 		/// </summary>
 		bool SetCredentials(Login login, string userName, string password, string digitPassword)
 		{
