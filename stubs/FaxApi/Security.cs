@@ -74,9 +74,6 @@ namespace FaxApi
 	{
 		static readonly Random Rng = new Random();
 
-		static string Param(Request r, string name) =>
-			r.List<NameValueItem>("MethodParams").FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))?.Value;
-
 		static Guid Id0(Request r) => r.Guid("Ids0") ?? throw new Fail("No id was given.");
 
 		static DateTime Time(string text) => DateTime.Parse(text, CultureInfo.InvariantCulture);
