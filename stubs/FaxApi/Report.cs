@@ -1,7 +1,8 @@
 // Stand-in for the fax service's report methods (Report_*) that SELVILOR.SDK.Mgt.Internal.ReportInterfaceRaw calls. No report
 // renderer is rebuilt: a report is a CSV listing computed from the state for the asked period and scope (faxes, products,
-// logins, billing documents); a dashboard is the page counts of the current and previous month; the PDF methods answer a
-// plain PDF (Pdf.FromText) of the reseller's catalogue and token matrix (the reseller and its matrix seeded in data.json).
+// logins with their MFA methods and events, billing documents); a dashboard is the page counts of the current and previous
+// month; the PDF methods answer a plain PDF (Pdf.FromText) of the reseller's catalogue and token matrix (both the reseller
+// and its matrix seeded in data.json).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -68,8 +69,9 @@ namespace FaxApi
 					}));
 				case HeReportType.AcctPeriodic_FaxForward_Default_AuditLogDump_:
 					AccountScope(Id("AccountId"));
-					return Csv(name, "Date,Login,Direction,Number,FaxId", ReportFaxes(null, null, Start(), End()).Select(f => new object[]
-						{ f.CreatedUtc.ToString("yyyy-MM-dd HH:mm:ss"), St.Logins.FirstOrDefault(l => l.Info.Id == f.LoginId)?.Info.UserName, f.Direction, string.Join(" ", f.Numbers), f.Id }));
+					return Csv(name, "Date,Login,Event,Detail", ReportFaxes(null, null, Start(), End()).Select(f => (f.CreatedUtc, f.LoginId, "Fax" + f.Direction, string.Join(" ", f.Numbers) + " " + f.Id))
+						.Concat(St.LoginEvents.Where(e => e.Utc >= Start() && e.Utc <= End()).Select(e => (e.Utc, e.LoginId, e.Type, e.Description))).OrderBy(e => e.Item1)
+						.Select(e => new object[] { e.Item1.ToString("yyyy-MM-dd HH:mm:ss"), St.Logins.FirstOrDefault(l => l.Info.Id == e.Item2)?.Info.UserName, e.Item3, e.Item4 }));
 				case HeReportType.AcctPeriodic_FaxForward_Default_FinancialReport_:
 					AccountScope(Id("AccountId"));
 					return DocumentReport(name, Start(), End(), false);
@@ -187,8 +189,9 @@ namespace FaxApi
 			Csv(name, "Date,Direction,Number,Pages,State,FaxId", ReportFaxes(login, productId, start, end).Where(f => !exceptions || !HasFile(f))
 				.Select(f => new object[] { f.CreatedUtc.ToString("yyyy-MM-dd HH:mm:ss"), f.Direction, string.Join(" ", f.Numbers), f.PageCount, f.State, f.Id }));
 
-		List<FileItem> LoginReport(string name) =>
-			Csv(name, "UserName,Name,Email", St.Logins.Select(l => new object[] { l.Info.UserName, l.User.FirstName + " " + l.User.LastName, l.User.Email }));
+		/// <summary>The logins with their multi-factor methods (St.MfaConfigs).</summary>
+		List<FileItem> LoginReport(string name) => Csv(name, "UserName,Name,Email,MfaMethods", St.Logins.Select(l => new object[] { l.Info.UserName, l.User.FirstName + " " + l.User.LastName,
+			l.User.Email, string.Join("; ", St.MfaConfigs.Where(c => c.LoginId == l.Info.Id).Select(c => c.PolicyType + " " + c.DeliveryType + (c.Verified ? "" : " (not verified)"))) }));
 
 		/// <summary>The account's billing documents dated in the period; with open only those with an open balance.</summary>
 		List<FileItem> DocumentReport(string name, DateTime start, DateTime end, bool open) =>

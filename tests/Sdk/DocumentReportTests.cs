@@ -27,7 +27,7 @@ namespace Tests.Sdk
 
 		public DocumentReportTests(FaxApiFixture api)
 		{
-			DocumentInterface.RestUrlTemplate = ReportInterface.RestUrlTemplate = api.RestUrlTemplate;
+			DocumentInterface.RestUrlTemplate = ReportInterface.RestUrlTemplate = SecurityInterface.RestUrlTemplate = api.RestUrlTemplate;
 		}
 
 		/// <summary>A PostScript file of pages with the text "name pN".</summary>
@@ -138,7 +138,9 @@ namespace Tests.Sdk
 			string exceptions = Csv(ReportInterface.GetF2EPeriodicExceptionReport(U, P, Line, March, April).Result.Single());
 			Assert.Contains("91000000-0000-4000-8000-000000000002", exceptions);
 			Assert.DoesNotContain("91000000-0000-4000-8000-000000000001", exceptions);
-			Assert.Contains("\"bob\"", Csv(ReportInterface.GetF2EUserMfaReport(U, P).Result.Single()));
+			// The logins with their multi-factor methods, such as one added now.
+			Assert.True(SecurityInterface.CreateMFA("bob", "bob-pass", MfaPolicyConfigType.TOTP, new BaseDeliveryDestination { DeliveryType = DeliveryMethodType.AuthApp_Default }).Success);
+			Assert.Contains("\"bob\",\"Bob Baker\",\"bob@example.test\",\"TOTP AuthApp_Default (not verified)\"", Csv(ReportInterface.GetF2EUserMfaReport(U, P).Result.Single()));
 			Assert.Contains("\"alice\"", Csv(ReportInterface.GetF2EUserMfaReport(U, P, Account).Result.Single()));
 			Assert.Contains("Unknown account", ReportInterface.GetF2EUserMfaReport(U, P, Guid.NewGuid()).ErrorString);
 
