@@ -1,13 +1,14 @@
 // Stand-in for the fax service's Reseller_* methods that SELVILOR.SDK.Mgt.Internal.ResellerInterfaceRaw calls: resellers
-// (a tree by ParentId, administered by the logins in AdminIds and by those of its ancestors), their accounts, catalogue
-// plans, token matrices, account setup infos and open invoices, and the inbound numbers the service holds.
+// (a tree by ParentId under St.Reseller, administered by the logins in AdminIds and by those of its ancestors), their
+// accounts with plans and products, catalogue plans, account setup infos, and the inbound numbers the service holds.
+// The token matrix (St.TokenMatrix), the top reseller's catalogue and the open invoices (St.Billing) are the ones the
+// Report and Accounting methods keep.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Text;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Models;
@@ -18,9 +19,18 @@ namespace FaxApi
 	partial class State
 	{
 		public List<StoredReseller> Resellers { get; set; }
-		public List<StoredAccount> ResellerAccounts { get; set; }
+		/// <summary>The plans, products and terms of the resellers' accounts and of sign-up accounts.</summary>
+		public List<StoredAccount> ManagedAccounts { get; set; }
 		/// <summary>Inbound numbers not yet given to a product, as +1 and ten digits.</summary>
 		public List<string> NumberPool { get; set; }
+
+		/// <summary>The first of Resellers is St.Reseller, which offers the Billing catalogue.</summary>
+		[OnDeserialized]
+		void JoinResellers(StreamingContext context)
+		{
+			Resellers[0].Reseller = Reseller;
+			Resellers[0].Catalogue = Billing.Catalogue;
+		}
 	}
 
 	class StoredReseller
@@ -28,23 +38,12 @@ namespace FaxApi
 		public ResellerItem Reseller { get; set; }
 		public List<Guid> AdminIds { get; set; } = new List<Guid>();
 		public List<CataloguePlanItem> Catalogue { get; set; } = new List<CataloguePlanItem>();
-		public TokenMatrix TokenMatrix { get; set; }
-		public List<Invoice> Invoices { get; set; } = new List<Invoice>();
 		public List<ResellerAccountSetupInfo> SetupInfos { get; set; } = new List<ResellerAccountSetupInfo>();
 	}
 
-	class Invoice
-	{
-		public string Number { get; set; }
-		public DateTime Date { get; set; }
-		public decimal Amount { get; set; }
-		public bool Paid { get; set; }
-	}
-
-	/// <summary>An account made by a reseller (ResellerId) or by Setup_CreateFFAccount (its LoginIds), with its products.</summary>
+	/// <summary>An account of a reseller (in its Accounts) or made by Setup_CreateFFAccount (with LoginIds), and its products.</summary>
 	class StoredAccount
 	{
-		public Guid? ResellerId { get; set; }
 		public AccountItem Account { get; set; }
 		public List<Guid> LoginIds { get; set; } = new List<Guid>();
 		public List<StoredProduct> Products { get; set; } = new List<StoredProduct>();
@@ -65,11 +64,8 @@ namespace FaxApi
 
 	partial class Service
 	{
-		/// <summary>The value of the MethodParams item of that name (any case), or null.</summary>
-		static string Param(Request r, string name) => Params(r, name).FirstOrDefault();
-
-		static IEnumerable<string> Params(Request r, string name) =>
-			r.List<NameValueItem>("MethodParams").Where(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)).Select(p => p.Value);
+		/// <summary>The values of every MethodParams item of that name (Param gives the first).</summary>
+		static IEnumerable<string> Params(Request r, string name) => r.List<NameValueItem>("MethodParams").Where(p => p.Name == name).Select(p => p.Value);
 
 		static readonly string[] TollFreeCodes = { "800", "833", "844", "855", "866", "877", "888" };
 
@@ -120,22 +116,26 @@ namespace FaxApi
 
 		StoredReseller ManagedReseller(Request r) => Administered(SignIn(r), r.Guid("ResellerId"));
 
+		StoredReseller OwnerOf(Guid? accountId) => St.Resellers.FirstOrDefault(x => x.Reseller.Accounts.Any(a => a.AccountId == accountId));
+
 		/// <summary>The posted account, of a reseller the login administers (and under the posted reseller, if one is).</summary>
 		StoredAccount ManagedAccount(Request r)
 		{
 			Login login = SignIn(r);
-			StoredAccount account = St.ResellerAccounts.FirstOrDefault(a => a.ResellerId != null && a.Account.AccountId == r.Guid("AccountId"))
-				?? throw new Fail("Unknown account: " + r["AccountId"]);
-			StoredReseller owner = Administered(login, account.ResellerId);
+			Guid? id = r.Guid("AccountId");
+			StoredReseller owner = Administered(login, (OwnerOf(id) ?? throw new Fail("Unknown account: " + id)).Reseller.Id);
 			if (r.Guid("ResellerId") != null && !Lineage(owner).Any(x => x.Reseller.Id == r.Guid("ResellerId")))
 				throw new Fail("The account is not under reseller " + r["ResellerId"] + ".");
+			StoredAccount account = St.ManagedAccounts.FirstOrDefault(a => a.Account.AccountId == id);
+			if (account == null)
+				St.ManagedAccounts.Add(account = new StoredAccount { Account = owner.Reseller.Accounts.First(a => a.AccountId == id) });
 			return account;
 		}
 
 		/// <summary>A plan of the catalogue the account's reseller offers, which must allow the plan type when one is given.</summary>
 		CataloguePlanItem OfferedPlan(StoredAccount account, Guid? planId, PlanType? planType)
 		{
-			CataloguePlanItem plan = Lineage(St.Resellers.First(x => x.Reseller.Id == account.ResellerId)).SelectMany(x => x.Catalogue)
+			CataloguePlanItem plan = Lineage(OwnerOf(account.Account.AccountId)).SelectMany(x => x.Catalogue)
 				.FirstOrDefault(p => p.Id == planId) ?? throw new Fail("The plan " + planId + " is not in the reseller's catalogue.");
 			if (planType != null && new CataloguePlan(plan).AllowedPlanTypes?.Contains(planType.Value) != true)
 				throw new Fail("The plan " + plan.Name + " does not allow " + planType + ".");
@@ -152,34 +152,26 @@ namespace FaxApi
 		ResellerItem Tree(StoredReseller reseller)
 		{
 			reseller.Reseller.Children = St.Resellers.Where(x => x.Reseller.ParentId == reseller.Reseller.Id).Select(Tree).ToList();
-			reseller.Reseller.Accounts = St.ResellerAccounts.Where(a => a.ResellerId == reseller.Reseller.Id).Select(a => a.Account).ToList();
 			return reseller.Reseller;
 		}
 
-		/// <summary>Sets the name, MFA policy and billing defaults; the place in the tree, brand and permissions stay.</summary>
+		/// <summary>Sets the name, MFA policy and billing defaults; the place in the tree, accounts, brand and permissions stay.</summary>
 		object Reseller_SetResellerInfo(Request r)
 		{
 			var item = JsonConvert.DeserializeObject<ResellerItem>(r["ResellerInfo"]);
 			StoredReseller stored = Administered(SignIn(r), item.Id);
-			item.ParentId = stored.Reseller.ParentId;
-			item.Brand = stored.Reseller.Brand;
-			item.Permissions = stored.Reseller.Permissions;
-			item.AccountCreationPermissions = stored.Reseller.AccountCreationPermissions;
-			stored.Reseller = item;
+			foreach (FieldInfo field in typeof(ResellerItem).GetFields().Where(f => f.Name == "Name" || f.Name == "MfaPolicy" || f.Name.StartsWith("DefaultBilling")))
+				field.SetValue(stored.Reseller, field.GetValue(item));
 			return true;
 		}
 
-		/// <summary>A zip of one text file per unpaid invoice of the reseller.</summary>
+		/// <summary>The open invoices of the reseller's accounts: only the stand-in's own account keeps a ledger (Accounting.cs).</summary>
 		object Reseller_GetOpenInvoicesZip(Request r)
 		{
 			StoredReseller reseller = ManagedReseller(r);
-			var zip = new MemoryStream();
-			using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-				foreach (Invoice invoice in reseller.Invoices.Where(i => !i.Paid))
-					using (var writer = new StreamWriter(archive.CreateEntry(invoice.Number + ".txt").Open(), Encoding.UTF8))
-						writer.Write("Invoice " + invoice.Number + "\r\nDate: " + invoice.Date.ToString("yyyy-MM-dd") + "\r\nBill to: " + reseller.Reseller.DefaultBillingBillTo
-							+ "\r\nAmount due: " + invoice.Amount.ToString("0.00", CultureInfo.InvariantCulture) + "\r\n");
-			return new FileItem { Filename = "OpenInvoices.zip", ContentType = "application/zip", ContentLength = (int)zip.Length, FileContents = zip.ToArray() };
+			if (!reseller.Reseller.Accounts.Any(a => a.AccountId == St.Account.AccountId))
+				throw new Fail("No account of reseller " + reseller.Reseller.Name + " has a ledger.");
+			return Accounting_GetOpenInvoicesZip(r);
 		}
 
 		object Reseller_SetupAccountWithPlan(Request r)
@@ -221,14 +213,14 @@ namespace FaxApi
 				throw new Fail("The setup info made account " + info.AccountId + " already.");
 			var account = new StoredAccount
 			{
-				ResellerId = reseller.Reseller.Id,
 				Account = new AccountItem { AccountId = Guid.NewGuid(), Name = info.ContactInformation?.AccountCompanyName },
 				PlanId = info.PricingInformation?.CataloguePlanId,
 				Pricing = info.PricingInformation
 			};
 			if (Param(r, "InboundPhone") != null)
 				AddProduct(account, TakeNumber(Param(r, "InboundPhone")), "", account.PlanId);
-			St.ResellerAccounts.Add(account);
+			St.ManagedAccounts.Add(account);
+			reseller.Reseller.Accounts.Add(account.Account);
 			info.AccountId = account.Account.AccountId;
 			return account.Account;
 		}
@@ -253,8 +245,11 @@ namespace FaxApi
 
 		object Reseller_GetCatalogue(Request r) => Lineage(ManagedReseller(r)).SelectMany(x => x.Catalogue).ToList();
 
-		object Reseller_GetTokenMatrix(Request r) =>
-			Lineage(ManagedReseller(r)).Select(x => x.TokenMatrix).FirstOrDefault(m => m != null) ?? throw new Fail("No token matrix is set.");
+		object Reseller_GetTokenMatrix(Request r)
+		{
+			ManagedReseller(r);
+			return St.TokenMatrix;
+		}
 
 		static ResellerAccountSetupInfo SetupInfo(StoredReseller reseller, Guid? id) =>
 			reseller.SetupInfos.FirstOrDefault(i => i.Id == id) ?? throw new Fail("Unknown account setup info: " + id);

@@ -4,7 +4,7 @@
 // the in-memory State (seeded from data.json beside the exe) and the request: writes change the state, reads return it.
 //
 // Adding a family of methods: write a new file holding `partial class Service` with methods named exactly like the REST
-// method and shaped `object Family_Method(Request r)` (e.g. FaxManagement_GetFaxList). They are found by reflection at
+// method and shaped `object Method(Request r)` (e.g. FaxManagement_GetFaxList, AuthenticateWithToken). They are found by reflection at
 // start-up; nothing here needs to change. Return the Result (an SDK wire DTO where one exists); throw Fail for a
 // Success false reply. SignIn(r) checks the posted credentials and answers the signed-in Login; r[key], r.Guid(key),
 // r.List(name) and r.Files read the post. Data the new methods keep goes in a `partial class State` of their own file
@@ -31,7 +31,7 @@ namespace FaxApi
 	{
 		static readonly Dictionary<string, MethodInfo> Handlers = typeof(Service)
 			.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-			.Where(m => m.Name.Contains("_") && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Request))
+			.Where(m => m.ReturnType == typeof(object) && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Request))
 			.ToDictionary(m => m.Name, StringComparer.OrdinalIgnoreCase);
 
 		readonly State St;
@@ -82,13 +82,13 @@ namespace FaxApi
 				if (!Handlers.TryGetValue(method, out MethodInfo handler))
 					throw new Fail("Unknown method: " + method);
 				object result;
-				try { result = handler.Invoke(this, new object[] { new Request(c.Request) }); }
+				try { result = handler.Invoke(this, new object[] { new Request(c.Request) { Context = c } }); }
 				catch (TargetInvocationException e) { throw e.InnerException; }
 				reply = new { Success = true, ErrorString = (string)null, InfoString = (string)null, Result = result };
 			}
 			catch (Exception e)
 			{
-				// No Result: the SDK reads it as the default of the result type (null would not fit a bool).
+				// No Result, like the SDK's own failure replies: a null Result would not read into a bool or other value type.
 				reply = new { Success = false, ErrorString = e.Message, InfoString = e is Fail ? null : e.GetType().Name };
 			}
 			string json = JsonConvert.SerializeObject(reply);
@@ -112,6 +112,8 @@ namespace FaxApi
 	{
 		readonly Dictionary<string, string> keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		public readonly List<FilePart> Files = new List<FilePart>();
+		/// <summary>The exchange itself, for what a method reads or sets beyond the post (cookies).</summary>
+		public HttpListenerContext Context;
 
 		public Request(HttpListenerRequest req)
 		{

@@ -64,7 +64,7 @@ namespace FaxApi
 			account.LoginIds.Add(login.Info.Id);
 			Grant(login, AddProduct(account, TakeNumber(Param(r, "inboundphone")), Param(r, "ProductType"), null));
 			St.Logins.Add(login);
-			St.ResellerAccounts.Add(account);
+			St.ManagedAccounts.Add(account);
 			return true;
 		}
 
@@ -72,7 +72,7 @@ namespace FaxApi
 			login.Info.AclList.Add(new LoginACLItem { Id = Guid.NewGuid(), LoginId = login.Info.Id, EntityId = product.Item.Id, ACLType = ACLType.Product });
 
 		StoredAccount OwnAccount(Login login) =>
-			St.ResellerAccounts.FirstOrDefault(a => a.LoginIds.Contains(login.Info.Id)) ?? throw new Fail("The login has no sign-up account.");
+			St.ManagedAccounts.FirstOrDefault(a => a.LoginIds.Contains(login.Info.Id)) ?? throw new Fail("The login has no sign-up account.");
 
 		object Setup_CreateF2EProduct(Request r)
 		{
@@ -114,7 +114,7 @@ namespace FaxApi
 		object Setup_DestroyFFAccount(Request r)
 		{
 			StoredAccount account = OwnAccount(SignIn(r));
-			St.ResellerAccounts.Remove(account);
+			St.ManagedAccounts.Remove(account);
 			St.Logins.RemoveAll(l => account.LoginIds.Contains(l.Info.Id));
 			St.NumberPool.AddRange(account.Products.Select(p => p.Item.FaxNumber).Where(n => n != null));
 			return true;

@@ -17,9 +17,9 @@ namespace Tests.Sdk
 	public class ResellerSetupTests
 	{
 		const string Key = "alice-api-key-0001";
-		static readonly Guid Top = new Guid("91000000-0000-4000-8000-000000000001"), Sub = new Guid("91000000-0000-4000-8000-000000000002"),
-			ClientCo = new Guid("92000000-0000-4000-8000-000000000001"), Tokens = new Guid("93000000-0000-4000-8000-000000000001"),
-			Monthly = new Guid("93000000-0000-4000-8000-000000000002"), SubPrepaid = new Guid("93000000-0000-4000-8000-000000000003");
+		static readonly Guid Top = new Guid("5e000000-0000-4000-8000-000000000001"), Sub = new Guid("5e000000-0000-4000-8000-000000000002"),
+			ClientCo = new Guid("a6000000-0000-4000-8000-000000000001"), Fax500 = new Guid("a3000000-0000-4000-8000-000000000001"),
+			Tokens = new Guid("a3000000-0000-4000-8000-000000000002"), SubPrepaid = new Guid("a3000000-0000-4000-8000-000000000003");
 
 		readonly string template;
 
@@ -37,7 +37,7 @@ namespace Tests.Sdk
 			PricingInformation = new ResellerAccountSetupPricingInformation { PlanType = PlanType.CreditPrePaid, CataloguePlanId = Tokens }
 		};
 
-		static Guid NewInfo(string company) => ResellerInterface.CreateAccountSetupInfo("alice", "alice-pass", Top, Info(company)).Result.Id;
+		static Guid NewInfo(string company) => ResellerInterface.CreateAccountSetupInfo("alice", "alice-pass", Sub, Info(company)).Result.Id;
 
 		[Fact]
 		public void Resellers_TreeOfTheAdministeredAndTheirInfo()
@@ -45,7 +45,8 @@ namespace Tests.Sdk
 			ResellerInfo top = ResellerInterface.GetResellers("alice", "alice-pass").Result.Single();
 			ResellerInfo sub = top.Children.Single();
 			Assert.Equal(new[] { "Stand-in Reseller", "Sub Reseller" }, new[] { top.Name, sub.Name });
-			Assert.Equal("Client Co", sub.Accounts.Single().Name);
+			Assert.Equal("Stand-in Account", top.Accounts.Single().Name);
+			Assert.Contains(sub.Accounts, a => a.Name == "Client Co");
 
 			sub.Name = "Sub Reseller West";
 			sub.DefaultBillingCity = "Denver";
@@ -62,20 +63,20 @@ namespace Tests.Sdk
 		{
 			var made = new[]
 			{
-				ResellerInterface.CreateAccount(Top, "alice", "alice-pass", NewInfo("North Ltd")),
-				ResellerInterface.CreateAccount(Top, "alice", "alice-pass", NewInfo("South Ltd"), "415-555-0160"),
-				ResellerInterface.CreateAccount(Top, Key, NewInfo("East Ltd")),
-				ResellerInterface.CreateAccount(Top, Key, NewInfo("West Ltd"), "4155550161")
+				ResellerInterface.CreateAccount(Sub, "alice", "alice-pass", NewInfo("North Ltd")),
+				ResellerInterface.CreateAccount(Sub, "alice", "alice-pass", NewInfo("South Ltd"), "415-555-0160"),
+				ResellerInterface.CreateAccount(Sub, Key, NewInfo("East Ltd")),
+				ResellerInterface.CreateAccount(Sub, Key, NewInfo("West Ltd"), "4155550161")
 			};
 			Assert.Equal(new[] { "North Ltd", "South Ltd", "East Ltd", "West Ltd" }, made.Select(a => a.Result.Name));
-			List<AccountInfo> listed = ResellerInterface.GetResellers("alice", "alice-pass").Result[0].Accounts;
+			List<AccountInfo> listed = ResellerInterface.GetResellers("alice", "alice-pass").Result[0].Children[0].Accounts;
 			Assert.All(made, a => Assert.Contains(listed, l => l.AccountId == a.Result.AccountId));
-			// The numbers are taken; a setup info makes one account; the sub-reseller may create none.
+			// The numbers are taken; a setup info makes one account; the top reseller may create none.
 			Assert.Equal(new[] { "+14155550162", "+14155550163" }, ResellerInterface.SearchInboundNumbers(Key, 5, false, new List<string> { "415" }).Result);
 			Guid info = NewInfo("Once Ltd");
-			Assert.True(ResellerInterface.CreateAccount(Top, Key, info).Success);
-			Assert.Contains("already", ResellerInterface.CreateAccount(Top, Key, info).ErrorString);
-			Assert.Contains("may not create", ResellerInterface.CreateAccount(Sub, Key, info).ErrorString);
+			Assert.True(ResellerInterface.CreateAccount(Sub, Key, info).Success);
+			Assert.Contains("already", ResellerInterface.CreateAccount(Sub, Key, info).ErrorString);
+			Assert.Contains("may not create", ResellerInterface.CreateAccount(Top, Key, info).ErrorString);
 		}
 
 		[Fact]
@@ -83,9 +84,9 @@ namespace Tests.Sdk
 		{
 			// Client Co is under the sub-reseller, whose catalogue includes its parent's plans.
 			Assert.Equal("Client Co", ResellerInterface.SetupAccountWithPlan("alice", "alice-pass", ClientCo, Tokens, true).Result.Name);
-			Assert.Contains("does not allow CreditPrePaid", ResellerInterface.SetupAccountWithPlan(Key, ClientCo, Monthly, true).ErrorString);
+			Assert.Contains("does not allow CreditPrePaid", ResellerInterface.SetupAccountWithPlan(Key, ClientCo, Fax500, true).ErrorString);
 			var monthly = new ResellerAccountSetupPricingInformation { PlanType = PlanType.MoneyMonth2Month, ContractLength = 12 };
-			Assert.True(ResellerInterface.UpdatePlan("alice", "alice-pass", Sub, ClientCo, Monthly, monthly).Success);
+			Assert.True(ResellerInterface.UpdatePlan("alice", "alice-pass", Sub, ClientCo, Fax500, monthly).Success);
 			Assert.Contains("does not allow MoneyMonth2Month", ResellerInterface.UpdatePlan(Key, Sub, ClientCo, SubPrepaid, monthly).ErrorString);
 			Assert.True(ResellerInterface.UpdatePlanContractExpiration("alice", "alice-pass", Sub, ClientCo, new DateTime(2026, 1, 31, 23, 30, 0)).Success);
 			Assert.True(ResellerInterface.UpdatePlanContractExpiration(Key, Sub, ClientCo, null, true).Success);
@@ -95,12 +96,11 @@ namespace Tests.Sdk
 			Assert.Equal("+13035550150/CLIENT CO", copy.FaxNumber + "/" + copy.OutboundCSID);
 			Assert.Null(ResellerInterface.CreateProduct(Key, ClientCo, SubPrepaid, "", false).Result.FaxNumber);
 
+			// The open invoices of the top reseller's account (its ledger: the Billing section of data.json).
 			var zip = ResellerInterface.GetOpenInvoicesZip("alice", "alice-pass", Top).Result;
 			using (var archive = new ZipArchive(new MemoryStream(zip.FileContents)))
-			{
 				Assert.Equal(new[] { "INV-1002.txt", "INV-1003.txt" }, archive.Entries.Select(e => e.Name));
-				Assert.Contains("Amount due: 95.50", new StreamReader(archive.Entries[0].Open()).ReadToEnd());
-			}
+			Assert.False(ResellerInterface.GetOpenInvoicesZip("alice", "alice-pass", Sub).Success);
 			Assert.False(ResellerInterface.GetOpenInvoicesZip("bob", "bob-pass", Top).Success);
 		}
 
@@ -126,12 +126,13 @@ namespace Tests.Sdk
 		public void CatalogueTokenMatrixAndNumbers()
 		{
 			List<CataloguePlan> plans = ResellerInterface.GetCatalogue("alice", "alice-pass", Sub).Result;
-			Assert.Equal(new[] { "Sub Prepaid", "Tokens", "Monthly 500" }, plans.Select(p => p.Name));
-			Assert.Equal(new[] { false, true, false }, plans.Select(p => p.AllowTokenBilling));
-			Assert.Equal(Sku.FaxPeriodPlan, plans[2].Charges[0].Sku);
-			Assert.Equal(3, ResellerInterface.GetCatalogue(Key, Sub).Result.Count);
-			Assert.Equal(new[] { 1000, 5000 }, ResellerInterface.GetTokenMatrix(Key, Sub).Result.Prices.Select(p => p.TokenCount));
-			Assert.Equal(150m, ResellerInterface.GetTokenMatrix("alice", "alice-pass", Top).Result.Prices[1].Price);
+			Assert.Equal(new[] { "Tokens", "Sub Prepaid", "Fax 500" }, plans.Select(p => p.Name));
+			Assert.Equal(new[] { true, false, false }, plans.Select(p => p.AllowTokenBilling));
+			Assert.Equal(Sku.OcrPagePlan, plans[2].Upgrades[0].Sku);
+			Assert.Equal(1, ResellerInterface.GetCatalogue(Key, Top).Result.Count);
+			Assert.Equal(new[] { 100, 1000 }, ResellerInterface.GetTokenMatrix(Key, Sub).Result.Prices.Select(p => p.TokenCount));
+			Assert.Equal(40m, ResellerInterface.GetTokenMatrix("alice", "alice-pass", Top).Result.Prices[1].Price);
+			Assert.False(ResellerInterface.GetTokenMatrix("bob", "bob-pass", Top).Success);
 
 			Assert.Equal(new[] { "+12125550140", "+12125550141" }, ResellerInterface.SearchInboundNumbers("alice", "alice-pass", 2, false, new List<string> { "212" }).Result);
 			Assert.Equal(new[] { "+18005550180", "+18885550181" }, ResellerInterface.SearchInboundNumbers(Key, 5, true, new List<string>()).Result);
