@@ -274,8 +274,8 @@ namespace SELVILOR.Printer
                 AppState.AppAuth.ApiFailed = true;
 
                 AppState.FormInstance_Show_MessageBox(FormName.Main,
-                    new MessageBoxDesc("API Error",
-                        "There was a problem communicating with the Fax API.  Please check your network connection, and the API endpoint advanced settings.",
+                    new MessageBoxDesc("There was a problem communicating with the Fax API.  Please check your network connection, and the API endpoint advanced settings.",
+                        "API Error",
                          MessageBoxButtons.OK));
 
                 AppState.FormInstance_Set_StatusBar(FormName.Main, "Status: API call failed.");
@@ -316,7 +316,7 @@ namespace SELVILOR.Printer
             {
                 if (res.Success)
                 {
-                    this.Show_MessageBox(new MessageBoxDesc("Fax Sent", "Fax Sent Successfully", MessageBoxButtons.OK, MessageBoxIcon.Asterisk));
+                    this.Show_MessageBox(new MessageBoxDesc("Fax Sent Successfully", "Fax Sent", MessageBoxButtons.OK, MessageBoxIcon.Asterisk));
                     this.Set_StatusBar("Status: Fax Sent");
                     // The dialog closes with OK only after a successful send. On failure it stays
                     // open so the user can try again.
@@ -324,7 +324,7 @@ namespace SELVILOR.Printer
                 }
                 else
                 {
-                    this.Show_MessageBox(new MessageBoxDesc("Fax Failed", "Fax Sent Failed: " + res.ErrorString, MessageBoxButtons.OK, MessageBoxIcon.Error));
+                    this.Show_MessageBox(new MessageBoxDesc("Fax Sent Failed: " + res.ErrorString, "Fax Failed", MessageBoxButtons.OK, MessageBoxIcon.Error));
                     this.Set_StatusBar("Status: Fax Failed");
                 }
             }

@@ -269,9 +269,9 @@ namespace SELVILOR.Printer
                 AppState.FormInstance_Show_MessageBox(
                     FormName.Main,
                     new MessageBoxDesc(
-                        "API Error",
                         "There was a problem communicating with the Fax API.  " +
                         "Please check your network connection, and the API endpoint advanced settings.",
+                        "API Error",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.None,
                         MessageBoxDefaultButton.Button1,
@@ -297,9 +297,9 @@ namespace SELVILOR.Printer
                 AppState.FormInstance_Show_MessageBox(
                     FormName.Main,
                     new MessageBoxDesc(
-                        "API Error",
                         "There was a problem communicating with the Fax API.  " +
                         "Please check your network connection, and the API endpoint advanced settings.",
+                        "API Error",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.None,
                         MessageBoxDefaultButton.Button1,
