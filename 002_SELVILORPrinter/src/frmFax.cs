@@ -61,7 +61,7 @@ namespace SELVILOR.Printer
             }
             else
             {
-                this.lblCurrentUser.Text = AppState.AppAuth.CurrentUser.UserName;
+                this.lblCurrentUser.Text = AppState.AppAuth.CurrentUser?.UserName ?? AppState.AppAuth.User;
             }
 
             this.LoadProductCombo();
@@ -305,7 +305,8 @@ namespace SELVILOR.Printer
                                     this.txtHeader.Text,
                                     "", "");
             }
-            catch{
+            catch (Exception ex){
+                res = new ApiResult<string>(false, ex.Message);
             }
             finally{
                 // The cursor is restored whether or not the send call throws.

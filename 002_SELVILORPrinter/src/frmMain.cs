@@ -465,7 +465,7 @@ namespace SELVILOR.Printer
             }
             finally
             {
-                ff.Dispose();
+                ff?.Dispose();
                 this.Visible = true;
             }
            
