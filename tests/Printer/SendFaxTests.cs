@@ -50,6 +50,8 @@ namespace Tests.Printer
 			Process.Start(new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -dSAFER -sDEVICE=tiffg4 -r204x196 -sOutputFile=" + tif + " " + tif + ".ps") { UseShellExecute = false }).WaitForExit();
 			File.WriteAllText(ini, "[Document]\nName=Microsoft Word - Quote.docx\nPages=2\n[TIFF]\nCount=1\nFile0=" + tif + "\n");
 			SaveLogin(user, pass);
+			// A new server: the main windows that other tests left may still listen to the old one.
+			PipeServer.DestroyServer();
 			PipeServer.Instance.AddMessage(ini);
 			frmMain main = OpenMain();
 			Assert.True(Pump(() => Get<Button>(main, "cmdStartFax").Enabled && AppState.AppAuth.CurrentProduct != null));
