@@ -58,9 +58,6 @@ namespace FaxApi
 		PlanWithPricingItem Plan(BillingState b, Request r) =>
 			b.Plans.FirstOrDefault(p => p.Id == r.Guid("PlanId")) ?? throw new Fail("Unknown plan: " + r["PlanId"]);
 
-		static string MethodParam(Request r, string name) =>
-			r.List<NameValueItem>("MethodParams").FirstOrDefault(p => p.Name == name)?.Value;
-
 		object Accounting_GetPlanInfo(Request r)
 		{
 			Guid? planId = r.Guid("PlanId");
@@ -110,8 +107,8 @@ namespace FaxApi
 		object Accounting_SetInternationalZone(Request r)
 		{
 			BillingState b = Billing(r);
-			if (!Enum.TryParse(MethodParam(r, "Zone"), out InternationalZone zone) || !Enum.IsDefined(typeof(InternationalZone), zone))
-				throw new Fail("Unknown international zone: " + MethodParam(r, "Zone"));
+			if (!Enum.TryParse(Param(r, "Zone"), out InternationalZone zone) || !Enum.IsDefined(typeof(InternationalZone), zone))
+				throw new Fail("Unknown international zone: " + Param(r, "Zone"));
 			b.Plans.ForEach(p => p.InternationalZone = zone);
 			return true;
 		}
@@ -168,7 +165,7 @@ namespace FaxApi
 
 		object Accounting_GetCharges20(Request r)
 		{
-			string alias = MethodParam(r, "ProductAlias");
+			string alias = Param(r, "ProductAlias");
 			return Billing(r).Charges.Where(c => string.Equals(c.ProductAlias, alias, StringComparison.OrdinalIgnoreCase)).Select(c => c.Charge).ToList();
 		}
 
@@ -204,7 +201,7 @@ namespace FaxApi
 			BillingState b = Billing(r);
 			if (r["PlanId"] != null)
 				Plan(b, r);
-			string alias = MethodParam(r, "ProductAlias");
+			string alias = Param(r, "ProductAlias");
 			if (string.IsNullOrEmpty(alias))
 				throw new Fail("No product alias was given.");
 			var charge = JsonConvert.DeserializeObject<Billing20Charge>(r["ChargeTemplate"] ?? throw new Fail("No charge was given."));

@@ -74,25 +74,19 @@ namespace FaxApi
 		}
 
 		// ghostscript writes one G4 fax TIFF per page.
-		static List<byte[]> FromDocument(string type, byte[] contents, int dpiY)
+		static List<byte[]> FromDocument(string type, byte[] contents, int dpiY) => Pdf.InFolder(dir =>
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "FaxApi-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			try
-			{
-				string input = Path.Combine(dir, "in" + type);
-				File.WriteAllBytes(input, contents);
-				var gs = Process.Start(new ProcessStartInfo("gs", "-q -dSAFER -dBATCH -dNOPAUSE -sDEVICE=tiffg4 -r204x" + dpiY
-					+ (type == ".eps" ? " -dEPSCrop" : "") + " -sOutputFile=\"" + Path.Combine(dir, "page%04d.tif") + "\" \"" + input + "\"")
-					{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-				string error = gs.StandardError.ReadToEnd() + gs.StandardOutput.ReadToEnd();
-				gs.WaitForExit();
-				List<string> files = Directory.GetFiles(dir, "page*.tif").OrderBy(p => p).ToList();
-				if (gs.ExitCode != 0 || files.Count == 0)
-					throw new Fail("The " + type + " file could not be converted: " + error.Trim());
-				return files.Select(File.ReadAllBytes).ToList();
-			}
-			finally { Directory.Delete(dir, true); }
-		}
+			string input = Path.Combine(dir, "in" + type);
+			File.WriteAllBytes(input, contents);
+			var gs = Process.Start(new ProcessStartInfo("gs", "-q -dSAFER -dBATCH -dNOPAUSE -sDEVICE=tiffg4 -r204x" + dpiY
+				+ (type == ".eps" ? " -dEPSCrop" : "") + " -sOutputFile=\"" + Path.Combine(dir, "page%04d.tif") + "\" \"" + input + "\"")
+				{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+			string error = gs.StandardError.ReadToEnd() + gs.StandardOutput.ReadToEnd();
+			gs.WaitForExit();
+			List<string> files = Directory.GetFiles(dir, "page*.tif").OrderBy(p => p).ToList();
+			if (gs.ExitCode != 0 || files.Count == 0)
+				throw new Fail("The " + type + " file could not be converted: " + error.Trim());
+			return files.Select(File.ReadAllBytes).ToList();
+		});
 	}
 }

@@ -186,7 +186,8 @@ namespace FaxApi
 			return output;
 		}
 
-		static T InFolder<T>(Func<string, T> work)
+		/// <summary>The work done in a fresh temp folder, deleted afterwards.</summary>
+		public static T InFolder<T>(Func<string, T> work)
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "FaxApi-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);

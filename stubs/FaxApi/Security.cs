@@ -321,7 +321,24 @@ namespace FaxApi
 			return true;
 		}
 
-		// Logins (Security_GetLogins and Security_GetLoginIdList are in BulkLoad.cs)
+		// Logins
+
+		object Security_GetLoginIdList(Request r)
+		{
+			SignIn(r);
+			return St.Logins.Select(l => l.Info.Id).ToList();
+		}
+
+		/// <summary>The logins of the posted Ids (all when none are posted) without their passwords, and without their ACLs
+		/// when SuppressAcls is posted.</summary>
+		object Security_GetLogins(Request r)
+		{
+			SignIn(r);
+			List<string> ids = r.List("Ids");
+			bool suppressAcls = r.List<NameValueItem>("MethodParams").Any(p => p.Name == "SuppressAcls" && bool.Parse(p.Value));
+			return St.Logins.Where(l => ids.Count == 0 || ids.Contains(l.Info.Id.ToString())).Select(View)
+				.Select(v => { if (suppressAcls) v.AclList = null; return v; }).ToList();
+		}
 
 		/// <summary>User names starting with searchString, sorted by last or first name (else user name).</summary>
 		object Security_GetLogins_PagedSearch(Request r)
