@@ -48,10 +48,7 @@ namespace FaxApi
 		/// <summary>Signs in and answers the billing of the login's account; a posted AccountId must be that account.</summary>
 		BillingState Billing(Request r)
 		{
-			SignIn(r);
-			Guid? accountId = r.Guid("AccountId");
-			if (accountId != null && accountId != St.Account.AccountId)
-				throw new Fail("Unknown account: " + accountId);
+			SignInAccount(r);
 			return St.Billing;
 		}
 

@@ -115,15 +115,6 @@ namespace FaxApi
 
 		Login ById(Guid? id) => St.Logins.FirstOrDefault(l => l.Info.Id == id) ?? throw new Fail("Unknown login: " + id);
 
-		/// <summary>SignIn, within the account the request names (if it names one).</summary>
-		Login SignInTo(Request r)
-		{
-			Login login = SignIn(r);
-			if (r.Guid("AccountId") is Guid a && a != St.Account.AccountId)
-				throw new Fail("Unknown account: " + a);
-			return login;
-		}
-
 		/// <summary>The login as others see it: without passwords.</summary>
 		static LoginInfoItem View(Login l) => new LoginInfoItem { Id = l.Info.Id, UserName = l.Info.UserName, NameId = l.Info.NameId, AclList = l.Info.AclList };
 
@@ -343,7 +334,7 @@ namespace FaxApi
 		/// <summary>User names starting with searchString, sorted by last or first name (else user name).</summary>
 		object Security_GetLogins_PagedSearch(Request r)
 		{
-			SignInTo(r);
+			SignInAccount(r);
 			int page = int.Parse(Param(r, "page")), count = int.Parse(Param(r, "count"));
 			Func<Login, string> key = Param(r, "sortCol") == "last" ? l => l.User.LastName : Param(r, "sortCol") == "first" ? (Func<Login, string>)(l => l.User.FirstName) : l => l.Info.UserName;
 			var found = St.Logins.Where(l => l.Info.UserName.StartsWith(Param(r, "searchString") ?? "", StringComparison.OrdinalIgnoreCase)).OrderBy(key).ToList();
@@ -354,7 +345,7 @@ namespace FaxApi
 
 		object Security_GetLogins_All_NoPermissions(Request r)
 		{
-			SignInTo(r);
+			SignInAccount(r);
 			if (r["AccountId"] == null)
 				throw new Fail("No account was given.");
 			return St.Logins.Select(l => l.Info.UserName).ToList();
@@ -362,7 +353,7 @@ namespace FaxApi
 
 		object Security_GetLoginCount(Request r)
 		{
-			SignInTo(r);
+			SignInAccount(r);
 			return St.Logins.Count;
 		}
 
@@ -543,7 +534,7 @@ namespace FaxApi
 
 		object Security_CreateApiKey(Request r)
 		{
-			Login login = SignInTo(r);
+			Login login = SignInAccount(r);
 			var key = JsonConvert.DeserializeObject<ApiKeyInfoItem>(r["ApiKeyInfo"]);
 			key.Id = Guid.NewGuid();
 			key.Secret = Guid.NewGuid().ToString("N");
@@ -552,12 +543,12 @@ namespace FaxApi
 		}
 
 		object Security_GetApiKey(Request r) =>
-			SignInTo(r).ApiKeys.Select(k => KeyView(k, Param(r, "ShowSecret") == "true", Param(r, "SuppressAcls") != "True")).ToList();
+			SignInAccount(r).ApiKeys.Select(k => KeyView(k, Param(r, "ShowSecret") == "true", Param(r, "SuppressAcls") != "True")).ToList();
 
 		/// <summary>Sets the name, expiry and ACLs; the secret changes only through RegenerateApiKey.</summary>
 		object Security_SetApiKey(Request r)
 		{
-			Login login = SignInTo(r);
+			Login login = SignInAccount(r);
 			var item = JsonConvert.DeserializeObject<ApiKeyInfoItem>(r["ApiKeyInfo"]);
 			ApiKeyInfoItem key = OwnKey(login, item.Id);
 			key.Name = item.Name;
