@@ -74,21 +74,18 @@ namespace SELVILOR.Printer
             this.btnRotate270.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.btnRotate270.Name = "btnRotate270";
             this.btnRotate270.Text = "Rotate Left";
-            this.btnRotate270.Click += new System.EventHandler(this.btnRotate270_Click);
             // 
             // btnRotate90
             // 
             this.btnRotate90.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.btnRotate90.Name = "btnRotate90";
             this.btnRotate90.Text = "Rotate Right";
-            this.btnRotate90.Click += new System.EventHandler(this.btnRotate90_Click);
             // 
             // btnOpen
             // 
             this.btnOpen.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.btnOpen.Name = "btnOpen";
             this.btnOpen.Text = "Open...";
-            this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);
             // 
             // btnHide
             // 

@@ -138,25 +138,6 @@ namespace SELVILOR.Printer
             ZoomToFit();
         }
 
-        private void btnRotate270_Click(object sender, EventArgs e)
-        {
-            Rotation = (_rotation + 270) % 360;
-        }
-
-        private void btnRotate90_Click(object sender, EventArgs e)
-        {
-            Rotation = (_rotation + 90) % 360;
-        }
-
-        private void btnOpen_Click(object sender, EventArgs e)
-        {
-            using (var dlg = new OpenFileDialog())
-            {
-                dlg.Filter = "Image files (*.tif;*.tiff;*.png;*.jpg;*.bmp)|*.tif;*.tiff;*.png;*.jpg;*.bmp|All files (*.*)|*.*";
-                if (dlg.ShowDialog(this) == DialogResult.OK) ImagePath = dlg.FileName;
-            }
-        }
-
         private void btnHide_Click(object sender, EventArgs e)
         {
             HideButtonClicked?.Invoke(this, e);

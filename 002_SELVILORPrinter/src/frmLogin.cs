@@ -42,6 +42,11 @@ namespace SELVILOR.Printer
                     AppState.AppAuth.User = txtUserName.Text;
                     AppState.AppAuth.Pass = txtPass.Text;
 
+                    //what was cached belongs to the former login
+                    AppState.ContactManager.FlushCache();
+                    AppState.ProfileManager.FlushCache();
+                    AppState.SecurityManager.FlushCache();
+
                     //pull the user info and product data
                     AppState.AppAuth.StartupProcessing();
 

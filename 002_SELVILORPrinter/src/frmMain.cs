@@ -494,6 +494,7 @@ namespace SELVILOR.Printer
 
         private void ctx_ItemClicked(object sender, ToolStripItemClickedEventArgs evtArgs)
         {
+            ctx.Close();
             Doc doc = null;
             if (olv.SelectedObject is Doc) doc = (Doc)olv.SelectedObject;
 

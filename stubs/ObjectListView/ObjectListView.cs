@@ -121,8 +121,6 @@ namespace BrightIdeasSoftware
 
         public void UncheckAll() => SetChecked(false);
 
-        public void ResetColumnFiltering() => ModelFilter = null;
-
         public new void Sort() => BuildList(true);
 
         public void BeginInit()

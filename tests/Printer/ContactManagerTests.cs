@@ -119,6 +119,20 @@ namespace Tests.Printer
 			Assert.False(P.Get<Button>(simple, "cmdChangeViewMode").Visible);
 		}
 
+		// A sign-in through frmLogin drops the contacts fetched for the former login.
+		[Fact]
+		public void LoginChange_ListsTheNewLoginsContacts()
+		{
+			Assert.True(P.SignIn("alice", "alice-pass"));
+			Assert.Contains("Carol", Rows(Open(ViewMode.Advanced)));
+			var login = new frmLogin();
+			login.Show();
+			P.Get<TextBox>(login, "txtUserName").Text = "bob";
+			P.Get<TextBox>(login, "txtPass").Text = "bob-pass";
+			P.Get<Button>(login, "cmdLogin").PerformClick();
+			Assert.Equal(new[] { "Dave", "Head", "Sales" }, Rows(Open(ViewMode.Advanced)));
+		}
+
 		// The search box and the visibility filter narrow the list together.
 		[Fact]
 		public void SearchAndVisibilityFilter()

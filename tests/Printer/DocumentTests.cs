@@ -149,6 +149,7 @@ namespace Tests.Printer
 			string saved = Path.Combine(printer.Folder, "Saved.tiff");
 			P.ChooseFile(saved);
 			P.Click(save);
+			Assert.False(save.Owner.Visible);
 			Assert.Equal("Status: Document Saved.", P.Status(main));
 			Assert.Equal(3, Frames(saved));
 		}
