@@ -1,13 +1,11 @@
 // Stand-in for the fax service's document conversion: turns an uploaded file into fax TIFF pages.
-// Images go through .NET imaging (System.Drawing, one page per TIFF frame); PDF, PS and EPS through ghostscript.
+// Images go through 003's ImageUtility (one page per frame); PDF, PS and EPS through ghostscript.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
+using SELVILOR.SDK.Common.Imaging;
 
 namespace FaxApi
 {
@@ -16,62 +14,48 @@ namespace FaxApi
 		static readonly string[] Images = { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
 		static readonly string[] Documents = { ".pdf", ".ps", ".eps" };
 
+		static FaxQuality Quality(string quality) => string.Equals(quality, "Fine", StringComparison.OrdinalIgnoreCase) ? FaxQuality.Fine : FaxQuality.Normal;
+
 		/// <summary>The fax pages (TIFF files) of one document at 204 dpi across and 196 ("Fine") or 98 dpi down.</summary>
 		public static List<byte[]> ToFaxPages(string filename, byte[] contents, string quality)
 		{
 			string type = Path.GetExtension(filename ?? "").ToLowerInvariant();
-			int dpiY = string.Equals(quality, "Fine", StringComparison.OrdinalIgnoreCase) ? 196 : 98;
 			if (Images.Contains(type))
-				return FromImage(contents, dpiY);
+				return FromImage(contents, Quality(quality));
 			if (Documents.Contains(type))
-				return FromDocument(type, contents, dpiY);
+				return FromDocument(type, contents, Quality(quality) == FaxQuality.Fine ? 196 : 98);
 			throw new Fail("Unsupported file type: " + (type == "" ? filename : type));
 		}
 
-		// Each frame becomes a black-and-white page: one source pixel per dot across, height scaled to the fax lines.
-		static List<byte[]> FromImage(byte[] contents, int dpiY)
+		// Each frame becomes a page as the printer makes them (003's ImageUtility): 1-bit G4 at 204 dpi by the fax lines, of the
+		// image's size at its resolution.
+		static List<byte[]> FromImage(byte[] contents, FaxQuality quality) => Pdf.InFolder(dir =>
 		{
-			var pages = new List<byte[]>();
-			Image image;
-			try { image = Image.FromStream(new MemoryStream(contents)); }
-			catch (ArgumentException) { throw new Fail("The image could not be read."); }
-			using (image)
+			string input = Path.Combine(dir, "in"), output = Path.Combine(dir, "page.tif");
+			File.WriteAllBytes(input, contents);
+			List<PageImage> pages;
+			try { pages = ImageUtility.LoadImage(input); }
+			catch (Exception e) when (e is ArgumentException || e is OutOfMemoryException) { throw new Fail("The image could not be read."); }
+			return pages.Select(page =>
 			{
-				for (int f = 0; f < image.GetFrameCount(FrameDimension.Page); f++)
-				{
-					image.SelectActiveFrame(FrameDimension.Page, f);
-					int width = Math.Min(image.Width, 1728);
-					using (var page = new Bitmap(width, Math.Max(1, image.Height * width / image.Width * dpiY / 204), PixelFormat.Format24bppRgb))
-					{
-						page.SetResolution(204, dpiY);
-						using (Graphics g = Graphics.FromImage(page))
-						{
-							g.Clear(Color.White);
-							g.DrawImage(image, 0, 0, page.Width, page.Height);
-						}
-						Threshold(page);
-						var tiff = new MemoryStream();
-						var ccitt4 = new EncoderParameters(1);
-						ccitt4.Param[0] = new EncoderParameter(Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-						page.Save(tiff, ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Tiff.Guid), ccitt4);
-						pages.Add(tiff.ToArray());
-					}
-				}
-			}
-			return pages;
-		}
+				ImageUtility.SaveAsFaxTiff(page, output, quality, PaperSize.Auto);
+				return File.ReadAllBytes(output);
+			}).ToList();
+		});
 
-		static void Threshold(Bitmap page)
+		/// <summary>The files' fax pages as one fax TIFF.</summary>
+		public static byte[] ToFaxTiff(List<FilePart> files, string quality) => Pdf.InFolder(dir =>
 		{
-			BitmapData data = page.LockBits(new Rectangle(Point.Empty, page.Size), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-			var px = new byte[data.Stride * page.Height];
-			Marshal.Copy(data.Scan0, px, 0, px.Length);
-			for (int y = 0; y < page.Height; y++)
-				for (int i = y * data.Stride; i < y * data.Stride + page.Width * 3; i += 3)
-					px[i] = px[i + 1] = px[i + 2] = (byte)(px[i] + px[i + 1] + px[i + 2] < 384 ? 0 : 255);
-			Marshal.Copy(px, 0, data.Scan0, px.Length);
-			page.UnlockBits(data);
-		}
+			string[] pages = files.SelectMany(f => ToFaxPages(f.Filename, f.Contents, quality)).Select((page, i) =>
+			{
+				string path = Path.Combine(dir, i + ".tif");
+				File.WriteAllBytes(path, page);
+				return path;
+			}).ToArray();
+			string output = Path.Combine(dir, "fax.tif");
+			ImageUtility.SaveAsFaxTiff(ImageUtility.LoadImage(pages), output, Quality(quality), PaperSize.Auto);
+			return File.ReadAllBytes(output);
+		});
 
 		// ghostscript writes one G4 fax TIFF per page.
 		static List<byte[]> FromDocument(string type, byte[] contents, int dpiY) => Pdf.InFolder(dir =>

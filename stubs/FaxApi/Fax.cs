@@ -25,10 +25,11 @@ namespace FaxApi
 
 		object Fax_GetUserProfile(Request r) => SignIn(r).User;
 
+		/// <summary>The products the login has a right to.</summary>
 		object Fax_GetProductList(Request r)
 		{
-			SignIn(r);
-			return St.Products;
+			Login login = SignIn(r);
+			return St.Products.Where(p => login.HasRight(p.Id)).ToList();
 		}
 
 		object Fax_GetAccountInfo(Request r)

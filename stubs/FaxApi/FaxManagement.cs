@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using SELVILOR.SDK.Models;
 using SELVILOR.SDK.Models.Internal;
 
@@ -19,6 +20,8 @@ namespace FaxApi
 		public readonly Dictionary<(Guid, ApplicationName), ApplicationState> AppStates = new Dictionary<(Guid, ApplicationName), ApplicationState>();
 		/// <summary>Workflow states set by requests (a reported classification error); otherwise a fax's is its own State.</summary>
 		public readonly Dictionary<Guid, string> WorkflowStates = new Dictionary<Guid, string>();
+		/// <summary>The downloads given out by token (Workflow_GetFaxDownloadUrls and Tokens): the fax and the format of its file.</summary>
+		public readonly Dictionary<string, (FaxJob Fax, string Format)> Downloads = new Dictionary<string, (FaxJob, string)>();
 	}
 
 	/// <summary>A received fax: the sender's number in Numbers, and the categories it was classified under.</summary>
@@ -121,12 +124,12 @@ namespace FaxApi
 			return St.FaxCategories.Where(c => ids.Contains(c.Id)).ToList();
 		}
 
-		object Workflow_GetFaxDownloadUrls(Request r) => Downloads(r, (fax, format) => "/Download/" + fax.Id + "." + format);
+		object Workflow_GetFaxDownloadUrls(Request r) => Downloads(r, token => r.Context.Request.Url.GetLeftPart(UriPartial.Authority) + "/Download/" + token);
 
-		object Workflow_GetFaxDownloadTokens(Request r) => Downloads(r, (fax, format) => Guid.NewGuid().ToString("N"));
+		object Workflow_GetFaxDownloadTokens(Request r) => Downloads(r, token => token);
 
-		/// <summary>Each posted fax of the product with where its file is downloaded in the posted format (show) in Url.</summary>
-		List<FaxDescItem> Downloads(Request r, Func<FaxJob, string, string> show)
+		/// <summary>Each posted fax of the product with a new download token of its file in the posted format, shown in Url.</summary>
+		List<FaxDescItem> Downloads(Request r, Func<string, string> show)
 		{
 			Login login = SignIn(r);
 			string format = r["Format"];
@@ -137,10 +140,35 @@ namespace FaxApi
 				FaxJob fax = FindFax(login, i.Id, r.Guid("ProductId"));
 				if (!HasFile(fax))
 					throw new Fail("No file is available for fax " + fax.Id + ".");
+				string token = Guid.NewGuid().ToString("N");
+				St.Downloads[token] = (fax, format);
 				FaxDescItem desc = Desc(fax);
-				desc.Url = show(fax, format);
+				desc.Url = show(token);
 				return desc;
 			}).ToList();
+		}
+
+		/// <summary>Answers a GET on /Download/{token} with the fax's file in the token's format: 404 for an unknown token, 500
+		/// when the file can't be converted.</summary>
+		void Download(HttpListenerContext c, string token)
+		{
+			try
+			{
+				if (!St.Downloads.TryGetValue(token, out (FaxJob Fax, string Format) d))
+					c.Response.StatusCode = 404;
+				else
+				{
+					byte[] file = d.Format == "pdf" ? Pdf.FromFiles(d.Fax.Files) : FaxConverter.ToFaxTiff(d.Fax.Files, d.Fax.FaxQuality);
+					c.Response.ContentType = d.Format == "pdf" ? "application/pdf" : "image/tiff";
+					c.Response.AddHeader("Content-Disposition", "attachment; filename=" + d.Fax.Id + "." + d.Format);
+					c.Response.OutputStream.Write(file, 0, file.Length);
+				}
+			}
+			catch (Fail)
+			{
+				c.Response.StatusCode = 500;
+			}
+			c.Response.Close();
 		}
 
 		/// <summary>The workflows of the products the login has a right to.</summary>

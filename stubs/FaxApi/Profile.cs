@@ -420,16 +420,24 @@ namespace FaxApi
 		object Profile_AddCategories(Request r) => SetCategories(r, true);
 		object Profile_RemoveCategories(Request r) => SetCategories(r, false);
 
-		/// <summary>Sets (or removes) the posted categories on each posted fax; a category without an Id gets one.</summary>
+		/// <summary>Sets (or removes) the posted categories on each posted fax; a category added without an Id gets one, and
+		/// every category removed must be on every fax.</summary>
 		bool SetCategories(Request r, bool add)
 		{
 			Login login = SignIn(r);
 			List<FaxCategory> categories = r.List<FaxCategory>("CategoryContainer");
-			categories.Where(c => c.Id == Guid.Empty).ToList().ForEach(c => c.Id = Guid.NewGuid());
-			foreach (FaxIdItem id in r.List<FaxIdItem>("FaxIds"))
+			if (add)
+				categories.Where(c => c.Id == Guid.Empty).ToList().ForEach(c => c.Id = Guid.NewGuid());
+			List<FaxJob> faxes = r.List<FaxIdItem>("FaxIds").Select(id => St.Faxes.FirstOrDefault(f => f.Id == id.Id) ?? throw new Fail("Unknown fax: " + id.Id)).ToList();
+			faxes.ForEach(fax => Right(login, fax.ProductId));
+			foreach (FaxJob fax in add ? new List<FaxJob>() : faxes)
 			{
-				FaxJob fax = St.Faxes.FirstOrDefault(f => f.Id == id.Id) ?? throw new Fail("Unknown fax: " + id.Id);
-				Right(login, fax.ProductId);
+				FaxCategory missing = categories.FirstOrDefault(c => !Of(Pr.FaxCategories, fax.Id).Any(x => x.Id == c.Id));
+				if (missing != null)
+					throw new Fail("Fax " + fax.Id + " has no category " + (missing.Name ?? missing.Id.ToString()) + ".");
+			}
+			foreach (FaxJob fax in faxes)
+			{
 				List<FaxCategory> set = Of(Pr.FaxCategories, fax.Id);
 				set.RemoveAll(c => categories.Any(x => x.Id == c.Id));
 				if (add)

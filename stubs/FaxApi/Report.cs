@@ -74,30 +74,28 @@ namespace FaxApi
 						.Select(e => new object[] { e.Item1.ToString("yyyy-MM-dd HH:mm:ss"), St.Logins.FirstOrDefault(l => l.Info.Id == e.Item2)?.Info.UserName, e.Item3, e.Item4 }));
 				case HeReportType.AcctPeriodic_FaxForward_Default_FinancialReport_:
 					AccountScope(Id("AccountId"));
-					return DocumentReport(name, Start(), End(), false);
+					return DocumentReport(name, St.Billing.Documents, Start(), End(), false);
 				case HeReportType.Customer_Accounting_Credit_Statement_:
 					if (!St.Billing.Plans.Any(pl => pl.Id == Id("AddendumId")))
 						throw new Fail("Unknown plan: " + Id("AddendumId"));
-					return DocumentReport(name, Start(), End(), false);
+					return DocumentReport(name, St.Billing.Documents, Start(), End(), false);
 				case HeReportType.ResellerPeriodic_FaxForward_Default_ResellerAccountSummary_:
-					return Csv(name, "Account,InPages,OutPages", ResellerScope(Id("ResellerId")).Accounts.Select(a => new object[] { a.Name,
+					return Csv(name, "Account,InPages,OutPages", Administered(login, Id("ResellerId")).Reseller.Accounts.Select(a => new object[] { a.Name,
 						AccountFaxes(a.AccountId).Where(f => f.Direction == Direction.Inbound && f.CreatedUtc >= Start() && f.CreatedUtc <= End()).Sum(f => f.PageCount),
 						AccountFaxes(a.AccountId).Where(f => f.Direction == Direction.Outbound && f.CreatedUtc >= Start() && f.CreatedUtc <= End()).Sum(f => f.PageCount) }));
 				case HeReportType.ResellerPeriodic_FaxForward_Default_ContractExpirationReport_:
-					return Csv(name, "Account,Plan,ContractExpiration", ResellerScope(Id("ResellerId")).Accounts.Where(a => a.AccountId == St.Account.AccountId)
-						.SelectMany(a => St.Billing.Plans.Where(pl => pl.ContractExpiration != null).Select(pl => new object[] { a.Name, pl.Name, pl.ContractExpiration.Value.ToString("yyyy-MM-dd") })));
+					return Csv(name, "Account,Plan,ContractExpiration", Administered(login, Id("ResellerId")).Reseller.Accounts
+						.SelectMany(a => Contracts(a.AccountId).Select(c => new object[] { a.Name, c.Plan, c.Expiration.ToString("yyyy-MM-dd") })));
 				case HeReportType.ResellerPeriodic_FaxForward_Default_AccountsReceivableReport_:
-					ResellerScope(Id("ResellerId"));
+					List<AccountingDocument> ledger = Ledger(Administered(login, Id("ResellerId")));
 					DateTime asOf = ReportTime(Param("FinancialUTC"));
-					return Csv(name, "Date,Number,Type,OpenBalance,AgeDays", St.Billing.Documents.Where(d => d.OpenBalance > 0 && d.Date <= asOf).OrderBy(d => d.Date)
+					return Csv(name, "Date,Number,Type,OpenBalance,AgeDays", ledger.Where(d => d.OpenBalance > 0 && d.Date <= asOf).OrderBy(d => d.Date)
 						.Select(d => new object[] { d.Date.ToString("yyyy-MM-dd"), d.DocumentNumber, d.DocumentType, d.OpenBalance, (int)(asOf - d.Date).TotalDays }));
 				case HeReportType.ResellerPeriodic_FaxForward_Default_OpenInvoiceReport_:
-					ResellerScope(Id("ResellerId"));
-					return DocumentReport(name, DateTime.MinValue, DateTime.MaxValue, true);
+					return DocumentReport(name, Ledger(Administered(login, Id("ResellerId"))), DateTime.MinValue, DateTime.MaxValue, true);
 				case HeReportType.ResellerPeriodic_FaxForward_Default_FinancialReport_:
 				case HeReportType.ResellerPeriodic_FaxForward_Default_Statement_:
-					ResellerScope(Id("ResellerId"));
-					return DocumentReport(name, Start(), End(), false);
+					return DocumentReport(name, Ledger(Administered(login, Id("ResellerId"))), Start(), End(), false);
 				default:
 					throw new Fail("Unknown report type: " + typeName);
 			}
@@ -109,7 +107,7 @@ namespace FaxApi
 			SignIn(r);
 			AccountScope(r.Guid("AccountId"));
 			AccountSummary summary = PageSummary<AccountSummary>(AllFaxes);
-			summary.ContractExpiration = St.Billing.Plans.Max(pl => pl.ContractExpiration);
+			summary.ContractExpiration = Contracts(St.Account.AccountId).Select(c => (DateTime?)c.Expiration).Max();
 			summary.LastBillingAmount = LastBilling(St.Account.AccountId);
 			summary.Products = St.Products.Select(pr =>
 			{
@@ -126,15 +124,15 @@ namespace FaxApi
 		/// <summary>The current and previous month's page counts of the reseller's accounts, in all and by account.</summary>
 		object Report_GetResellerDashboard(Request r)
 		{
-			SignIn(r);
-			ResellerItem reseller = ResellerScope(r.Guid("ResellerId"));
+			ResellerItem reseller = Administered(SignIn(r), r.Guid("ResellerId")).Reseller;
 			ResellerSummary summary = PageSummary<ResellerSummary>(reseller.Accounts.SelectMany(a => AccountFaxes(a.AccountId)));
 			summary.Accounts = reseller.Accounts.Select(a =>
 			{
 				AccountSummaryLight s = PageSummary<AccountSummaryLight>(AccountFaxes(a.AccountId));
 				s.AccountId = a.AccountId;
 				s.Name = a.Name;
-				s.FaxLineCount = a.AccountId == St.Account.AccountId ? St.Products.Count : 0;
+				s.FaxLineCount = a.AccountId == St.Account.AccountId ? St.Products.Count
+					: St.ManagedAccounts.FirstOrDefault(m => m.Account.AccountId == a.AccountId)?.Products.Count(p => !p.Cancelled) ?? 0;
 				s.LastBillingAmount = LastBilling(a.AccountId);
 				return s;
 			}).ToList();
@@ -145,25 +143,22 @@ namespace FaxApi
 		/// <summary>The catalogue's plans sold for money (CreditMode False) or for tokens, only PlanName's when posted.</summary>
 		object Report_GetResellerPlanCataloguePdf(Request r)
 		{
-			SignIn(r);
-			ResellerScope(r.Guid("ResellerId"));
+			StoredReseller reseller = Administered(SignIn(r), r.Guid("ResellerId"));
 			Dictionary<string, string> p = MethodParams(r);
-			return PdfItem("PlanCatalogue.pdf", Pdf.FromText(CatalogueLines(bool.Parse(p["CreditMode"]), p.TryGetValue("PlanName", out string plan) ? plan : null)));
+			return PdfItem("PlanCatalogue.pdf", Pdf.FromText(CatalogueLines(reseller, bool.Parse(p["CreditMode"]), p.TryGetValue("PlanName", out string plan) ? plan : null)));
 		}
 
 		object Report_GetResellerTokenMatrixPdf(Request r)
 		{
-			SignIn(r);
-			ResellerScope(r.Guid("ResellerId"));
+			Administered(SignIn(r), r.Guid("ResellerId"));
 			return PdfItem("TokenMatrix.pdf", Pdf.FromText(TokenMatrixLines()));
 		}
 
 		/// <summary>The money catalogue, then the token matrix from a new page.</summary>
 		object Report_GetResellerPlanCatalogueWithTokenMatrixPdf(Request r)
 		{
-			SignIn(r);
-			ResellerScope(r.Guid("ResellerId"));
-			return PdfItem("PlanCatalogueWithTokenMatrix.pdf", Pdf.FromText(CatalogueLines(false, null), TokenMatrixLines()));
+			StoredReseller reseller = Administered(SignIn(r), r.Guid("ResellerId"));
+			return PdfItem("PlanCatalogueWithTokenMatrix.pdf", Pdf.FromText(CatalogueLines(reseller, false, null), TokenMatrixLines()));
 		}
 
 		static DateTime ReportTime(string text) => DateTime.Parse(text ?? throw new Fail("No report period was given."), CultureInfo.InvariantCulture);
@@ -174,7 +169,20 @@ namespace FaxApi
 				throw new Fail("Unknown account: " + id);
 		}
 
-		ResellerItem ResellerScope(Guid? id) => id == St.Reseller.Id ? St.Reseller : throw new Fail("Unknown reseller: " + id);
+		/// <summary>The billing documents of the reseller's accounts: only the stand-in's own account keeps a ledger (Accounting.cs).</summary>
+		List<AccountingDocument> Ledger(StoredReseller reseller) =>
+			reseller.Reseller.Accounts.Any(a => a.AccountId == St.Account.AccountId) ? St.Billing.Documents : new List<AccountingDocument>();
+
+		/// <summary>The account's plans with a contract expiration: the one saved through the Reseller methods (St.ManagedAccounts)
+		/// and, for the stand-in's own account, its billing plans (Accounting.cs).</summary>
+		IEnumerable<(string Plan, DateTime Expiration)> Contracts(Guid accountId)
+		{
+			StoredAccount saved = St.ManagedAccounts.FirstOrDefault(m => m.Account.AccountId == accountId && m.ContractExpiration != null);
+			IEnumerable<(string, DateTime)> plans = St.Billing.Plans.Where(pl => accountId == St.Account.AccountId && pl.ContractExpiration != null)
+				.Select(pl => (pl.Name, pl.ContractExpiration.Value));
+			return saved == null ? plans : plans.Prepend((Lineage(OwnerOf(accountId)).SelectMany(x => x.Catalogue).FirstOrDefault(pl => pl.Id == saved.PlanId)?.Name,
+				saved.ContractExpiration.Value));
+		}
 
 		/// <summary>The faxes of the account: all faxes kept here are the one account's.</summary>
 		IEnumerable<FaxJob> AccountFaxes(Guid accountId) => AllFaxes.Where(f => accountId == St.Account.AccountId);
@@ -193,9 +201,9 @@ namespace FaxApi
 		List<FileItem> LoginReport(string name) => Csv(name, "UserName,Name,Email,MfaMethods", St.Logins.Select(l => new object[] { l.Info.UserName, l.User.FirstName + " " + l.User.LastName,
 			l.User.Email, string.Join("; ", St.MfaConfigs.Where(c => c.LoginId == l.Info.Id).Select(c => c.PolicyType + " " + c.DeliveryType + (c.Verified ? "" : " (not verified)"))) }));
 
-		/// <summary>The account's billing documents dated in the period; with open only those with an open balance.</summary>
-		List<FileItem> DocumentReport(string name, DateTime start, DateTime end, bool open) =>
-			Csv(name, "Date,Number,Type,Amount,OpenBalance", St.Billing.Documents.Where(d => d.Date >= start && d.Date <= end && (!open || d.OpenBalance > 0)).OrderBy(d => d.Date)
+		/// <summary>The billing documents dated in the period; with open only those with an open balance.</summary>
+		List<FileItem> DocumentReport(string name, List<AccountingDocument> documents, DateTime start, DateTime end, bool open) =>
+			Csv(name, "Date,Number,Type,Amount,OpenBalance", documents.Where(d => d.Date >= start && d.Date <= end && (!open || d.OpenBalance > 0)).OrderBy(d => d.Date)
 				.Select(d => new object[] { d.Date.ToString("yyyy-MM-dd"), d.DocumentNumber, d.DocumentType, d.Amount, d.OpenBalance }));
 
 		/// <summary>A report as one CSV file: the header line, then a line a row.</summary>
@@ -230,11 +238,12 @@ namespace FaxApi
 			return summary;
 		}
 
-		/// <summary>The plans of the catalogue sold for tokens (credit mode) or money, named planName when given; each with its charges.</summary>
-		List<string> CatalogueLines(bool creditMode, string planName)
+		/// <summary>The plans of the catalogue the reseller offers (its own and its ancestors') sold for tokens (credit mode) or money,
+		/// named planName when given; each with its charges.</summary>
+		List<string> CatalogueLines(StoredReseller reseller, bool creditMode, string planName)
 		{
 			var lines = new List<string> { "Plan catalogue" + (creditMode ? " (prices in tokens)" : "") };
-			foreach (CataloguePlanItem plan in St.Billing.Catalogue.Where(c => (planName == null || c.Name == planName)
+			foreach (CataloguePlanItem plan in Lineage(reseller).SelectMany(x => x.Catalogue).Where(c => (planName == null || c.Name == planName)
 				&& (creditMode ? c.AllowTokenBilling || c.AllowedPlanTypes.Contains("CreditPrePaid") : c.AllowedPlanTypes.Any(t => t.StartsWith("Money")))))
 			{
 				lines.Add("");

@@ -1,7 +1,8 @@
 // Stand-in for the cloud fax service that the SDK's REST calls reach (SELVILOR.SDK.Fax and the Mgt raw classes).
 // Start: `mono FaxApi.exe <port>`; it listens on http://127.0.0.1:<port>/ only and answers POST /REST/{method}/{encoding}
-// (multipart form posts) with {"Success":..,"ErrorString":..,"InfoString":..,"Result":..}. Every reply is computed from
-// the in-memory State (seeded from data.json beside the exe) and the request: writes change the state, reads return it.
+// (multipart form posts) with {"Success":..,"ErrorString":..,"InfoString":..,"Result":..}, and GET /Download/{token} with
+// the fax file a download token names. Every reply is computed from the in-memory State (seeded from data.json beside the
+// exe) and the request: writes change the state, reads return it.
 //
 // Adding a family of methods: write a new file holding `partial class Service` with methods named exactly like the REST
 // method and shaped `object Method(Request r)` (e.g. FaxManagement_GetFaxList, AuthenticateWithToken). They are found by reflection at
@@ -75,6 +76,11 @@ namespace FaxApi
 		{
 			// Path: /REST/{method}/{encoding}; replies are always JSON.
 			string[] path = c.Request.Url.AbsolutePath.Trim('/').Split('/');
+			if (c.Request.HttpMethod == "GET" && path.Length == 2 && path[0] == "Download")
+			{
+				Download(c, path[1]);
+				return;
+			}
 			string method = path.Length == 3 && path[0] == "REST" ? path[1] : c.Request.Url.AbsolutePath;
 			object reply;
 			try

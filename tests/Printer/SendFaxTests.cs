@@ -178,19 +178,20 @@ namespace Tests.Printer
 			Get<Button>(fax, "cmdChangeLogin").PerformClick();
 			Assert.Null(failure);
 			Assert.Equal("bob", Get<Label>(fax, "lblCurrentUser").Text);
-			Assert.Equal(3, combo.Items.Count);
+			Assert.Equal(new[] { "<None>", "Fax to Email" }, combo.Items.Cast<ListItem<Product>>().Select(i => i.DisplayText));
 		}
 
 		[Fact]
 		public void Send_EveryPageToEveryRecipient_ClosesWithOk_ClearsTheList()
 		{
-			frmMain main = Printed("alice", "alice-pass");
+			// bob's sign-in takes the one product he has a right to.
+			frmMain main = Printed("bob", "bob-pass");
+			Assert.Equal(F2E, AppState.AppAuth.CurrentProduct.Id);
 			string[] box = null;
 			Within<frmFax>(fax =>
 			{
 				Add(fax, "2125551234", "Sales");
 				Add(fax, "6465559876", "Office");
-				Get<ComboBox>(fax, "cboProduct").SelectedIndex = 2;
 				OnMessageBox(b => box = b);
 				Get<Button>(fax, "cmdSendFax").PerformClick();
 			});
@@ -200,7 +201,7 @@ namespace Tests.Printer
 			Assert.Empty(AppState.AppDocs.Documents);
 			Assert.Equal(0, Get<ObjectListView>(main, "olv").GetItemCount());
 
-			FaxDesc sent = FaxManagementInterface.GetFaxesByStatus("alice", "alice-pass", F2E, ApplicationName.Printer, ApplicationState.None,
+			FaxDesc sent = FaxManagementInterface.GetFaxesByStatus("bob", "bob-pass", F2E, ApplicationName.Printer, ApplicationState.None,
 				Direction.Outbound, count: 1, onlyFaxesWithAvailableFile: true).Result.Single();
 			Assert.Equal("+1 (212) 555-1234, +1 (646) 555-9876", sent.FaxNumber);
 			Assert.Equal(2, sent.PageCount);
@@ -209,15 +210,16 @@ namespace Tests.Printer
 		[Fact]
 		public void Send_Refused_ShowsTheServicesError_StaysOpen_CancelCloses()
 		{
-			// bob has no right to the line, the product his sign-in falls back to.
-			Printed("bob", "bob-pass");
+			Printed("alice", "alice-pass");
 			frmFax fax = OpenFax();
 			Add(fax, "2125551234", "");
+			// The service can't read the first page: it was spoiled after printing.
+			File.WriteAllText(AppState.AppDocs.Pages[0].PagePath, "not an image");
 			string[] box = null;
 			OnMessageBox(b => box = b);
 			Get<Button>(fax, "cmdSendFax").PerformClick();
 			Assert.True(Pump(() => Get<ToolStripStatusLabel>(fax, "sbStatus").Text == "Status: Fax Failed"));
-			Assert.Equal(new[] { "Fax Failed", "Fax Sent Failed: The login has no right to product " + Line + "." }, box);
+			Assert.Equal(new[] { "Fax Failed", "Fax Sent Failed: The image could not be read." }, box);
 			Assert.True(fax.Visible);
 
 			Get<Button>(fax, "cmdCancel").PerformClick();

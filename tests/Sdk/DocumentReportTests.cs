@@ -22,12 +22,13 @@ namespace Tests.Sdk
 	{
 		const string U = "alice", P = "alice-pass", Key = "alice-api-key-0001";
 		static readonly Guid Line = new Guid("b1000000-0000-4000-8000-000000000001"), F2E = new Guid("b1000000-0000-4000-8000-000000000002"),
-			Account = new Guid("a1000000-0000-4000-8000-000000000001"), Reseller = new Guid("5e000000-0000-4000-8000-000000000001");
+			Account = new Guid("a1000000-0000-4000-8000-000000000001"), Reseller = new Guid("5e000000-0000-4000-8000-000000000001"),
+			Sub = new Guid("5e000000-0000-4000-8000-000000000002"), ClientCo = new Guid("a6000000-0000-4000-8000-000000000001");
 		static readonly DateTime March = new DateTime(2025, 3, 1), April = new DateTime(2025, 4, 1);
 
 		public DocumentReportTests(FaxApiFixture api)
 		{
-			DocumentInterface.RestUrlTemplate = ReportInterface.RestUrlTemplate = SecurityInterface.RestUrlTemplate = api.RestUrlTemplate;
+			DocumentInterface.RestUrlTemplate = ReportInterface.RestUrlTemplate = SecurityInterface.RestUrlTemplate = ResellerInterface.RestUrlTemplate = api.RestUrlTemplate;
 		}
 
 		/// <summary>A PostScript file of pages with the text "name pN".</summary>
@@ -182,6 +183,22 @@ namespace Tests.Sdk
 			byte[] both = ReportInterface.GetResellerPlanCatalogueWithTokenMatrixPdf(U, P, Reseller).Result.FileContents;
 			Assert.Equal(2, Pages(both));
 			Assert.Matches("Fax 500.*Token matrix.*Starter", Text(both));
+		}
+
+		// Reseller reports are those of a reseller the login administers (alice: the top one and its sub-reseller; bob: none), and
+		// they show the contract expirations saved through ResellerInterface.
+		[Fact]
+		public void ResellerReports_FollowTheLoginAndTheSavedContracts()
+		{
+			Assert.True(ResellerInterface.UpdatePlanContractExpiration(U, P, Reseller, Account, new DateTime(2027, 3, 31)).Success);
+			Assert.True(ResellerInterface.UpdatePlanContractExpiration(U, P, Sub, ClientCo, new DateTime(2027, 4, 30)).Success);
+			ReportRequest request = ReportHelper.GetReportRequest(HeReportType.ResellerPeriodic_FaxForward_Default_ContractExpirationReport_);
+			request.Parameters[ReportHelper.PARAMETER_RESELLER_ID] = Sub.ToString();
+			Assert.Matches("\"Client Co\",\"[^\"]*\",\"2027-04-30\"", Csv(request.RunReport(U, P).Result.Single()));
+			Assert.Equal(new DateTime(2027, 3, 31), ReportInterface.GetAccountDashboard(U, P, Account).Result.ContractExpiration);
+			Assert.Contains(ReportInterface.GetResellerDashboard(U, P, Sub).Result.Accounts, a => a.Name == "Client Co" && a.FaxLineCount > 0);
+			Assert.Contains("no administrator", ReportInterface.GetResellerDashboard("bob", "bob-pass", Reseller).ErrorString);
+			Assert.Contains("no administrator", request.RunReport("bob", "bob-pass").ErrorString);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using BitMiracle.LibTiff.Classic;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
@@ -87,8 +88,9 @@ namespace Tests.Sdk
 		[Fact]
 		public void ProductsAndAccount()
 		{
-			List<Product> products = FaxInterface.GetProductList("bob", "bob-pass").Result;
-			Assert.Equal(new[] { "Fax Line", "Fax to Email" }, products.Select(p => p.Name));
+			// Only the products the login has a right to.
+			Assert.Equal(new[] { "Fax Line", "Fax to Email" }, FaxInterface.GetProductList("alice", "alice-pass").Result.Select(p => p.Name));
+			Assert.Equal(new[] { "Fax to Email" }, FaxInterface.GetProductList("bob", "bob-pass").Result.Select(p => p.Name));
 			Product f2e = FaxInterface.GetF2EProductDetail("bob", "bob-pass", F2E).Result;
 			Assert.Equal(ProductType.FaxToEmail, f2e.ProductType);
 			Assert.Equal("STAND-IN F2E", f2e.OutboundCSID);
@@ -112,11 +114,16 @@ namespace Tests.Sdk
 			var result = Convert("square.png", Png(400, 204));
 			Assert.True(result.Success, result.ErrorString);
 			Assert.Equal(1, result.Result.PageCount);
-			using (var page = new Bitmap(new MemoryStream(result.Result.FaxFiles.Single().FileContents)))
+			byte[] tiff = result.Result.FaxFiles.Single().FileContents;
+			// A fax page like a PDF's: 1 bit, G4, at 204x196 dpi, the image's size at its resolution (none given: 96 dpi).
+			using (Tiff t = Tiff.ClientOpen("page", "r", new MemoryStream(tiff), new TiffStream()))
+				Assert.Equal(new[] { 1, (int)Compression.CCITTFAX4 }, new[] { t.GetField(TiffTag.BITSPERSAMPLE)[0].ToInt(), t.GetField(TiffTag.COMPRESSION)[0].ToInt() });
+			using (var page = new Bitmap(new MemoryStream(tiff)))
 			{
-				Assert.Equal(new Size(400, 196), page.Size);
-				Assert.Equal(Color.Black.ToArgb(), page.GetPixel(100, 100).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), page.GetPixel(300, 100).ToArgb());
+				Assert.Equal(new Size(850, 416), page.Size);
+				Assert.Equal(new[] { 204, 196 }, new[] { (int)page.HorizontalResolution, (int)page.VerticalResolution });
+				Assert.Equal(Color.Black.ToArgb(), page.GetPixel(200, 200).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), page.GetPixel(600, 200).ToArgb());
 			}
 		}
 

@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Threading;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Fax;
@@ -27,8 +29,11 @@ namespace Tests.Sdk
 			In3 = new Guid("91000000-0000-4000-8000-000000000003");
 		static readonly DateTime From = new DateTime(2025, 1, 1), To = new DateTime(2025, 12, 31);
 
+		readonly string host;
+
 		public FaxManagementTests(FaxApiFixture api)
 		{
+			host = api.RestUrlTemplate.Substring(0, api.RestUrlTemplate.IndexOf("/REST/"));
 			FaxManagementInterface.RestUrlTemplate = WorkflowInterface.RestUrlTemplate = ProfileInterface.RestUrlTemplate
 				= SecurityInterface.RestUrlTemplate = api.RestUrlTemplate;
 		}
@@ -103,8 +108,20 @@ namespace Tests.Sdk
 		{
 			Guid sent = SendOnLine();
 			var urls = WorkflowInterface.GetFaxDownloadUrls(U, P, Line, Ids(In1, sent)).Result.Cast<FaxDesc>();
-			Assert.Equal(new[] { "/Download/" + In1 + ".pdf", "/Download/" + sent + ".pdf" }, urls.Select(d => d.Url));
-			Assert.Matches("^[0-9a-f]{32}$", WorkflowInterface.GetFaxDownloadTokens(U, P, Line, Ids(In1), FileFormat.Tiff).Result.Cast<FaxDesc>().Single().Url);
+			string token = WorkflowInterface.GetFaxDownloadTokens(U, P, Line, Ids(sent), FileFormat.Tiff).Result.Cast<FaxDesc>().Single().Url;
+			using (var web = new WebClient())
+			{
+				// Each URL, on the stand-in's address, serves the fax's file as a PDF; the token names the sent fax's file as a fax TIFF.
+				Assert.All(urls, u =>
+				{
+					Assert.StartsWith(host + "/Download/", u.Url);
+					Assert.Equal("%PDF", Encoding.ASCII.GetString(web.DownloadData(u.Url), 0, 4));
+				});
+				using (var tiff = new Bitmap(new MemoryStream(web.DownloadData(host + "/Download/" + token))))
+					Assert.Equal(new[] { 204, 196 }, new[] { (int)tiff.HorizontalResolution, (int)tiff.VerticalResolution });
+				var unknown = Assert.Throws<WebException>(() => web.DownloadData(host + "/Download/" + Guid.NewGuid().ToString("N")));
+				Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)unknown.Response).StatusCode);
+			}
 			// A fax without a file has nothing to download: an empty list and the service's error.
 			var none = WorkflowInterface.GetFaxDownloadUrls(U, P, Line, Ids(In2));
 			Assert.False(none.Success);

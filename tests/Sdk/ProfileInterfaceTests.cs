@@ -203,6 +203,7 @@ namespace Tests.Sdk
 			Assert.True(ProfileInterface.AddCategories(U, P, custom, fax).Result);
 			Assert.Contains(ProfileInterface.GetAllAvailableCategories(U, P, Account, Line).Result, c => c.Id == custom[0].Id && c.Name == "Orders");
 			Assert.True(ProfileInterface.RemoveCategories(U, P, custom, fax).Result);
+			Assert.Contains("has no category Orders", ProfileInterface.RemoveCategories(U, P, custom, fax).ErrorString);
 			Assert.DoesNotContain(ProfileInterface.GetAllAvailableCategories(U, P).Result, c => c.Id == custom[0].Id);
 			Assert.False(ProfileInterface.AddCategories("bob", "bob-pass", custom, fax).Success);
 		}
