@@ -243,7 +243,7 @@ namespace FaxApi
 			if (digits.Length < 12)
 				throw new Fail("Invalid card number.");
 			card.Id = string.IsNullOrEmpty(card.Id) ? Guid.NewGuid().ToString() : card.Id;
-			card.CardNumber = new string('*', digits.Length - 4) + digits.Substring(digits.Length - 4);
+			card.CardNumber = Masked(digits);
 			card.CCV = null;
 			b.Cards.RemoveAll(c => c.Id == card.Id);
 			b.Cards.Add(card);

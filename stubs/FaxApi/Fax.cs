@@ -41,7 +41,7 @@ namespace FaxApi
 		object Fax_GetF2EProductDetail(Request r)
 		{
 			SignIn(r);
-			F2EProductItem product = St.Products.FirstOrDefault(p => p.Id == r.Guid("ProductId")) ?? throw new Fail("Unknown product: " + r["ProductId"]);
+			F2EProductItem product = ProductOf(r.Guid("ProductId"));
 			if (product.ProductType.ConvertToSdkProdType() != ProductType.FaxToEmail)
 				throw new Fail("Not a fax-to-email product: " + product.Name);
 			return product;

@@ -81,20 +81,17 @@ namespace FaxApi
 		{
 			Login login = SignIn(r);
 			Guid? id = r.Guid("AccountId") ?? (r["AccountInfo"] == null ? (Guid?)null : JsonConvert.DeserializeObject<AccountItem>(r["AccountInfo"]).AccountId);
-			if (id != null && id != St.Account.AccountId)
-				throw new Fail("Unknown account: " + id);
+			if (id != null)
+				AccountScope(id);
 			return login;
-		}
-
-		static void Right(Login login, Guid productId)
-		{
-			if (!login.HasRight(productId))
-				throw new Fail("The login has no right to product " + productId + ".");
 		}
 
 		static List<T> Of<T>(Dictionary<Guid, List<T>> map, Guid? key) => map.TryGetValue(key.Value, out List<T> list) ? list : map[key.Value] = new List<T>();
 
-		static string Param(Request r, string name) => r.List<NameValueItem>("MethodParams").FirstOrDefault(p => p.Name == name)?.Value;
+		/// <summary>The values of every MethodParams item of that name.</summary>
+		static IEnumerable<string> Params(Request r, string name) => r.List<NameValueItem>("MethodParams").Where(p => p.Name == name).Select(p => p.Value);
+
+		static string Param(Request r, string name) => Params(r, name).FirstOrDefault();
 
 		static bool IsF2E(ProductItem p) => p.ProductType.ConvertToSdkProdType() == ProductType.FaxToEmail;
 

@@ -64,9 +64,6 @@ namespace FaxApi
 
 	partial class Service
 	{
-		/// <summary>The values of every MethodParams item of that name (Param gives the first).</summary>
-		static IEnumerable<string> Params(Request r, string name) => r.List<NameValueItem>("MethodParams").Where(p => p.Name == name).Select(p => p.Value);
-
 		static readonly string[] TollFreeCodes = { "800", "833", "844", "855", "866", "877", "888" };
 
 		/// <summary>Up to count held numbers, toll-free or local ones, within the area codes when any are given.</summary>

@@ -64,6 +64,20 @@ namespace FaxApi
 		public DateTime Utc;
 	}
 
+	/// <summary>What an authenticator app shows for the secret at that time. Public: the tests play the app with it.</summary>
+	public static class Authenticator
+	{
+		/// <summary>RFC 6238: HMAC-SHA1 over the 30-second step count, dynamically truncated to six digits.</summary>
+		public static string Code(string secret, DateTime utc)
+		{
+			byte[] step = BitConverter.GetBytes((long)(utc - new DateTime(1970, 1, 1)).TotalSeconds / 30);
+			Array.Reverse(step);
+			byte[] h = new HMACSHA1(Base32.FromBase32String(secret)).ComputeHash(step);
+			int o = h[19] & 15;
+			return (((h[o] & 0x7f) << 24 | h[o + 1] << 16 | h[o + 2] << 8 | h[o + 3]) % 1000000).ToString("D6");
+		}
+	}
+
 	class WebSession
 	{
 		public Guid LoginId;
@@ -78,15 +92,8 @@ namespace FaxApi
 
 		static DateTime Time(string text) => DateTime.Parse(text, CultureInfo.InvariantCulture);
 
-		/// <summary>RFC 6238: HMAC-SHA1 over the 30-second step count, dynamically truncated to six digits.</summary>
-		static string Totp(string secret, DateTime utc)
-		{
-			byte[] step = BitConverter.GetBytes((long)(utc - new DateTime(1970, 1, 1)).TotalSeconds / 30);
-			Array.Reverse(step);
-			byte[] h = new HMACSHA1(Base32.FromBase32String(secret)).ComputeHash(step);
-			int o = h[19] & 15;
-			return (((h[o] & 0x7f) << 24 | h[o + 1] << 16 | h[o + 2] << 8 | h[o + 3]) % 1000000).ToString("D6");
-		}
+		/// <summary>The app's code for that time, made within five minutes of now.</summary>
+		static bool TotpValid(string secret, DateTime utc, string code) => Math.Abs((DateTime.UtcNow - utc).TotalMinutes) < 5 && Authenticator.Code(secret, utc) == code;
 
 		/// <summary>A code from one of the login's verified authenticator apps, made within five minutes of now.</summary>
 		bool TotpMatches(Login login, string number, DateTime utc)
@@ -94,7 +101,7 @@ namespace FaxApi
 			var apps = St.MfaConfigs.Where(c => c.LoginId == login.Info.Id && c.Secret != null && c.Verified).ToList();
 			if (apps.Count == 0)
 				throw new Fail("No authenticator app is set up for this login.");
-			return Math.Abs((DateTime.UtcNow - utc).TotalMinutes) < 5 && apps.Any(c => Totp(c.Secret, utc) == number);
+			return apps.Any(c => TotpValid(c.Secret, utc, number));
 		}
 
 		static bool SentMatches(SentCode sent, string code) => sent != null && sent.Code == code && DateTime.UtcNow - sent.Utc < TimeSpan.FromMinutes(10);
@@ -124,7 +131,7 @@ namespace FaxApi
 		/// </summary>
 		bool SetCredentials(Login login, string userName, string password, string digitPassword)
 		{
-			if (userName != null && (userName == "" || St.Logins.Any(l => l != login && string.Equals(l.Info.UserName, userName, StringComparison.OrdinalIgnoreCase))))
+			if (userName != null && (userName == "" || St.Logins.Any(l => l != login && Named(l, userName))))
 				throw new Fail("The user name is empty or taken: " + userName);
 			login.Info.UserName = userName ?? login.Info.UserName;
 			if (!string.IsNullOrEmpty(digitPassword))
@@ -181,8 +188,7 @@ namespace FaxApi
 		object Security_LogEvent(Request r)
 		{
 			Guid loginId = ById(Guid.Parse(Param(r, "loginId"))).Info.Id, accountId = Guid.Parse(Param(r, "accountId"));
-			if (accountId != St.Account.AccountId)
-				throw new Fail("Unknown account: " + accountId);
+			AccountScope(accountId);
 			St.LoginEvents.Add(new LoginEvent { LoginId = loginId, AccountId = accountId, AppType = r["AppType"], Type = Param(r, "eventType"), Description = Param(r, "eventDescription"), Utc = DateTime.UtcNow });
 			return true;
 		}
@@ -232,7 +238,7 @@ namespace FaxApi
 		{
 			MfaConfig config = OwnConfig(r);
 			DateTime utc = Time(Param(r, "timestamp"));
-			bool valid = config.Secret != null ? Math.Abs((DateTime.UtcNow - utc).TotalMinutes) < 5 && Totp(config.Secret, utc) == r["ValidationToken"] : SentMatches(config.Sent, r["ValidationToken"]);
+			bool valid = config.Secret != null ? TotpValid(config.Secret, utc, r["ValidationToken"]) : SentMatches(config.Sent, r["ValidationToken"]);
 			if (valid)
 			{
 				config.Verified = true;
@@ -326,7 +332,7 @@ namespace FaxApi
 		{
 			SignIn(r);
 			List<string> ids = r.List("Ids");
-			bool suppressAcls = r.List<NameValueItem>("MethodParams").Any(p => p.Name == "SuppressAcls" && bool.Parse(p.Value));
+			bool suppressAcls = Params(r, "SuppressAcls").Any(bool.Parse);
 			return St.Logins.Where(l => ids.Count == 0 || ids.Contains(l.Info.Id.ToString())).Select(View)
 				.Select(v => { if (suppressAcls) v.AclList = null; return v; }).ToList();
 		}
@@ -366,7 +372,7 @@ namespace FaxApi
 			return St.Logins.Where(l => !string.IsNullOrEmpty(l.Info.NameId)).Select(View).ToList();
 		}
 
-		object Security_CheckUserName(Request r) => St.Logins.Any(l => string.Equals(l.Info.UserName, r["Username"], StringComparison.OrdinalIgnoreCase));
+		object Security_CheckUserName(Request r) => St.Logins.Any(l => Named(l, r["Username"]));
 
 		object Security_CreateLogin(Request r)
 		{
@@ -479,9 +485,6 @@ namespace FaxApi
 			return SetCredentials(ById(Guid.Parse(Param(r, "loginId"))), Param(r, "newusername"), Param(r, "newpassword"), Param(r, "newdigitpassword"));
 		}
 
-		Login ByUserName(string userName) =>
-			St.Logins.FirstOrDefault(l => string.Equals(l.Info.UserName, userName, StringComparison.OrdinalIgnoreCase)) ?? throw new Fail("Unknown user: " + userName);
-
 		object Security_GeneratePasswordRecoveryTokenId(Request r)
 		{
 			var recovery = new Recovery { TokenId = Guid.NewGuid(), LoginId = ByUserName(r["Username"]).Info.Id, ValidationToken = Guid.NewGuid().ToString("N"), Utc = DateTime.UtcNow };
@@ -527,8 +530,11 @@ namespace FaxApi
 			Name = k.Name,
 			ExpirationUtc = k.ExpirationUtc,
 			Acls = acls ? k.Acls : null,
-			Secret = showSecret ? k.Secret : new string('*', k.Secret.Length - 4) + k.Secret.Substring(k.Secret.Length - 4)
+			Secret = showSecret ? k.Secret : Masked(k.Secret)
 		};
+
+		/// <summary>All but the last four characters as '*'.</summary>
+		static string Masked(string secret) => new string('*', secret.Length - 4) + secret.Substring(secret.Length - 4);
 
 		ApiKeyInfoItem OwnKey(Login login, Guid id) => login.ApiKeys.FirstOrDefault(k => k.Id == id) ?? throw new Fail("Unknown API key id: " + id);
 

@@ -61,15 +61,25 @@ namespace FaxApi
 				login = St.Logins.FirstOrDefault(l => l.ApiKeys.Any(k => k.Secret == r["ApiKey"])) ?? throw new Fail("Unknown API key.");
 			else if (r["Username"] == null || !St.Sessions.TryGetValue(r["Username"], out login))
 			{
-				login = St.Logins.FirstOrDefault(l => string.Equals(l.Info.UserName, r["Username"], StringComparison.OrdinalIgnoreCase))
-					?? throw new Fail("Unknown user: " + r["Username"]);
+				login = ByUserName(r["Username"]);
 				if (login.Info.PassWord != r["Password"])
 					throw new Fail("Wrong password.");
 			}
 			Guid? productId = r.Guid("ProductId");
-			if (productId != null && !login.HasRight(productId.Value))
-				throw new Fail("The login has no right to product " + productId + ".");
+			if (productId != null)
+				Right(login, productId.Value);
 			return login;
+		}
+
+		/// <summary>User names match without regard to case.</summary>
+		static bool Named(Login login, string userName) => string.Equals(login.Info.UserName, userName, StringComparison.OrdinalIgnoreCase);
+
+		Login ByUserName(string userName) => St.Logins.FirstOrDefault(l => Named(l, userName)) ?? throw new Fail("Unknown user: " + userName);
+
+		static void Right(Login login, Guid productId)
+		{
+			if (!login.HasRight(productId))
+				throw new Fail("The login has no right to product " + productId + ".");
 		}
 
 		void Answer(HttpListenerContext c)

@@ -49,7 +49,7 @@ namespace FaxApi
 		object Setup_CreateFFAccount(Request r)
 		{
 			string userName = Param(r, "username");
-			if (St.Logins.Any(l => string.Equals(l.Info.UserName, userName, StringComparison.OrdinalIgnoreCase)))
+			if (St.Logins.Any(l => Named(l, userName)))
 				throw new Fail("The user name " + userName + " is taken.");
 			if (!int.TryParse(Param(r, "freetrialdays"), out int trialDays) || trialDays <= 0)
 				throw new Fail("The card payment was not accepted.");
