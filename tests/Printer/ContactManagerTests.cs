@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
 using SELVILOR.Printer;
@@ -51,32 +50,15 @@ namespace Tests.Printer
 
 		static string[] Rows(ctrlContactManager c) => Olv(c).Items.Cast<ListViewItem>().Select(i => ((Contact)i.Tag).FirstName).OrderBy(n => n).ToArray();
 
-		/// <summary>Answers the next message box (a form of the toolkit's own) with the button of that text.</summary>
-		static void Answer(string button)
-		{
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
-			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Assembly == typeof(Form).Assembly);
-				if (box == null) return;
-				timer.Dispose();
-				box.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-			};
-			timer.Start();
-		}
+		/// <summary>Answers the next message box with the button of that text.</summary>
+		static void Answer(string button) =>
+			P.OnDialog<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick(), "MessageBoxForm");
 
-		/// <summary>
-		/// Right-clicks the contact's row and picks the item of that text from the menu it opens (as a mouse click does:
-		/// Mono's PerformClick does not raise the menu's ItemClicked).
-		/// </summary>
+		/// <summary>Right-clicks the contact's row and picks the item of that text from the menu it opens.</summary>
 		static void Menu(ctrlContactManager c, string firstName, string item)
 		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-			var at = Row(c, firstName).Bounds.Location;
-			typeof(Control).GetMethod("OnMouseUp", flags).Invoke(Olv(c), new object[] { new MouseEventArgs(MouseButtons.Right, 1, at.X + 5, at.Y + 5, 0) });
-			var ctx = P.Get<ContextMenuStrip>(c, "ctx");
-			var clicked = new ToolStripItemClickedEventArgs(ctx.Items.Cast<ToolStripItem>().Single(i => i.Text == item));
-			typeof(ToolStrip).GetMethod("OnItemClicked", flags).Invoke(ctx, new object[] { clicked });
+			P.RightClick(Olv(c), Row(c, firstName).Index);
+			P.Click(P.Get<ContextMenuStrip>(c, "ctx").Items.Cast<ToolStripItem>().Single(i => i.Text == item));
 		}
 
 		/// <summary>Fills the details dialog when it opens and presses OK; it stays open when the save is refused.</summary>

@@ -99,7 +99,7 @@ namespace Tests.Printer
 			File.WriteAllText(file, "x");
 			string text = null;
 			P.ChooseFile(file);
-			P.OnMessageBox(t => text = t);
+			P.OnMessageBox(b => text = b[1]);
 			P.Get<Button>(main, "cmdAddDoc").PerformClick();
 			Assert.Equal("The selected file is not one of the supported Fax Document types.", text);
 			Assert.Empty(AppState.AppDocs.Documents);

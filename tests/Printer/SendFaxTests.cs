@@ -85,22 +85,6 @@ namespace Tests.Printer
 			OnDialog<T>(f => { try { act(f); } catch (Exception e) { failure = e; f.Close(); } });
 		}
 
-		/// <summary>Closes the next message box from a timer (it holds the thread) and hands over its caption and text.</summary>
-		static void OnMessageBox(Action<string[]> seen)
-		{
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
-			{
-				// Mono shows a MessageBox as a form of its own, its text in a private field.
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-				if (box == null) return;
-				timer.Dispose();
-				seen(new[] { box.Text, (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box) });
-				box.Close();
-			};
-			timer.Start();
-		}
-
 		[Fact]
 		public void Pages_ListedInPreview_SelectedOneShownInViewer()
 		{
@@ -142,11 +126,8 @@ namespace Tests.Printer
 			Assert.True(Get<Button>(fax, "cmdSendFax").Enabled);
 
 			// Right-click the first row and choose Delete.
-			var olv = Get<ObjectListView>(fax, "olv");
-			var at = olv.Items[0].Bounds.Location;
-			Raise(olv, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, at.X + 5, at.Y + 5, 0));
-			var ctx = Get<ContextMenuStrip>(fax, "ctx");
-			Raise(ctx, "OnItemClicked", new ToolStripItemClickedEventArgs(ctx.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete")));
+			RightClick(Get<ObjectListView>(fax, "olv"), 0);
+			Click(Get<ContextMenuStrip>(fax, "ctx").Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete"));
 			Assert.Equal(new[] { "+1 (646) 555-9876|" }, Rows(fax));
 			Assert.Equal("Total Pages: 2  Recipients: 1", Get<Label>(fax, "lblSendFaxInfo").Text);
 		}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using System.Text.RegularExpressions;
+using FaxApi;
 using Newtonsoft.Json;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Mgt;
@@ -34,16 +34,6 @@ namespace Tests.Sdk
 			var created = SecurityInterface.CreateLogin(A, AP, new LoginInfo { UserName = prefix + "-" + Guid.NewGuid().ToString("N").Substring(0, 8), PassWord = Pass });
 			Assert.True(created.Success, created.ErrorString);
 			return created.Result;
-		}
-
-		/// <summary>What an authenticator app shows for the secret at that time (RFC 6238).</summary>
-		static string Totp(string secret, DateTime utc)
-		{
-			byte[] step = BitConverter.GetBytes((long)(utc - new DateTime(1970, 1, 1)).TotalSeconds / 30);
-			Array.Reverse(step);
-			byte[] h = new HMACSHA1(Base32.FromBase32String(secret)).ComputeHash(step);
-			int o = h[19] & 15;
-			return (((h[o] & 0x7f) << 24 | h[o + 1] << 16 | h[o + 2] << 8 | h[o + 3]) % 1000000).ToString("D6");
 		}
 
 		/// <summary>The first group of the pattern in the body of the last mail the stand-in kept for that address.</summary>
@@ -100,11 +90,11 @@ namespace Tests.Sdk
 			Assert.False(SecurityInterface.ValidateToken_Mfa(user, Pass, mail.Id, DateTime.UtcNow, "wrong").Result);
 			Assert.True(SecurityInterface.ValidateToken_Mfa(user, Pass, mail.Id, DateTime.UtcNow, FromLastMail(address, @"(\d{6})")).Result);
 			DateTime now = DateTime.UtcNow;
-			Assert.True(SecurityInterface.ValidateToken_Mfa(user, Pass, app.Id, now, Totp(app.Secret, now)).Result);
-			Assert.True(SecurityInterface.Authenticate(user, Pass, Totp(app.Secret, now), now).Success);
-			Assert.False(SecurityInterface.Authenticate(user, Pass, Totp(app.Secret, now.AddMinutes(-2)), now).Success);
+			Assert.True(SecurityInterface.ValidateToken_Mfa(user, Pass, app.Id, now, Authenticator.Code(app.Secret, now)).Result);
+			Assert.True(SecurityInterface.Authenticate(user, Pass, Authenticator.Code(app.Secret, now), now).Success);
+			Assert.False(SecurityInterface.Authenticate(user, Pass, Authenticator.Code(app.Secret, now.AddMinutes(-2)), now).Success);
 #pragma warning disable 618
-			Assert.True(SecurityInterface.Verify2FactorAuthentication(user, Pass, Totp(app.Secret, now), now, TwoFactorAuthenticationType.Authenticator).Result);
+			Assert.True(SecurityInterface.Verify2FactorAuthentication(user, Pass, Authenticator.Code(app.Secret, now), now, TwoFactorAuthenticationType.Authenticator).Result);
 #pragma warning restore 618
 
 			var configs = SecurityInterface.Authenticate_Mfa_Reseller(user, Pass).Result;

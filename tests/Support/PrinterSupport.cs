@@ -147,12 +147,12 @@ namespace Tests.Support
 			}, "DialogForm");
 		}
 
-		/// <summary>Hands the next message box's text to seen, then closes the box.</summary>
-		public static void OnMessageBox(Action<string> seen)
+		/// <summary>Hands the next message box's caption and text to seen, then closes the box.</summary>
+		public static void OnMessageBox(Action<string[]> seen)
 		{
 			OnDialog<Form>(f =>
 			{
-				seen(Get<string>(f, "msgbox_text"));
+				seen(new[] { f.Text, Get<string>(f, "msgbox_text") });
 				f.Close();
 			}, "MessageBoxForm");
 		}
