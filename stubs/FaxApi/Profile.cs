@@ -423,16 +423,17 @@ namespace FaxApi
 		{
 			Login login = SignIn(r);
 			List<FaxCategory> categories = r.List<FaxCategory>("CategoryContainer");
-			if (add)
-				categories.Where(c => c.Id == Guid.Empty).ToList().ForEach(c => c.Id = Guid.NewGuid());
 			List<FaxJob> faxes = r.List<FaxIdItem>("FaxIds").Select(id => St.Faxes.FirstOrDefault(f => f.Id == id.Id) ?? throw new Fail("Unknown fax: " + id.Id)).ToList();
 			faxes.ForEach(fax => Right(login, fax.ProductId));
-			foreach (FaxJob fax in add ? new List<FaxJob>() : faxes)
-			{
-				FaxCategory missing = categories.FirstOrDefault(c => !Of(Pr.FaxCategories, fax.Id).Any(x => x.Id == c.Id));
-				if (missing != null)
-					throw new Fail("Fax " + fax.Id + " has no category " + (missing.Name ?? missing.Id.ToString()) + ".");
-			}
+			if (add)
+				categories.Where(c => c.Id == Guid.Empty).ToList().ForEach(c => c.Id = Guid.NewGuid());
+			else
+				foreach (FaxJob fax in faxes)
+				{
+					FaxCategory missing = categories.FirstOrDefault(c => !Of(Pr.FaxCategories, fax.Id).Any(x => x.Id == c.Id));
+					if (missing != null)
+						throw new Fail("Fax " + fax.Id + " has no category " + (missing.Name ?? missing.Id.ToString()) + ".");
+				}
 			foreach (FaxJob fax in faxes)
 			{
 				List<FaxCategory> set = Of(Pr.FaxCategories, fax.Id);

@@ -124,7 +124,7 @@ namespace FaxApi
 		/// <summary>The current and previous month's page counts of the reseller's accounts, in all and by account.</summary>
 		object Report_GetResellerDashboard(Request r)
 		{
-			ResellerItem reseller = Administered(SignIn(r), r.Guid("ResellerId")).Reseller;
+			ResellerItem reseller = ManagedReseller(r).Reseller;
 			ResellerSummary summary = PageSummary<ResellerSummary>(reseller.Accounts.SelectMany(a => AccountFaxes(a.AccountId)));
 			summary.Accounts = reseller.Accounts.Select(a =>
 			{
@@ -132,7 +132,7 @@ namespace FaxApi
 				s.AccountId = a.AccountId;
 				s.Name = a.Name;
 				s.FaxLineCount = a.AccountId == St.Account.AccountId ? St.Products.Count
-					: St.ManagedAccounts.FirstOrDefault(m => m.Account.AccountId == a.AccountId)?.Products.Count(p => !p.Cancelled) ?? 0;
+					: SavedAccount(a.AccountId)?.Products.Count(p => !p.Cancelled) ?? 0;
 				s.LastBillingAmount = LastBilling(a.AccountId);
 				return s;
 			}).ToList();
@@ -143,21 +143,21 @@ namespace FaxApi
 		/// <summary>The catalogue's plans sold for money (CreditMode False) or for tokens, only PlanName's when posted.</summary>
 		object Report_GetResellerPlanCataloguePdf(Request r)
 		{
-			StoredReseller reseller = Administered(SignIn(r), r.Guid("ResellerId"));
+			StoredReseller reseller = ManagedReseller(r);
 			Dictionary<string, string> p = MethodParams(r);
 			return PdfItem("PlanCatalogue.pdf", Pdf.FromText(CatalogueLines(reseller, bool.Parse(p["CreditMode"]), p.TryGetValue("PlanName", out string plan) ? plan : null)));
 		}
 
 		object Report_GetResellerTokenMatrixPdf(Request r)
 		{
-			Administered(SignIn(r), r.Guid("ResellerId"));
+			ManagedReseller(r);
 			return PdfItem("TokenMatrix.pdf", Pdf.FromText(TokenMatrixLines()));
 		}
 
 		/// <summary>The money catalogue, then the token matrix from a new page.</summary>
 		object Report_GetResellerPlanCatalogueWithTokenMatrixPdf(Request r)
 		{
-			StoredReseller reseller = Administered(SignIn(r), r.Guid("ResellerId"));
+			StoredReseller reseller = ManagedReseller(r);
 			return PdfItem("PlanCatalogueWithTokenMatrix.pdf", Pdf.FromText(CatalogueLines(reseller, false, null), TokenMatrixLines()));
 		}
 
@@ -177,10 +177,10 @@ namespace FaxApi
 		/// and, for the stand-in's own account, its billing plans (Accounting.cs).</summary>
 		IEnumerable<(string Plan, DateTime Expiration)> Contracts(Guid accountId)
 		{
-			StoredAccount saved = St.ManagedAccounts.FirstOrDefault(m => m.Account.AccountId == accountId && m.ContractExpiration != null);
+			StoredAccount saved = SavedAccount(accountId);
 			IEnumerable<(string, DateTime)> plans = St.Billing.Plans.Where(pl => accountId == St.Account.AccountId && pl.ContractExpiration != null)
 				.Select(pl => (pl.Name, pl.ContractExpiration.Value));
-			return saved == null ? plans : plans.Prepend((Lineage(OwnerOf(accountId)).SelectMany(x => x.Catalogue).FirstOrDefault(pl => pl.Id == saved.PlanId)?.Name,
+			return saved?.ContractExpiration == null ? plans : plans.Prepend((OfferedPlans(OwnerOf(accountId)).FirstOrDefault(pl => pl.Id == saved.PlanId)?.Name,
 				saved.ContractExpiration.Value));
 		}
 
@@ -243,7 +243,7 @@ namespace FaxApi
 		List<string> CatalogueLines(StoredReseller reseller, bool creditMode, string planName)
 		{
 			var lines = new List<string> { "Plan catalogue" + (creditMode ? " (prices in tokens)" : "") };
-			foreach (CataloguePlanItem plan in Lineage(reseller).SelectMany(x => x.Catalogue).Where(c => (planName == null || c.Name == planName)
+			foreach (CataloguePlanItem plan in OfferedPlans(reseller).Where(c => (planName == null || c.Name == planName)
 				&& (creditMode ? c.AllowTokenBilling || c.AllowedPlanTypes.Contains("CreditPrePaid") : c.AllowedPlanTypes.Any(t => t.StartsWith("Money")))))
 			{
 				lines.Add("");

@@ -103,6 +103,9 @@ namespace FaxApi
 				yield return reseller;
 		}
 
+		/// <summary>The plans the reseller offers: its own catalogue and its ancestors'.</summary>
+		IEnumerable<CataloguePlanItem> OfferedPlans(StoredReseller reseller) => Lineage(reseller).SelectMany(x => x.Catalogue);
+
 		StoredReseller Administered(Login login, Guid? resellerId)
 		{
 			StoredReseller reseller = St.Resellers.FirstOrDefault(x => x.Reseller.Id == resellerId) ?? throw new Fail("Unknown reseller: " + resellerId);
@@ -115,6 +118,9 @@ namespace FaxApi
 
 		StoredReseller OwnerOf(Guid? accountId) => St.Resellers.FirstOrDefault(x => x.Reseller.Accounts.Any(a => a.AccountId == accountId));
 
+		/// <summary>The account's saved state (plan, contract, products), if any was saved.</summary>
+		StoredAccount SavedAccount(Guid? accountId) => St.ManagedAccounts.FirstOrDefault(a => a.Account.AccountId == accountId);
+
 		/// <summary>The posted account, of a reseller the login administers (and under the posted reseller, if one is).</summary>
 		StoredAccount ManagedAccount(Request r)
 		{
@@ -123,7 +129,7 @@ namespace FaxApi
 			StoredReseller owner = Administered(login, (OwnerOf(id) ?? throw new Fail("Unknown account: " + id)).Reseller.Id);
 			if (r.Guid("ResellerId") != null && !Lineage(owner).Any(x => x.Reseller.Id == r.Guid("ResellerId")))
 				throw new Fail("The account is not under reseller " + r["ResellerId"] + ".");
-			StoredAccount account = St.ManagedAccounts.FirstOrDefault(a => a.Account.AccountId == id);
+			StoredAccount account = SavedAccount(id);
 			if (account == null)
 				St.ManagedAccounts.Add(account = new StoredAccount { Account = owner.Reseller.Accounts.First(a => a.AccountId == id) });
 			return account;
@@ -132,7 +138,7 @@ namespace FaxApi
 		/// <summary>A plan of the catalogue the account's reseller offers, which must allow the plan type when one is given.</summary>
 		CataloguePlanItem OfferedPlan(StoredAccount account, Guid? planId, PlanType? planType)
 		{
-			CataloguePlanItem plan = Lineage(OwnerOf(account.Account.AccountId)).SelectMany(x => x.Catalogue)
+			CataloguePlanItem plan = OfferedPlans(OwnerOf(account.Account.AccountId))
 				.FirstOrDefault(p => p.Id == planId) ?? throw new Fail("The plan " + planId + " is not in the reseller's catalogue.");
 			if (planType != null && new CataloguePlan(plan).AllowedPlanTypes?.Contains(planType.Value) != true)
 				throw new Fail("The plan " + plan.Name + " does not allow " + planType + ".");
@@ -240,7 +246,7 @@ namespace FaxApi
 			return SearchNumbers(Param(r, "SearchType"), int.Parse(Param(r, "Count")), Params(r, "SearchAreaCodes").ToList());
 		}
 
-		object Reseller_GetCatalogue(Request r) => Lineage(ManagedReseller(r)).SelectMany(x => x.Catalogue).ToList();
+		object Reseller_GetCatalogue(Request r) => OfferedPlans(ManagedReseller(r)).ToList();
 
 		object Reseller_GetTokenMatrix(Request r)
 		{
