@@ -40,6 +40,10 @@ namespace Tests.Printer
 			return P.Get<ListView>(main, "olv");
 		}
 
+		/// <summary>Waits for the list to show those rows: Add Doc sets the status before it refreshes the list.</summary>
+		static void RowsBecome(frmMain main, params string[] rows) =>
+			Assert.True(P.Pump(() => P.Rows(List(main)).SequenceEqual(rows)), string.Join(", ", P.Rows(List(main))));
+
 		string Printed(frmMain main, string name, int pages)
 		{
 			string tiff = P.FaxTiff(Path.Combine(printer.Folder, name), pages);
@@ -87,7 +91,7 @@ namespace Tests.Printer
 			P.ChooseFile(file);
 			P.Get<Button>(main, "cmdAddDoc").PerformClick();
 			Assert.True(P.Pump(() => P.Status(main) == "Status: Letter.tif processed Successfully."), P.Status(main));
-			Assert.Equal(new[] { "Letter.tif|2|Ready" }, P.Rows(List(main)));
+			RowsBecome(main, "Letter.tif|2|Ready");
 			Assert.Equal(2, AppState.AppDocs.Documents.Single().Files.Count);
 		}
 
@@ -115,7 +119,7 @@ namespace Tests.Printer
 			P.ChooseFile(file);
 			P.Get<Button>(main, "cmdAddDoc").PerformClick();
 			Assert.True(P.Pump(() => P.Status(main) == "Status: notes.txt processed UnSuccessfully."), P.Status(main));
-			Assert.Equal(new[] { "notes.txt|0|Failed" }, P.Rows(List(main)));
+			RowsBecome(main, "notes.txt|0|Failed");
 			Assert.False(P.Get<Button>(main, "cmdStartFax").Enabled);
 		}
 
