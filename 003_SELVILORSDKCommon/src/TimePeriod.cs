@@ -231,16 +231,14 @@ namespace SELVILOR.SDK.Common
                 return (int)(new TimeSpan(this._periodEnd_ExclusiveUtc.Ticks - this._periodStart_InclusiveUtc.Ticks)).TotalSeconds;
             }
         }
-        public int LengthMilliSeconds
+        public long LengthMilliSeconds
         {
             get
             {
-                // TotalMilliseconds fits an int only for spans under about 24.8 days (int.MaxValue
-                // milliseconds).
-                return (int)(new TimeSpan(this._periodEnd_ExclusiveUtc.Ticks - this._periodStart_InclusiveUtc.Ticks)).TotalMilliseconds;
+                return (long)(new TimeSpan(this._periodEnd_ExclusiveUtc.Ticks - this._periodStart_InclusiveUtc.Ticks)).TotalMilliseconds;
             }
         }
-        public int MilliSecondsToEnd
+        public long MilliSecondsToEnd
         {
             get
             {
@@ -250,7 +248,7 @@ namespace SELVILOR.SDK.Common
                 }
                 else
                 {
-                    return (int)(new TimeSpan(this._periodEnd_ExclusiveUtc.Ticks - DateTime.UtcNow.Ticks)).TotalMilliseconds;
+                    return (long)(new TimeSpan(this._periodEnd_ExclusiveUtc.Ticks - DateTime.UtcNow.Ticks)).TotalMilliseconds;
                 }
             }
         }
@@ -328,7 +326,7 @@ namespace SELVILOR.SDK.Common
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this._heFrequencyL2 == HeFrequency.UnAssigned_ ? 0 : this._heFrequencyL2.GetHashCode() ^ this._periodEnd_ExclusiveUtc.GetHashCode();
         }
 
         /// <summary>
@@ -460,9 +458,9 @@ namespace SELVILOR.SDK.Common
         {
             return (TimePeriod.FrequencyMinutesCount(f) * 60);
         }
-        public static int FrequencyMilliSecondsCount(HeFrequency f)
+        public static long FrequencyMilliSecondsCount(HeFrequency f)
         {
-            return (TimePeriod.FrequencyMinutesCount(f) * 60 * 1000); ;
+            return ((long)TimePeriod.FrequencyMinutesCount(f) * 60 * 1000); ;
         }
         #endregion
         /// <summary>

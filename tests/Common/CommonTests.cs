@@ -25,6 +25,7 @@ namespace Tests.Common
             var back = TimePeriod.Parse(week.PeriodName);
             Assert.True(back == week);
             Assert.Equal(week.PeriodStart, back.PeriodStart);
+            Assert.Contains(back, new System.Collections.Generic.HashSet<TimePeriod> { week });
             Assert.True(TimePeriod.Parse(TimePeriod.UnAssigned.PeriodName).IsUnassigned);
         }
 
@@ -35,6 +36,9 @@ namespace Tests.Common
             Assert.Equal(Utc(2024, 3, 1), month.PeriodStart);
             Assert.Equal(Utc(2024, 4, 1), month.PeriodEnd);
             Assert.Equal(Utc(2024, 2, 1), month.PreviousTimePeriod.PeriodStart);
+            Assert.Equal(31L * 24 * 3600 * 1000, month.LengthMilliSeconds);
+            Assert.Equal(30L * 24 * 3600 * 1000, TimePeriod.FrequencyMilliSecondsCount(HeFrequency.MM_));
+            Assert.True(new TimePeriod(HeFrequency.MM_).NextTimePeriod.MilliSecondsToEnd > 27L * 24 * 3600 * 1000);
             var fifteenth = TimePeriod.Parse(new TimePeriod(HeFrequency.MM_D014_, Wed).PeriodName);
             Assert.Equal(Utc(2024, 3, 15), fifteenth.PeriodStart);
             Assert.Equal(Utc(2024, 4, 15), fifteenth.PeriodEnd);
