@@ -4,6 +4,7 @@
 // methods answer unpaid and the documents keep their open balances.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -218,7 +219,7 @@ namespace FaxApi
 			string used = numbers.FirstOrDefault(n => b.Numbers.Contains(n) || St.Products.Any(p => p.FaxNumber == n));
 			if (used != null)
 				throw new Fail("The number is in use: " + used);
-			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPurchase, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "New numbers: " + string.Join(", ", numbers) });
+			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPurchase, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"], CultureInfo.InvariantCulture), Description = "New numbers: " + string.Join(", ", numbers) });
 			b.Numbers.AddRange(numbers);
 			return numbers;
 		}
@@ -228,7 +229,7 @@ namespace FaxApi
 			BillingState b = Billing(r);
 			PlanWithPricingItem plan = Plan(b, r);
 			int quantity = int.Parse(r["Quantity"]);
-			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPortFee, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"]), Description = "Porting of " + quantity + " number(s)" });
+			AddCharge(b, plan.ProductType, new Billing20Charge { Type = ChargeType.NewNumberPortFee, Quantity = quantity, UnitPrice = decimal.Parse(r["UnitPrice"], CultureInfo.InvariantCulture), Description = "Porting of " + quantity + " number(s)" });
 			return true;
 		}
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Mgt;
 using SELVILOR.SDK.Models;
@@ -110,6 +112,13 @@ namespace Tests.Sdk
 			Assert.Equal(2, added[3].Quantity);
 			Assert.Equal(3, added[5].Quantity);
 			Assert.Equal(lines + 2, FaxLines());
+
+			// A price reads back as sent under a decimal-comma culture.
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try { Assert.True(AccountingInterface.CreatePortingCharge(User, Pass, Account, Plan, 1, 2.5m).Result); }
+			finally { Thread.CurrentThread.CurrentCulture = culture; }
+			Assert.Equal(2.5m, AccountingInterface.GetCharges20(User, Pass, "FAXING").Result.Last().UnitPrice);
 		}
 
 		[Fact]

@@ -146,6 +146,7 @@ namespace Tests.Sdk
 			Assert.Contains("Unknown account", ReportInterface.GetF2EUserMfaReport(U, P, Guid.NewGuid()).ErrorString);
 
 			ReportRequest request = ReportHelper.GetReportRequest(HeReportType.ProdPeriodic_FaxForward_Default_FTDetail_);
+			Assert.True(DateTime.Parse(request.Parameters[ReportHelper.PARAMETER_END_UTC]) > DateTime.Parse(request.Parameters[ReportHelper.PARAMETER_START_UTC]));
 			Assert.Contains("Unknown product", request.RunReport(U, P).ErrorString);
 			request.Parameters[ReportHelper.PARAMETER_PRODUCT_ID] = F2E.ToString();
 			request.Parameters[ReportHelper.PARAMETER_START_UTC] = "2025-03-01T00:00:00";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -10,6 +11,8 @@ using System.Threading;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Fax;
 using SELVILOR.SDK.Mgt;
+using SELVILOR.SDK.Mgt.Helpers;
+using SELVILOR.SDK.Mgt.Internal;
 using SELVILOR.SDK.Models;
 using Tests.Support;
 using Xunit;
@@ -71,6 +74,12 @@ namespace Tests.Sdk
 			Assert.Equal(1, FaxManagementInterface.GetFaxStateCount(U, P, ApplicationName.Printer, ApplicationState.None, Direction.Inbound, F2E, From, To).Result);
 			Assert.Equal(new[] { "Fax Line", "Fax to Email" }, FaxManagementInterface.GetProductsByStatus(U, P, ApplicationName.Printer, ApplicationState.None, Direction.Inbound, From, To).Result.Select(p => p.Name));
 			Assert.Equal(new[] { "Fax Line" }, FaxManagementInterface.GetProductsByStatus(U, P, ApplicationName.Printer, ApplicationState.None, Direction.Inbound, From, To, true).Result.Select(p => p.Name));
+			// The raw count posts the same dates under a day-first culture.
+			InternalFaxInterfaceRaw.RestUrlTemplate = host + "/REST/{0}/json";
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+			try { Assert.Equal(3, InternalFaxInterfaceRaw.GetFaxStateCount(U, P, "Printer", "None", Direction.Inbound, null, From, To, false).ProcessResults<int>().Result); }
+			finally { Thread.CurrentThread.CurrentCulture = culture; }
 		}
 
 		[Fact]

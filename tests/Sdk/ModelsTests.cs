@@ -34,6 +34,24 @@ namespace Tests.Sdk
             Assert.Equal("Ann", back.Name);
             Assert.Equal("ann@example.com", back.EmailAddress);
             Assert.Equal(DeliveryType.Tiff, back.DeliveryType);
+            Assert.Equal(sent.Id, new List<FaxReceiver> { sent }.ToFaxDestList()[0].Id);
+        }
+
+        // A webhook's serialized form reads back into the same method and address.
+        [Fact]
+        public void HttpDestination_SerializedStringReadsBack()
+        {
+            var hook = new HttpDeliveryDestinationItem { Method = HttpMethod.POST, Url = "http://127.0.0.1/hook?job=1" };
+            var back = HttpDeliveryDestinationItem.Parse(hook.SerializedString);
+            Assert.Equal(HttpMethod.POST, back.Method);
+            Assert.Equal(hook.Url, back.Url);
+        }
+
+        // A missing name gives the caller's default, even before any value is set.
+        [Fact]
+        public void GenericItem_MissingNameGivesTheDefault()
+        {
+            Assert.Equal("", new GenericItem()["Name", ""]);
         }
     }
 }

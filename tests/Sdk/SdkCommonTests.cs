@@ -1,6 +1,8 @@
 using System;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Fax;
+using SELVILOR.SDK.Mgt;
+using SELVILOR.SDK.Mgt.Helpers;
 using Xunit;
 
 namespace Tests.Sdk
@@ -55,6 +57,10 @@ namespace Tests.Sdk
             Assert.False(r.Success);
             Assert.False(string.IsNullOrEmpty(r.ErrorString));
             Assert.Equal("Error Calling API.", r.InfoString);
+            // Contacts, and a reply that reads as nothing, fail the same way instead of throwing.
+            ContactInterface.RestUrlTemplate = FaxInterface.RestUrlTemplate;
+            Assert.False(ContactInterface.SearchContactList("alice", "alice-pass").Success);
+            Assert.False("".ProcessResults<bool>().Success);
         }
     }
 }

@@ -111,13 +111,13 @@ namespace SELVILOR.SDK.Mgt
         /// </summary>
         void start_Sync()
         {
-            StartUtc = DateTime.Now;
+            StartUtc = DateTime.UtcNow;
 
             if ((LoadOptions & LoadOptions.LoadProducts) == LoadOptions.LoadProducts)         load_Products();
             if ((LoadOptions & LoadOptions.LoadLogins) == LoadOptions.LoadLogins)           load_Logins();
             if ((LoadOptions & LoadOptions.LoadCoverPages) == LoadOptions.LoadCoverPages)       load_CoverPages();
 
-            EndUtc = DateTime.Now;
+            EndUtc = DateTime.UtcNow;
             // LoadComplete is set before the callbacks run, so a callback may start a new load
             // through the static entry points.
             LoadComplete = true;

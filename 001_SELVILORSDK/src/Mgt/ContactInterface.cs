@@ -50,7 +50,7 @@ namespace SELVILOR.SDK.Mgt
             );
             // On failure the Result is not read, so a failed reply only needs Success and
             // ErrorString to be present.
-            var result = JSONSerializerHelper.Deserialize<ApiResult<Page<ContactItem>>>(result_s, isWrappedInApiResult: true);
+            var result = JSONSerializerHelper.Deserialize<ApiResult<Page<ContactItem>>>(result_s, isWrappedInApiResult: true) ?? new ApiResult<Page<ContactItem>>(false, "An error has occured");
 
             // A new result is built rather than returned as is because the deserialized type holds
             // ContactItem, not Contact.
@@ -93,7 +93,7 @@ namespace SELVILOR.SDK.Mgt
                 searchString,
                 filters
             );
-            var result = JSONSerializerHelper.Deserialize<ApiResult<Page<ContactItem>>>(result_s, isWrappedInApiResult: true);
+            var result = JSONSerializerHelper.Deserialize<ApiResult<Page<ContactItem>>>(result_s, isWrappedInApiResult: true) ?? new ApiResult<Page<ContactItem>>(false, "An error has occured");
 
             var ret = new ApiResult<Page<Contact>>();
             if (result.Success)
@@ -147,7 +147,7 @@ namespace SELVILOR.SDK.Mgt
                 contact: c.ToContactItem(),
                 productId: prodId
             );
-            var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true);
+            var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true) ?? new ApiResult<bool>(false, "An error has occured");
 
             var ret = new ApiResult<bool>();
             if (result.Success)
@@ -179,7 +179,7 @@ namespace SELVILOR.SDK.Mgt
                 password: password,
                 contact: c.ToContactItem()
             );
-            var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true);
+            var result = JSONSerializerHelper.Deserialize<ApiResult<bool>>(result_s, isWrappedInApiResult: true) ?? new ApiResult<bool>(false, "An error has occured");
 
             var ret = new ApiResult<bool>();
             if (result.Success)

@@ -203,9 +203,8 @@ namespace SELVILOR.SDK.Mgt
             }
             if (this.RequiredParamaters.ContainsKey(ReportHelper.PARAMETER_END_UTC))
             {
-                // The end date uses the same value as the start date, giving a range that begins
-                // and ends at the same instant unless the caller changes it.
-                result.Parameters[ReportHelper.PARAMETER_END_UTC] = WfDateTime.ToApiString(DateTime.UtcNow.AddDays(-7).Date);
+                // The default end is midnight UTC today, so the default range is the last seven days.
+                result.Parameters[ReportHelper.PARAMETER_END_UTC] = WfDateTime.ToApiString(DateTime.UtcNow.Date);
             }
             if (this.RequiredParamaters.ContainsKey(ReportHelper.PARAMETER_FINANCIAL_UTC))
             {

@@ -717,11 +717,8 @@ namespace SELVILOR.SDK.Mgt
 		{
 			// The HTML body is sent as a file attachment instead of a plain string parameter.
 			FileDetail fileDetail = new FileDetail();
-			fileDetail.ContentType = "text/html";
-			// Encoding.Default is the system's ANSI code page in .NET Framework. Characters it
-			// cannot represent are replaced during encoding, so the e-mail body may differ from
-			// the input string.
-			fileDetail.FileContents = System.Text.Encoding.Default.GetBytes(emailBody);
+			fileDetail.ContentType = "text/html; charset=utf-8";
+			fileDetail.FileContents = System.Text.Encoding.UTF8.GetBytes(emailBody);
 			// ContentLength must be the byte count of the encoded body, not emailBody.Length. The
 			// two match only when every character encodes to a single byte.
 			fileDetail.ContentLength = fileDetail.FileContents.Length;

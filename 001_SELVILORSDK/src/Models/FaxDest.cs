@@ -5,7 +5,7 @@ namespace SELVILOR.SDK.Models
 {
     public abstract class FaxDest
     {
-        public Guid Id { get; protected set; }
+        public Guid Id { get; protected set; } = Guid.NewGuid();
 
         internal Internal.ContainerItem item = null;
 

@@ -6,10 +6,9 @@ namespace SELVILOR.SDK.Models
     public class FaxReceiver : FaxDest
     {
         /// <summary>
-        /// This field hides FaxDest.Id. Code that reads Id through a FaxDest reference sees the
-        /// base value, which these constructors never set.
+        /// Settable here; it is FaxDest.Id, so a FaxDest reference reads the same value.
         /// </summary>
-        public Guid Id = Guid.NewGuid();
+        public new Guid Id { get { return base.Id; } set { base.Id = value; } }
 
         /// <summary>
         /// Defaults to PDF delivery and a To address. Name and address start empty.
@@ -36,7 +35,7 @@ namespace SELVILOR.SDK.Models
 
         /// <summary>
         /// Keeps the given id so that ToFaxDestList round trips preserve receiver identity. Without
-        /// one, a fresh Guid from the field initializer stays.
+        /// one, the fresh Guid from FaxDest stays.
         /// </summary>
         internal FaxReceiver(Models.Internal.ContainerItem item, Guid? id)
 		{

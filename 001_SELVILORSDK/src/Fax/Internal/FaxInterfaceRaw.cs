@@ -32,7 +32,7 @@ namespace SELVILOR.SDK.Fax.Internal
         {
             var str = http.GetUrl(string.Format(RestUrlTemplate, method));
             if (http.Error)
-                str = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                str = Mgt.Internal.SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             return str;
         }
 

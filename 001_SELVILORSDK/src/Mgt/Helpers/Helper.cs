@@ -203,8 +203,7 @@ namespace SELVILOR.SDK.Mgt.Helpers
         }
 
         /// <summary>
-        /// Unlike the overloads below, this has no null check on the deserialized reply, so an
-        /// unreadable reply throws at the Success check.
+        /// Like the overloads below, an unreadable reply gives a failed result.
         /// </summary>
         public static Models.ApiResult<T> ProcessResults<T>(this string rawResult)
         {
@@ -228,6 +227,10 @@ namespace SELVILOR.SDK.Mgt.Helpers
 
 
             Models.ApiResult<T> deserializedResult = SELVILOR.SDK.Common.JSONSerializerHelper.Deserialize<Models.ApiResult<T>>(rawResult, true);
+            if (deserializedResult == null)
+            {
+                return new Models.ApiResult<T>(false, "An error has occured", default(T));
+            }
             Models.ApiResult<T> retVal = new Models.ApiResult<T>();
             // Fields are copied one by one so a success always carries an empty ErrorString and no
             // InfoString, whatever the service sent.

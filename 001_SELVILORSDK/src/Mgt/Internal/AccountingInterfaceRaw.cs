@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using SuperCommon;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Web;
 using SELVILOR.SDK.Common;
 using SELVILOR.SDK.Fax;
@@ -79,10 +80,8 @@ namespace SELVILOR.SDK.Mgt.Internal
         private static string GetResponseStr(wwHttp http, string url)
         {
             var str = http.GetUrl(url);
-            // ErrorMsg is pasted into the JSON without escaping. A message that contains a quote
-            // or a backslash produces a reply that will not parse as JSON.
             if (http.Error)
-                str = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                str = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
 
             return str;
         }
@@ -112,11 +111,11 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             wwHttpHelper.AddParameterList(http, idsList, "Ids");
 
-            // The amounts are formatted with the current culture. With a culture that uses a
-            // comma, 12.50 is sent as "12,50". The default of 0 is sent as "0".
+            // The amounts are formatted with the invariant culture, so 12.50 is sent as "12.50"
+            // whatever the machine's culture. The default of 0 is sent as "0".
             var parms = new List<NameValueItem>() {
-                new NameValueItem{ Name = "paymentAmount", Value = paymentAmount.ToString() },
-                new NameValueItem{ Name = "tempAmount", Value = tempAmount.ToString() }
+                new NameValueItem{ Name = "paymentAmount", Value = paymentAmount.ToString(CultureInfo.InvariantCulture) },
+                new NameValueItem{ Name = "tempAmount", Value = tempAmount.ToString(CultureInfo.InvariantCulture) }
             };
 
             wwHttpHelper.AddParameterList(http, parms, "MethodParams");
@@ -326,7 +325,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             // paymentAmount of 0 is still sent as "0". The summary says that leaving it out tries
             // to pay all the invoices; what the server does with "0" is up to the server.
             var parms = new List<NameValueItem>() {
-                new NameValueItem{ Name = "paymentAmount", Value = paymentAmount.ToString() }
+                new NameValueItem{ Name = "paymentAmount", Value = paymentAmount.ToString(CultureInfo.InvariantCulture) }
             };
 
             wwHttpHelper.AddParameterList(http, parms, "MethodParams");
@@ -470,9 +469,9 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.AddPostKey("FeedbackEmail", emailAddress);
             http.AddPostKey("PlanId", planId.ToString());
             // Quantity and UnitPrice are sent as separate values. The total is not computed here.
-            // UnitPrice is formatted with the current culture.
+            // UnitPrice is formatted with the invariant culture.
             http.AddPostKey("Quantity", quantity.ToString());
-            http.AddPostKey("UnitPrice", unitPrice.ToString());
+            http.AddPostKey("UnitPrice", unitPrice.ToString(CultureInfo.InvariantCulture));
             // Each phone number goes into the "Numbers" list. A null list is passed to
             // AddParameterList as-is.
             wwHttpHelper.AddParameterList(http, phoneNumber, "Numbers");
@@ -486,7 +485,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             wwHttp http = GetHttp(username, password, accountId: accountId);
             http.AddPostKey("PlanId", planId.ToString());
             http.AddPostKey("Quantity", quantity.ToString());
-            http.AddPostKey("UnitPrice", unitPrice.ToString());
+            http.AddPostKey("UnitPrice", unitPrice.ToString(CultureInfo.InvariantCulture));
             string url = string.Format(RestUrlTemplate, action);
             return GetResponseStr(http, url);
         }
@@ -501,7 +500,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             wwHttp http = GetHttp(apiKey, accountId: accountId);
             http.AddPostKey("PlanId", planId.ToString());
             http.AddPostKey("Quantity", quantity.ToString());
-            http.AddPostKey("UnitPrice", unitPrice.ToString());
+            http.AddPostKey("UnitPrice", unitPrice.ToString(CultureInfo.InvariantCulture));
             string url = string.Format(RestUrlTemplate, action);
             return GetResponseStr(http, url);
         }

@@ -48,7 +48,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             var responseStr = http.GetUrl(url);
 
             if (http.Error)
-                responseStr = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                responseStr = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             return responseStr;
         }
 
@@ -59,7 +59,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.HandleCookies = true;
             var responseStr = http.GetUrl(url);
             if (http.Error)
-                responseStr = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                responseStr = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             int? serverUsed = null;
             try
             {
@@ -102,7 +102,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             var responseStr = http.GetUrl(url);
             if (http.Error)
-                responseStr = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                responseStr = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             return responseStr;
         }
 

@@ -40,17 +40,13 @@ namespace SELVILOR.SDK.Mgt.Internal
         #region helpers
         private static wwHttp GetHttp(string username, string password, Guid? productId = null, bool cookies = false)
         {
-            // The app type passed on comes from ContactInterfaceRaw, not from this class's AppType
-            // property, so changing AppType here does not reach the request.
-            wwHttp http = wwHttpApiHelper.GetHttp(username, password, productId, cookies, null, null, ContactInterfaceRaw.AppType, HttpRequestTimeoutSecs);
+            wwHttp http = wwHttpApiHelper.GetHttp(username, password, productId, cookies, null, null, AppType, HttpRequestTimeoutSecs);
             return http;
         }
 
         private static wwHttp GetHttp(string apiKey, Guid? productId = null, bool cookies = false)
         {
-            // Both the app type and the timeout come from ContactInterfaceRaw here, unlike the
-            // username/password overload, which uses this class's HttpRequestTimeoutSecs.
-            wwHttp http = wwHttpApiHelper.GetHttp(apiKey, productId, cookies, null, null, ContactInterfaceRaw.AppType, ContactInterfaceRaw.HttpRequestTimeoutSecs);
+            wwHttp http = wwHttpApiHelper.GetHttp(apiKey, productId, cookies, null, null, AppType, HttpRequestTimeoutSecs);
             return http;
         }
 
@@ -58,9 +54,8 @@ namespace SELVILOR.SDK.Mgt.Internal
         {
             string strResult = http.GetUrl(url);
             // A transport failure yields a JSON envelope with Success false instead of an
-            // exception, so callers parse one reply shape either way. The error message is
-            // inserted into the string as it stands.
-            if (http.Error) strResult = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+            // exception, so callers parse one reply shape either way.
+            if (http.Error) strResult = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             return strResult;
         }
 

@@ -43,7 +43,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             string sResult = http.GetUrl(url);
             if (http.Error)
             {
-                sResult = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                sResult = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             }
             return sResult;
         }
@@ -56,11 +56,11 @@ namespace SELVILOR.SDK.Mgt.Internal
             var http = GetHttp(username, password);
             if (startDateUtc != null)
             {
-                http.AddPostKey("StartDate", startDateUtc.Value.ToString("G"));
+                http.AddPostKey("StartDate", startDateUtc.Value.ToApiString());
             }
             if (endDateUtc != null)
             {
-                http.AddPostKey("EndDate", endDateUtc.Value.ToString("G"));
+                http.AddPostKey("EndDate", endDateUtc.Value.ToApiString());
             }
             if (direction != null)
             {
@@ -90,11 +90,11 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             if (startDateUtc != null)
             {
-                http.AddPostKey("StartDate", startDateUtc.Value.ToString("G"));
+                http.AddPostKey("StartDate", startDateUtc.Value.ToApiString());
             }
             if (endDateUtc != null)
             {
-                http.AddPostKey("EndDate", endDateUtc.Value.ToString("G"));
+                http.AddPostKey("EndDate", endDateUtc.Value.ToApiString());
             }
             if (direction != null)
             {
@@ -162,11 +162,11 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             if (startDateUtc != null)
             {
-                http.AddPostKey("StartDate", startDateUtc.Value.ToString("G"));
+                http.AddPostKey("StartDate", startDateUtc.Value.ToApiString());
             }
             if (endDateUtc != null)
             {
-                http.AddPostKey("EndDate", endDateUtc.Value.ToString("G"));
+                http.AddPostKey("EndDate", endDateUtc.Value.ToApiString());
             }
 
             http.AddPostKey("FaxDirection", direction.ToString());

@@ -62,8 +62,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             var result = http.GetUrl(url);
             if (http.Error)
             {
-                // ErrorMsg is pasted into the JSON text as it is.
-                result = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                result = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
 
             }
             return result;

@@ -47,7 +47,7 @@ namespace SELVILOR.SDK.Mgt.Internal
         /// </summary>
         private static wwHttp GetHttp(string username, string password, Guid? productId = null, bool cookies = false, Guid? accountId = null, Guid? resellerId = null)
         {
-            var http = SELVILOR.SDK.Fax.wwHttpApiHelper.GetHttp(username, password, productId, cookies, accountId, resellerId, ProfileInterfaceRaw.AppType, HttpRequestTimeoutSecs);
+            var http = SELVILOR.SDK.Fax.wwHttpApiHelper.GetHttp(username, password, productId, cookies, accountId, resellerId, AppType, HttpRequestTimeoutSecs);
             return http;
         }
 

@@ -57,15 +57,13 @@ namespace SELVILOR.SDK.Mgt.Internal {
         }
         /// <summary>
         /// Sends the request and returns the body. A transport failure does not throw. It returns a
-        /// JSON object with Success false, so callers parse one shape either way. The error message
-        /// is inserted as is, so a message containing a quote or backslash yields text that is not
-        /// valid JSON.
+        /// JSON object with Success false, so callers parse one shape either way.
         /// </summary>
         private static string GetResponseStr(wwHttp http, string url) {
             string response = http.GetUrl(url);
             if (http.Error) {
                 //failed
-                response = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                response = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             }
 
             return response;

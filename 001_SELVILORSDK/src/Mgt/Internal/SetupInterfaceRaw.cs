@@ -97,9 +97,9 @@ namespace SELVILOR.SDK.Mgt.Internal
             var http = SetupInterfaceRaw.GetHttp(string.Empty, string.Empty);
             var parames = new List<NameValueItem>();
             parames.Add(new NameValueItem() { Name = "searchtype", Value = type });
-            // Only values from 1 to 9 are sent. A count of 10 or more, or one of 0 or less, is
+            // Only values from 1 to 10 are sent. A count over 10, or one of 0 or less, is
             // dropped and the server default applies.
-            if (count > 0 && count < 10)
+            if (count > 0 && count <= 10)
             {
                 parames.Add(new NameValueItem() { Name = "count", Value = count.ToString() });
             }

@@ -39,7 +39,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             var responseStr = http.GetUrl(url);
 
             if (http.Error)
-                responseStr = "{\"Success\":false,\"ErrorString\":\"" + http.ErrorMsg + "\",\"InfoString\":\"Error Calling API.\"}";
+                responseStr = SetupInterfaceRaw.CreateErrorResponse(http.ErrorMsg);
             return responseStr;
         }
 

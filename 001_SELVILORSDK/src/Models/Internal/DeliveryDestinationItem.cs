@@ -144,12 +144,11 @@ namespace SELVILOR.SDK.Models.Internal
         }
 
         /// <summary>
-        /// The getter returns ToString, which this class does not override. Setting the property
-        /// parses the value as the "[post]"/"[get]" format.
+        /// The "[post]"/"[get]" format: the method, then the Url. Setting the property parses it.
         /// </summary>
         public string SerializedString
         {
-            get { return this.ToString(); }
+            get { return (this.Method == HttpMethod.POST ? "[post]" : "[get]") + this.Url; }
             set { UpdateInstance(this, value); }
         }
 

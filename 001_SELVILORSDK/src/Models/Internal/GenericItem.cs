@@ -80,8 +80,7 @@ namespace SELVILOR.SDK.Models.Internal
         }
         public string GetNamedValue(string valName, string defIfMissing = null, bool caseInsensitive = true)
         {
-            // When Values is null this returns null, not defIfMissing.
-            if (this.Values == null) return null;
+            if (this.Values == null) return defIfMissing;
 
             NameValueItem item = this.GetItem(valName, caseInsensitive);
             if (item != null)
