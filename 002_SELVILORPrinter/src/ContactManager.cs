@@ -29,8 +29,8 @@ namespace SELVILOR.Printer
                     {
                         _contacts = ContactInterface.GetContactList(AppState.AppAuth.User, AppState.AppAuth.Pass).Result;
                     }
+                    return _contacts;
                 }
-                return _contacts;
             }
         }
 
@@ -106,7 +106,7 @@ namespace SELVILOR.Printer
 
         public void FlushCache()
         {
-            _contacts = null;
+            lock (syncRoot) _contacts = null;
         }
     }
 }

@@ -224,7 +224,7 @@ namespace SELVILOR.Printer
                     string origFileName = tifFiles[i];
                     // The {0} is filled with a zero-based page index, for example "scan" + 8
                     // random characters + "-Pg0.tif".
-                    string name = System.IO.Path.GetFileNameWithoutExtension(origFileName) + StringHelper.GenerateRandomString(8, GenerationStyle.AlphaNumeric) + "-Pg{0}.tif";
+                    string name = System.IO.Path.GetFileNameWithoutExtension(origFileName).Replace("{", "{{").Replace("}", "}}") + StringHelper.GenerateRandomString(8, GenerationStyle.AlphaNumeric) + "-Pg{0}.tif";
 
                     List<PageImage> smallImages = ImageUtility.LoadImage(origFileName);
                     for (int j = 0; j < smallImages.Count; j++)
@@ -243,8 +243,8 @@ namespace SELVILOR.Printer
         }
 
         /// <summary>
-        /// Page order in the output is the order of doc.Files. Any failure is only logged, so the
-        /// caller gets no sign that the file wasn't written.
+        /// Page order in the output is the order of doc.Files. A failure is logged and thrown on to
+        /// the caller.
         /// </summary>
         public static void CombineAndSaveAs(Doc doc, string destFilePath)
         {
@@ -261,6 +261,7 @@ namespace SELVILOR.Printer
             catch(Exception ex1)
             {
                 AppState.Debug_WriteLine("Failed to save pages in Doc.CombineAndSaveAs(): " + ex1.Message);
+                throw;
             }
         }
     }

@@ -30,8 +30,8 @@ namespace SELVILOR.Printer
                         // .Result blocks the calling thread until the server replies.
                         _account =  FaxInterface.GetAccountInfo(AppState.AppAuth.User, AppState.AppAuth.Pass).Result;
                     }
+                    return _account;
                 }
-                return _account;
             }
         }
 
@@ -51,25 +51,26 @@ namespace SELVILOR.Printer
                 {
                     if (_products == null)
                     {
-                        // The field is assigned before the fetch runs. If a call below throws,
-                        // later reads return this partial list instead of retrying.
-                        _products = new List<Product>();
+                        // The field is assigned once the fetch is done, so a call below that throws
+                        // leaves it null and the next read tries again.
+                        var fetched = new List<Product>();
                         List<Product> prods = FaxInterface.GetProductList(AppState.AppAuth.User, AppState.AppAuth.Pass).Result;
                         foreach (Product p in prods)
                         {
                             if (p.ProductType == ProductType.FaxToEmail)
                             {
                                 Product detail = FaxInterface.GetF2EProductDetail(AppState.AppAuth.User, AppState.AppAuth.Pass, p.Id).Result;
-                                _products.Add(p.GetMergedProduct(detail));
+                                fetched.Add(p.GetMergedProduct(detail));
                             }
                             else
                             {
-                                _products.Add(p);
+                                fetched.Add(p);
                             }
                         }
+                        _products = fetched;
                     }
+                    return _products;
                 }
-                return _products;
             }
         }
         
@@ -162,8 +163,8 @@ namespace SELVILOR.Printer
         /// </summary>
         public void FlushCache()
         {
-            _account = null; 
-            _products = null; 
+            lock (syncAcct) _account = null;
+            lock (syncProd) _products = null;
         }
     }
 }

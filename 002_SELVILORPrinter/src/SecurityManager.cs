@@ -85,10 +85,9 @@ namespace SELVILOR.Printer
             ApiResult<LoginInfo> result = SecurityInterface.CreateLogin(AppState.AppAuth.User, AppState.AppAuth.Pass, login);
             if (result.Success)
             {
-                // Touches the backing fields directly, so Logins and Permissions must have been
-                // read first.
-                _loginInfos.Add(result.Result);
-                _permissions.AddRange(CreatePermissions(result.Result));
+                // A cache not read yet stays null; its first read fetches the new login with the rest.
+                _loginInfos?.Add(result.Result);
+                _permissions?.AddRange(CreatePermissions(result.Result));
             }
             return result;
         }

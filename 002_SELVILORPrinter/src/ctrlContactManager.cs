@@ -328,11 +328,13 @@ namespace SELVILOR.Printer
                 DialogResult dr = f.ShowDialog();
                 if (dr == DialogResult.OK) UpdateOlvData();
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                AppState.Debug_WriteLine("Exception in cmdEditContact_Click(): " + ex.Message);
+            }
             finally
             {
-                f.Dispose();
+                f?.Dispose();
             }
         }
 

@@ -188,6 +188,7 @@ namespace SELVILOR.Printer
             this.ctx.ImageScalingSize = new System.Drawing.Size(20, 20);
             this.ctx.Name = "ctx";
             this.ctx.Size = new System.Drawing.Size(61, 4);
+            this.ctx.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.ctx_ItemClicked);
             // 
             // flowLayoutPanel1
             // 

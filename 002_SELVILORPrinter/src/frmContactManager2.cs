@@ -133,7 +133,8 @@ namespace SELVILOR.Printer
             {
                 case ViewMode.Advanced:
                     this.cmdChangeViewMode.Text = "Simple...";
-                    this.olv.Columns.OfType<OLVColumn>().ToList().ForEach(i => i.IsVisible = true);
+                    this.olv.AllColumns.ForEach(i => i.IsVisible = true);
+                    this.olv.RebuildColumns();
                     this.filterPanel.Visible = true;
                     this.cmdAddContact.Visible = true;
                     this.cmdEditContact.Visible = true;
@@ -146,6 +147,7 @@ namespace SELVILOR.Printer
                     this.cmdChangeViewMode.Text = "Advanced...";
                     ((OLVColumn)olv.Columns["colType"]).IsVisible = false;
                     ((OLVColumn)olv.Columns["colOwner"]).IsVisible = false;
+                    this.olv.RebuildColumns();
                     this.filterPanel.Visible = false;
                     this.cmdAddContact.Visible = false;
                     this.cmdEditContact.Visible = false;
@@ -224,16 +226,16 @@ namespace SELVILOR.Printer
                 var dlg = contactDetail.ShowDialog();
                 if (dlg == System.Windows.Forms.DialogResult.OK)
                 {
-
+                    this.UpdateOlvData();
                 }
             }
-            catch
+            catch (Exception exc)
             {
-
+                AppState.Debug_WriteLine("Error Ocurred while editing contact. " + exc.Message);
             }
             finally
             {
-                contactDetail.Dispose();
+                contactDetail?.Dispose();
             }
         }
 
@@ -283,6 +285,7 @@ namespace SELVILOR.Printer
             if (dr == System.Windows.Forms.DialogResult.Yes)
             {
 
+                SelectedContacts = olv.CheckedObjects.OfType<Contact>().ToList();
                 DialogResult = System.Windows.Forms.DialogResult.OK;
                 Close();
 
@@ -352,10 +355,11 @@ namespace SELVILOR.Printer
 
         private void ctx_ItemClicked(object sender, ToolStripItemClickedEventArgs evtArgs)
         {
-            Recipient selectedContact = null;
-            if (olv.SelectedObject is Recipient)
+            ctx.Close();
+            Contact selectedContact = null;
+            if (olv.SelectedObject is Contact)
             {
-                selectedContact = (Recipient)olv.SelectedObject;
+                selectedContact = (Contact)olv.SelectedObject;
             }
             if(selectedContact == null)
             {
@@ -365,10 +369,11 @@ namespace SELVILOR.Printer
 
             switch (evtArgs.ClickedItem.Text.ToLower())
             {
-                case "edit":
+                case "edit...":
                     cmdEditContact_Click(sender, new EventArgs());
                     break;
                 case "delete":
+                    cmdDeleteContact_Click(sender, new EventArgs());
                     break;
             }
         }

@@ -75,7 +75,11 @@ namespace SELVILOR.Printer
 
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                lblErr.Visible = true;
+                lblErr.Text = ex.Message;
+            }
             finally
             {
                 // This runs in finally so the wait cursor is reset whether the calls return or

@@ -123,6 +123,14 @@ namespace BrightIdeasSoftware
 
         public new void Sort() => BuildList(true);
 
+        // Shows the columns of AllColumns that are IsVisible, in their order, and rebuilds the rows for them.
+        public void RebuildColumns()
+        {
+            Columns.Clear();
+            Columns.AddRange(AllColumns.Where(c => c.IsVisible).ToArray());
+            BuildList(true);
+        }
+
         public void BeginInit()
         {
         }

@@ -113,6 +113,11 @@ namespace Tests.Printer
 			P.Get<TextBox>(login, "txtPass").Text = "bob-pass";
 			P.Get<Button>(login, "cmdLogin").PerformClick();
 			Assert.Equal(new[] { "Dave", "Head", "Sales" }, Rows(Open(ViewMode.Advanced)));
+			// A login created now, with the caches dropped, is listed once.
+			SecurityInterface.RestUrlTemplate = api.RestUrlTemplate;
+			var created = AppState.SecurityManager.CreateLogin(new LoginInfo { UserName = "bob-" + Guid.NewGuid().ToString("N"), PassWord = "p-1234567" });
+			Assert.True(created.Success, created.ErrorString);
+			Assert.Single(AppState.SecurityManager.Logins, l => l.Id == created.Result.Id);
 		}
 
 		// The search box and the visibility filter narrow the list together.
@@ -195,6 +200,31 @@ namespace Tests.Printer
 			});
 			P.Get<Button>(fax, "cmdContacts").PerformClick();
 			Assert.Equal(2, fax.Recipients.Count);
+		}
+
+		// frmContactManager2: the simple view hides Type and Owner and keeps the ticked contacts; the advanced view's menu edits.
+		[Fact]
+		public void ContactManager2_SimpleViewTicks_AdvancedMenuEdits()
+		{
+			Assert.True(P.SignIn("alice", "alice-pass"));
+			var simple = new frmContactManager2();
+			simple.Show();
+			var olv = P.Get<ObjectListView>(simple, "olv");
+			Assert.Equal(new[] { "colCompany", "colName", "colFax", "colEmail" }, olv.Columns.Cast<ColumnHeader>().Select(c => c.Name));
+			olv.Items.Cast<ListViewItem>().Single(i => ((Contact)i.Tag).FirstName == "Carol").Checked = true;
+			Answer("Yes");
+			P.Get<Button>(simple, "cmdSetRecipients").PerformClick();
+			Assert.Equal("Carol", Assert.Single(simple.SelectedContacts).FirstName);
+
+			var advanced = new frmContactManager2(ViewMode.Advanced);
+			advanced.Show();
+			olv = P.Get<ObjectListView>(advanced, "olv");
+			Assert.Equal(6, olv.Columns.Count);
+			OnDetails(d => P.Get<TextBox>(d, "txtEmail").Text = "carol.clark@example.test");
+			P.RightClick(olv, olv.Items.Cast<ListViewItem>().Single(i => ((Contact)i.Tag).FirstName == "Carol").Index);
+			P.Click(P.Get<ContextMenuStrip>(advanced, "ctx").Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit..."));
+			Assert.Contains(olv.Items.Cast<ListViewItem>(), i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == "carol.clark@example.test"));
+			Assert.Equal("carol.clark@example.test", ContactInterface.GetContactList("alice", "alice-pass").Result.Single(x => x.FirstName == "Carol").Email);
 		}
 
 		[Fact]

@@ -63,8 +63,8 @@ namespace Tests.Printer
 		public void PrintedDocument_IsListedReady_OneFaxTiffPerPage()
 		{
 			var main = Main();
-			Printed(main, "Scan Report.tif", 2);
-			Assert.Equal(new[] { "Scan Report.tif|2|Ready" }, P.Rows(List(main)));
+			Printed(main, "Scan {1} Report.tif", 2);
+			Assert.Equal(new[] { "Scan {1} Report.tif|2|Ready" }, P.Rows(List(main)));
 			var files = AppState.AppDocs.Documents.Single().Files;
 			Assert.Equal(2, files.Count);
 			Assert.All(files, f => Assert.Equal(AppState.TempDirectory, Path.GetDirectoryName(f)));
@@ -156,6 +156,11 @@ namespace Tests.Printer
 			Assert.False(save.Owner.Visible);
 			Assert.Equal("Status: Document Saved.", P.Status(main));
 			Assert.Equal(3, Frames(saved));
+			// A folder that isn't there can't be written to.
+			P.RightClick(List(main), 0);
+			P.ChooseFile(Path.Combine(printer.Folder, "missing", "Saved.tiff"));
+			P.Click(P.Get<ContextMenuStrip>(main, "ctx").Items[1]);
+			Assert.Equal("Status: Failed to Save document.", P.Status(main));
 		}
 
 		[Fact]

@@ -191,7 +191,7 @@ namespace Tests.Printer
 		[Fact]
 		public void Send_Refused_ShowsTheServicesError_StaysOpen_CancelCloses()
 		{
-			Printed("alice", "alice-pass");
+			frmMain main = Printed("alice", "alice-pass");
 			frmFax fax = OpenFax();
 			Add(fax, "2125551234", "");
 			// The service can't read the first page: it was spoiled after printing.
@@ -202,10 +202,20 @@ namespace Tests.Printer
 			Assert.True(Pump(() => Get<ToolStripStatusLabel>(fax, "sbStatus").Text == "Status: Fax Failed"));
 			Assert.Equal(new[] { "Fax Failed", "Fax Sent Failed: The image could not be read." }, box);
 			Assert.True(fax.Visible);
+			// A page that can't be read here fails the same way.
+			File.Delete(AppState.AppDocs.Pages[1].PagePath);
+			box = null;
+			OnMessageBox(b => box = b);
+			Get<Button>(fax, "cmdSendFax").PerformClick();
+			Assert.True(Pump(() => box != null));
+			Assert.Equal("Fax Failed", box[0]);
 
 			Get<Button>(fax, "cmdCancel").PerformClick();
 			Assert.Equal(DialogResult.Cancel, fax.DialogResult);
 			Assert.False(fax.Visible);
+			// With a page that can't be shown, the fax window can't open and the main window comes back.
+			Get<Button>(main, "cmdStartFax").PerformClick();
+			Assert.True(main.Visible);
 		}
 	}
 }

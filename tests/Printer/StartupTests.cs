@@ -35,6 +35,13 @@ namespace Tests.Printer
 			var main = P.OpenMain();
 			Assert.True(P.Pump(() => P.Status(main) == Ok), P.Status(main));
 			Assert.Equal("alice", AppState.AppAuth.CurrentUser.UserName);
+			// A product read that fails is made again at the next read.
+			AppState.ProfileManager.FlushCache();
+			string endpoint = AppState.APIEndpoint;
+			ApiHelper.ResetEndpoint("http://127.0.0.1:1");
+			Assert.ThrowsAny<Exception>(() => AppState.ProfileManager.Products);
+			ApiHelper.ResetEndpoint(endpoint);
+			Assert.Equal(2, AppState.ProfileManager.Products.Count);
 		}
 
 		[Fact]
