@@ -57,9 +57,10 @@ namespace Tests.Sdk
             Assert.False(r.Success);
             Assert.False(string.IsNullOrEmpty(r.ErrorString));
             Assert.Equal("Error Calling API.", r.InfoString);
-            // Contacts, and a reply that reads as nothing, fail the same way instead of throwing.
-            ContactInterface.RestUrlTemplate = FaxInterface.RestUrlTemplate;
+            // Contacts, resellers, and a reply that reads as nothing, fail the same way instead of throwing.
+            ContactInterface.RestUrlTemplate = ReportInterface.RestUrlTemplate = FaxInterface.RestUrlTemplate;
             Assert.False(ContactInterface.SearchContactList("alice", "alice-pass").Success);
+            Assert.False(ResellerInterface.GetResellers("alice", "alice-pass").Success);
             Assert.False("".ProcessResults<bool>().Success);
         }
     }

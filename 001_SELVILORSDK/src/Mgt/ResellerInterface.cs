@@ -69,7 +69,7 @@ namespace SELVILOR.SDK.Mgt
             string responseJson = ResellerInterfaceRaw.GetResellers(username, password);
             // The flag passed as true here is passed the same way in every direct deserialization
             // in this class; keep the same value if this call is rewritten.
-            ApiResult<List<ResellerItem>> itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<ResellerItem>>>(responseJson, true);
+            ApiResult<List<ResellerItem>> itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<ResellerItem>>>(responseJson, true) ?? new ApiResult<List<ResellerItem>>(false, "An error has occured");
 
             var result = new ApiResult<List<ResellerInfo>>();
             // Comparing with true treats any non-true Success as a failure, and the error and info
@@ -211,7 +211,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<Product> CreateProduct(string userName, string password, Guid accountId, Guid? planId, string phoneNumber, bool copyExistingProduct)
         {
             string productJson = ResellerInterfaceRaw.CreateProduct(userName, password, accountId, planId, phoneNumber, copyExistingProduct);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<ProductItem>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<ProductItem>>(productJson, true) ?? new ApiResult<ProductItem>(false, "An error has occured");
             var result = new ApiResult<Product>();
             if (itemResult.Success == true)
             {
@@ -234,7 +234,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<Product> CreateProduct(string apiKey, Guid accountId, Guid? planId, string phoneNumber, bool copyExistingProduct)
         {
             string productJson = ResellerInterfaceRaw.CreateProduct(apiKey, accountId, planId, phoneNumber, copyExistingProduct);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<ProductItem>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<ProductItem>>(productJson, true) ?? new ApiResult<ProductItem>(false, "An error has occured");
             var result = new ApiResult<Product>();
             if (itemResult.Success == true)
             {
@@ -262,7 +262,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<string>> SearchInboundNumbers(string userName, string password, int count, bool tollFree, List<string> areaCodes)
         {
             string productJson = ResellerInterfaceRaw.SearchInboundNumbers(userName, password, count, tollFree, areaCodes);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
             var result = new ApiResult<List<string>>();
             if (itemResult.Success == true)
             {
@@ -284,7 +284,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<string>> SearchInboundNumbers(string apiKey, int count, bool tollFree, List<string> areaCodes)
         {
             string productJson = ResellerInterfaceRaw.SearchInboundNumbers(apiKey, count, tollFree, areaCodes);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
             var result = new ApiResult<List<string>>();
             if (itemResult.Success == true)
             {
@@ -307,7 +307,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<CataloguePlan>> GetCatalogue(string userName, string password, Guid resellerId)
         {
             string productJson = ResellerInterfaceRaw.GetCatalogue(userName, password, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
             var result = new ApiResult<List<CataloguePlan>>();
             if (itemResult.Success == true)
             {
@@ -330,7 +330,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<List<CataloguePlan>> GetCatalogue(string apiKey, Guid resellerId)
         {
             string productJson = ResellerInterfaceRaw.GetCatalogue(apiKey, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
             var result = new ApiResult<List<CataloguePlan>>();
             if (itemResult.Success == true)
             {
@@ -353,7 +353,7 @@ namespace SELVILOR.SDK.Mgt
             string productJson = ResellerInterfaceRaw.GetTokenMatrix(userName, password, resellerId);
             // TokenMatrix is deserialized directly with no item-to-model conversion, unlike
             // catalogue plans and products.
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
             var result = new ApiResult<TokenMatrix>();
             if (itemResult.Success == true)
             {
@@ -373,7 +373,7 @@ namespace SELVILOR.SDK.Mgt
         public static ApiResult<TokenMatrix> GetTokenMatrix(string apiKey, Guid resellerId)
         {
             string productJson = ResellerInterfaceRaw.GetTokenMatrix(apiKey, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
             var result = new ApiResult<TokenMatrix>();
             if (itemResult.Success == true)
             {
