@@ -22,7 +22,7 @@ namespace SELVILOR.Printer
         {
             get
             {
-                // Only the lazy first load is guarded by the lock.
+                // The lazy first load and the read are guarded by the lock, as FlushCache is.
                 lock (syncRoot)
                 {
                     if (_contacts == null)

@@ -21,8 +21,9 @@ namespace SELVILOR.Printer
         {
             get
             {
-                // The lock only guards the first fetch, so concurrent first readers make one
-                // server call. Callers then share the same instance.
+                // The lock guards the first fetch and the read, so concurrent first readers make one
+                // server call and a flush can't clear the field before it is returned. Callers then
+                // share the same instance.
                 lock (syncAcct)
                 {
                     if (_account == null)
