@@ -26,8 +26,8 @@ namespace SELVILOR.Printer
                     {
                         _loginInfos = SecurityInterface.GetLogins(AppState.AppAuth.User, AppState.AppAuth.Pass).Result;
                     }
+                    return _loginInfos;
                 }
-                return _loginInfos;
             }
         }
 
@@ -192,7 +192,7 @@ namespace SELVILOR.Printer
         public void FlushCache()
         {
             // The next read of Logins or Permissions refetches and rebuilds both.
-            _loginInfos = null;
+            lock (syncLogins) _loginInfos = null;
             _permissions = null;
         }
     }
