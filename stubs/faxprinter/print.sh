@@ -4,7 +4,7 @@
 # on to the instance already running, if there is one.
 # Usage: print.sh FILE.tif [SELVILOR.Printer.exe]
 tiff=$(readlink -f "$1") || exit 1
-exe=${2:-$(dirname "$0")/../../002_SELVILORPrinter/bin/Debug/net48/SELVILOR.Printer.exe}
+exe=${2:-$(dirname "$0")/../../SELVILOR.Printer/bin/Debug/net48/SELVILOR.Printer.exe}
 ini=${tiff%.*}.ini
 
 # Pages: the TIFF's image directories, each giving the offset of the next (little-endian, as fax TIFFs are written)

@@ -1,7 +1,7 @@
 /* Stand-in for Windows' kernel32 GetPrivateProfileString, the INI read that
- * 002_SELVILORPrinter/src/Components/IniFile.cs calls through DllImport("kernel32").
+ * SELVILOR.Printer/src/Components/IniFile.cs calls through DllImport("kernel32").
  * SELVILOR.Printer.csproj builds it with gcc into libkernel32stub.so, and the dllmap in
- * 002_SELVILORPrinter/src/App.config points Mono's "kernel32" at it. As on Windows: section and key names
+ * SELVILOR.Printer/src/App.config points Mono's "kernel32" at it. As on Windows: section and key names
  * match without regard to case, blanks around names and values are dropped, and a value loses the
  * quotes around it. Strings are UTF-8, as Mono passes them. */
 #include <ctype.h>
