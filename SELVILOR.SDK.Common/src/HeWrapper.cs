@@ -202,8 +202,7 @@ public class HeWrapper<T> where T : struct, IConvertible
     int rank = GetRank(enumVal);
     // A rank-1 item gets a mask of 0 here, so its parent is the value 0.
     int mask = GetMaskToLevel(rank - 1); //0s become null at the last 0s based level...etc.
-    var returnVal = GetEnumValue(Convert.ToInt32(enumVal) & mask);
-    return returnVal;
+    return GetEnumValue(Convert.ToInt32(enumVal) & mask);
   }
    //Gets the ancestor at the level provided
   public static T GetAncestor(T enumVal, int absoluteLevel)
@@ -212,8 +211,7 @@ public class HeWrapper<T> where T : struct, IConvertible
     // A level at or beyond the value's rank keeps all its bits, so the value itself comes back.
     // Level 0 gives the value 0.
     int mask = GetMaskToLevel(absoluteLevel);
-    var returnVal = GetEnumValue(Convert.ToInt32(enumVal) & mask);
-    return returnVal;
+    return GetEnumValue(Convert.ToInt32(enumVal) & mask);
   }
    //Gets the ancestor at the level relative to the current element's rank
   public static T GetAncestorRelative(T enumVal, int relativeLevel)
@@ -223,8 +221,7 @@ public class HeWrapper<T> where T : struct, IConvertible
     // The sign of relativeLevel is dropped, so 1 and -1 both return the parent. If the distance
     // exceeds the rank, the mask becomes 0 and the result is the value 0.
     int mask = GetMaskToLevel(rank - Math.Abs(relativeLevel));
-    var returnVal = GetEnumValue(Convert.ToInt32(enumVal) & mask);
-    return returnVal;
+    return GetEnumValue(Convert.ToInt32(enumVal) & mask);
   }
   //returns a list of siblings. A sibling has the same parents, 
   //Init the list, calculate the Enum's parents and siblings, then check for those entries (likely to gain a performance increase checking if contained
@@ -272,13 +269,13 @@ public class HeWrapper<T> where T : struct, IConvertible
     if (rank >= absoluteLevel) { return new List<T>(); }
     List<T> members = GetMembersAtLevel(absoluteLevel);
     int mask = GetMaskToLevel(rank);
-    int retVal = Convert.ToInt32(enumVal); 
+    int enumInt = Convert.ToInt32(enumVal); 
     for (int i = 0; i < members.Count; i++)
     {
       T currentMemberValue = members[i];
       int currentMemberInt = Convert.ToInt32(currentMemberValue);
       // Keeps members whose bits down to enumVal's level equal enumVal exactly.
-      if((mask & currentMemberInt)!= retVal) { members.Remove(currentMemberValue); i--; continue; }
+      if((mask & currentMemberInt)!= enumInt) { members.Remove(currentMemberValue); i--; continue; }
     }
     return members;
   }
