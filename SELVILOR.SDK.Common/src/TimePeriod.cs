@@ -310,7 +310,7 @@ namespace SELVILOR.SDK.Common
                 TimePeriod tp = (TimePeriod)obj;
                 // An unassigned instance equals any instance whose frequency is the zero enum
                 // value, whatever its dates.
-                if (tp._heFrequencyL2 == 0 && this._heFrequencyL2 == HeFrequency.UnAssigned_)
+                if (tp._heFrequencyL2 == HeFrequency.UnAssigned_ && this._heFrequencyL2 == HeFrequency.UnAssigned_)
                 {
                     return true;
                 }
@@ -656,7 +656,7 @@ namespace SELVILOR.SDK.Common
                             // This kind is not aligned to a grid: it starts at the given instant
                             // and ends at 23:59:59 of the date that many days later.
                             p._periodStart_InclusiveUtc = includedUtc;
-                            p._periodEnd_ExclusiveUtc = includedUtc.AddDays((double)timeOffset).Date.AddHours(23).AddMinutes(59).AddSeconds(59);
+                            p._periodEnd_ExclusiveUtc = includedUtc.AddDays(timeOffset).Date.AddHours(23).AddMinutes(59).AddSeconds(59);
                             break;
                         case HeFrequencyL1.MM:
                             timeOffset = TimePeriod.DaysInOffset(f);
@@ -681,36 +681,36 @@ namespace SELVILOR.SDK.Common
                             // Bits 8 to 15 hold the day offset of the first boundary and bits 0 to
                             // 7 hold the second. A day offset of n means day n+1, clamped to the
                             // length of includedUtc's month.
-                            int firstMonth = (((int)fL2 & 0xFF00) >> 8);
-                            int secondMonth = ((int)fL2 & 0xFF);
+                            int firstDayOffset = (((int)fL2 & 0xFF00) >> 8);
+                            int secondDayOffset = ((int)fL2 & 0xFF);
                             int daysInMonth = DateTime.DaysInMonth(includedUtc.Year, includedUtc.Month);
-                            int firstMonthDayVal = (daysInMonth < (firstMonth + 1) ? daysInMonth : (firstMonth + 1));
-                            int secondMonthDayVal = (daysInMonth < (secondMonth + 1) ? daysInMonth : (secondMonth + 1));
-                            int extraMonthZero = 0;
-                            int extraMonthOne = 0;
+                            int firstDay = (daysInMonth < (firstDayOffset + 1) ? daysInMonth : (firstDayOffset + 1));
+                            int secondDay = (daysInMonth < (secondDayOffset + 1) ? daysInMonth : (secondDayOffset + 1));
+                            int startDayOffset = 0;
+                            int endDayOffset = 0;
                             // Before the first boundary, or on or after the second, the slot runs
                             // from the second boundary to the first boundary of the next month;
                             // between them it runs from first to second. With offsets 0 and 14,
                             // day 10 gives the 1st to the 15th and day 20 gives the 15th to the
                             // next 1st.
-                            if (includedUtc.Day < firstMonthDayVal)
+                            if (includedUtc.Day < firstDay)
                             {
-                                extraMonthZero = secondMonth;
-                                extraMonthOne = firstMonth;
+                                startDayOffset = secondDayOffset;
+                                endDayOffset = firstDayOffset;
                             }
-                            else if (includedUtc.Day >= firstMonthDayVal && includedUtc.Day < secondMonthDayVal){
-                                extraMonthZero = firstMonth;
-                                extraMonthOne = secondMonth;
+                            else if (includedUtc.Day >= firstDay && includedUtc.Day < secondDay){
+                                startDayOffset = firstDayOffset;
+                                endDayOffset = secondDayOffset;
                             }
-                            else if (includedUtc.Day >= secondMonthDayVal){
-                                extraMonthZero = secondMonth;
-                                extraMonthOne = firstMonth;
+                            else if (includedUtc.Day >= secondDay){
+                                startDayOffset = secondDayOffset;
+                                endDayOffset = firstDayOffset;
                             }
                             tempDate = new DateTime(includedUtc.Year, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                            tempDate = tempDate.AddDays(extraMonthZero);
+                            tempDate = tempDate.AddDays(startDayOffset);
                             DateTime startDate = tempDate.AddMonths(-1);
                             tempDate = new DateTime(includedUtc.Year, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                            tempDate = tempDate.AddDays(extraMonthOne);
+                            tempDate = tempDate.AddDays(endDayOffset);
                             DateTime endDate = tempDate.AddMonths(-1);
                             // When the slot wraps past the end of a month, the end boundary is
                             // pushed one month later so it follows the start.
@@ -720,13 +720,13 @@ namespace SELVILOR.SDK.Common
                             }
                             // Candidates start from December of the previous year and advance one
                             // whole month per step until one contains includedUtc.
-                            int count2 = 0;
-                            while (!(startDate.AddMonths(count2) <= includedUtc && includedUtc < endDate.AddMonths(count2)))
+                            int monthsLater = 0;
+                            while (!(startDate.AddMonths(monthsLater) <= includedUtc && includedUtc < endDate.AddMonths(monthsLater)))
                             {
-                                count2++;
+                                monthsLater++;
                             }
-                            p._periodStart_InclusiveUtc = startDate.AddMonths(count2);
-                            p._periodEnd_ExclusiveUtc = endDate.AddMonths(count2);
+                            p._periodStart_InclusiveUtc = startDate.AddMonths(monthsLater);
+                            p._periodEnd_ExclusiveUtc = endDate.AddMonths(monthsLater);
                             break;
                     }
                 }
