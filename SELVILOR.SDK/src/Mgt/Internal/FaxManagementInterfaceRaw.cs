@@ -166,7 +166,7 @@ namespace SELVILOR.SDK.Mgt.Internal
         /// <param name="items"></param>
         /// <param name="includedFilter"></param>
         /// <returns></returns>
-        public static string GetFaxDescriptionsWithAdditionalInfoRaw(string username, string password, Guid productId, List<FaxIdItem> items, AdditionalFaxInfo includedFilter = AdditionalFaxInfo.None, Direction direction = 0)
+        public static string GetFaxDescriptionsWithAdditionalInfoRaw(string username, string password, Guid productId, List<FaxIdItem> items, AdditionalFaxInfo includedFilter = AdditionalFaxInfo.None, Direction direction = Direction.NotSet)
         {
             string methodName = "Fax_GetFaxDescriptionsUsingIds";
             wwHttp http = GetHttp(username, password, productId);

@@ -193,8 +193,8 @@ namespace SELVILOR.SDK.Mgt.Internal
             //Get Authentication Http
             var http = new wwHttp();
 
-            //We need to make sure our PostMode is using PLAIN
-            http.PostMode = 2;
+            //We need to make sure our PostMode is multipart
+            http.PostMode = wwHttp.PostModes.MultiPartForm;
 
             //Include post keys
             http.AddPostKey( "FeedbackEmail", emailaddress );

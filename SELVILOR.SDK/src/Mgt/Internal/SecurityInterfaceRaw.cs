@@ -288,9 +288,9 @@ namespace SELVILOR.SDK.Mgt.Internal {
 
             string url = String.Format(RestUrlTemplate, apiAction);
             wwHttp http = new wwHttp();
-            // PostMode 2 is set explicitly here because GetHttp is not used to configure this
-            // request.
-            http.PostMode = 2;
+            // The multipart PostMode is set explicitly here because GetHttp is not used to
+            // configure this request.
+            http.PostMode = wwHttp.PostModes.MultiPartForm;
 
             http.AddPostKey("Username", username);
             // Cookies are turned off explicitly, matching the cookies: false that the GetHttp
