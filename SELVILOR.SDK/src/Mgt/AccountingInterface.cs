@@ -246,13 +246,13 @@ namespace SELVILOR.SDK.Mgt
             // through the ?. below.
             if (!result.Success) return result.ToFailureResult<wf_accts.PlanWithPricing>();
             var list = result.Result;
-            var item1 = list?.FirstOrDefault();
+            var plan = list?.FirstOrDefault();
             return new wf_accts.ApiResult<wf_accts.PlanWithPricing>
             {
                 Success = true,
                 ErrorString = result.ErrorString,
                 InfoString = result.InfoString,
-                Result = item1 
+                Result = plan 
             };
         }
 

@@ -37,94 +37,94 @@ namespace SELVILOR.SDK.Mgt
         static ReportHelper()
         {
             //all default keys/values here
-            ReportBuilder buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_ResellerAccountSummary_, new Dictionary<string, string>() { 
+            ReportBuilder builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_ResellerAccountSummary_, new Dictionary<string, string>() { 
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() },
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
             // Dictionary.Add throws on a duplicate report type. This would happen inside the
             // static constructor, and the type would then fail to initialize on every use.
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_ContractExpirationReport_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_ContractExpirationReport_, new Dictionary<string, string>() { 
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() }                
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_AccountsReceivableReport_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_AccountsReceivableReport_, new Dictionary<string, string>() { 
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_FINANCIAL_UTC, WfDateTime.ToApiString(DateTime.UtcNow) }                
             });
                 // This FinancialUTC value is computed once, when the class loads. BuildRequest
                 // replaces it with the current date on each call, so the load-time value is never
                 // sent.
-                _reportBuilders.Add(buildereral.ReportType, buildereral);
+                _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_FinancialReport_, new Dictionary<string, string>() {   
+            builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_FinancialReport_, new Dictionary<string, string>() {   
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() },
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_Statement_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_Statement_, new Dictionary<string, string>() { 
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() },
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_OpenInvoiceReport_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ResellerPeriodic_FaxForward_Default_OpenInvoiceReport_, new Dictionary<string, string>() { 
                 { PARAMETER_RESELLER_ID, Guid.Empty.ToString() }                
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.Customer_General_Default_AccountUserMfaReport_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.Customer_General_Default_AccountUserMfaReport_, new Dictionary<string, string>() { 
                 { PARAMETER_ACCOUNT_ID, Guid.Empty.ToString() }                
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ProdPeriodic_FaxForward_Default_FTException_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ProdPeriodic_FaxForward_Default_FTException_, new Dictionary<string, string>() { 
                 { PARAMETER_PRODUCT_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.ProdPeriodic_FaxForward_Default_FTDetail_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.ProdPeriodic_FaxForward_Default_FTDetail_, new Dictionary<string, string>() { 
                 { PARAMETER_PRODUCT_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_AccountSummary_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_AccountSummary_, new Dictionary<string, string>() { 
                 { PARAMETER_ACCOUNT_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_FinancialReport_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_FinancialReport_, new Dictionary<string, string>() { 
                 { PARAMETER_ACCOUNT_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_AuditLogDump_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.AcctPeriodic_FaxForward_Default_AuditLogDump_, new Dictionary<string, string>() { 
                 { PARAMETER_ACCOUNT_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
 
-            buildereral = new ReportBuilder(HeReportType.Customer_Accounting_Credit_Statement_, new Dictionary<string, string>() { 
+            builder = new ReportBuilder(HeReportType.Customer_Accounting_Credit_Statement_, new Dictionary<string, string>() { 
                 { PARAMETER_PLAN_ID, Guid.Empty.ToString() }, 
                 { PARAMETER_START_UTC, "" },
                 { PARAMETER_END_UTC, "" },
             });
-            _reportBuilders.Add(buildereral.ReportType, buildereral);
+            _reportBuilders.Add(builder.ReportType, builder);
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace SELVILOR.SDK.Mgt
         {
             string responseJson = ResellerInterfaceRaw.GetResellers(username, password);
             // The flag passed as true here is passed the same way in every direct deserialization
-            // in this class; keep the same value if this call is rewritten.
+            // in this class.
             ApiResult<List<ResellerItem>> itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<ResellerItem>>>(responseJson, true) ?? new ApiResult<List<ResellerItem>>(false, "An error has occured");
 
             var result = new ApiResult<List<ResellerInfo>>();
@@ -261,8 +261,8 @@ namespace SELVILOR.SDK.Mgt
         /// </summary>
         public static ApiResult<List<string>> SearchInboundNumbers(string userName, string password, int count, bool tollFree, List<string> areaCodes)
         {
-            string productJson = ResellerInterfaceRaw.SearchInboundNumbers(userName, password, count, tollFree, areaCodes);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
+            string responseJson = ResellerInterfaceRaw.SearchInboundNumbers(userName, password, count, tollFree, areaCodes);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(responseJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
             var result = new ApiResult<List<string>>();
             if (itemResult.Success == true)
             {
@@ -283,8 +283,8 @@ namespace SELVILOR.SDK.Mgt
         }
         public static ApiResult<List<string>> SearchInboundNumbers(string apiKey, int count, bool tollFree, List<string> areaCodes)
         {
-            string productJson = ResellerInterfaceRaw.SearchInboundNumbers(apiKey, count, tollFree, areaCodes);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(productJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
+            string responseJson = ResellerInterfaceRaw.SearchInboundNumbers(apiKey, count, tollFree, areaCodes);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<string>>>(responseJson, true) ?? new ApiResult<List<string>>(false, "An error has occured");
             var result = new ApiResult<List<string>>();
             if (itemResult.Success == true)
             {
@@ -306,8 +306,8 @@ namespace SELVILOR.SDK.Mgt
 
         public static ApiResult<List<CataloguePlan>> GetCatalogue(string userName, string password, Guid resellerId)
         {
-            string productJson = ResellerInterfaceRaw.GetCatalogue(userName, password, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
+            string responseJson = ResellerInterfaceRaw.GetCatalogue(userName, password, resellerId);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(responseJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
             var result = new ApiResult<List<CataloguePlan>>();
             if (itemResult.Success == true)
             {
@@ -329,8 +329,8 @@ namespace SELVILOR.SDK.Mgt
         }
         public static ApiResult<List<CataloguePlan>> GetCatalogue(string apiKey, Guid resellerId)
         {
-            string productJson = ResellerInterfaceRaw.GetCatalogue(apiKey, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(productJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
+            string responseJson = ResellerInterfaceRaw.GetCatalogue(apiKey, resellerId);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<List<CataloguePlanItem>>>(responseJson, true) ?? new ApiResult<List<CataloguePlanItem>>(false, "An error has occured");
             var result = new ApiResult<List<CataloguePlan>>();
             if (itemResult.Success == true)
             {
@@ -350,10 +350,10 @@ namespace SELVILOR.SDK.Mgt
 
         public static ApiResult<TokenMatrix> GetTokenMatrix(string userName, string password, Guid resellerId)
         {
-            string productJson = ResellerInterfaceRaw.GetTokenMatrix(userName, password, resellerId);
+            string responseJson = ResellerInterfaceRaw.GetTokenMatrix(userName, password, resellerId);
             // TokenMatrix is deserialized directly with no item-to-model conversion, unlike
             // catalogue plans and products.
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(responseJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
             var result = new ApiResult<TokenMatrix>();
             if (itemResult.Success == true)
             {
@@ -372,8 +372,8 @@ namespace SELVILOR.SDK.Mgt
         }
         public static ApiResult<TokenMatrix> GetTokenMatrix(string apiKey, Guid resellerId)
         {
-            string productJson = ResellerInterfaceRaw.GetTokenMatrix(apiKey, resellerId);
-            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(productJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
+            string responseJson = ResellerInterfaceRaw.GetTokenMatrix(apiKey, resellerId);
+            var itemResult = JSONSerializerHelper.Deserialize<ApiResult<TokenMatrix>>(responseJson, true) ?? new ApiResult<TokenMatrix>(false, "An error has occured");
             var result = new ApiResult<TokenMatrix>();
             if (itemResult.Success == true)
             {

@@ -162,9 +162,9 @@ namespace SELVILOR.SDK.Mgt
 		public static ApiResult<bool> SetUserProfile(string username, string password, User contact)
 		{
 			// The User is converted to its item form before sending.
-			string xmlBack = Internal.SecurityInterfaceRaw.SetUserProfile(username, password, contact.ToUserItem());
+			string response = Internal.SecurityInterfaceRaw.SetUserProfile(username, password, contact.ToUserItem());
 			
-			return Helpers.Helper.ProcessResults<bool>(xmlBack);
+			return Helpers.Helper.ProcessResults<bool>(response);
 		}
 
 		/// <summary>

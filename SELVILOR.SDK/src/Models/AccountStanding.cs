@@ -28,78 +28,78 @@ namespace SELVILOR.SDK.Models
 
         public Guid AccountId
         {
-            get { return get_Guid("AccountId"); }
-            set { set_Value("AccountId", value.ToString()); }
+            get { return GetGuid("AccountId"); }
+            set { SetValue("AccountId", value.ToString()); }
         }
 
         public string AccountName
         {
-            get { return get_String("AccountName"); }
+            get { return GetString("AccountName"); }
             // The setter calls value.ToString(), so assigning null throws before anything is
             // stored.
-            set { set_Value("AccountName", value.ToString()); }
+            set { SetValue("AccountName", value.ToString()); }
         }
         public string AccountNumber
         {
-            get { return get_String("AccountNumber"); }
-            set { set_Value("AccountNumber", value.ToString()); }
+            get { return GetString("AccountNumber"); }
+            set { SetValue("AccountNumber", value.ToString()); }
         }
         public LedgerAutomationOption LedgerAutomationOption
         {
             get
             {
                 // Unknown, empty or missing text falls back to None instead of throwing.
-                try { return (LedgerAutomationOption)Enum.Parse(typeof(LedgerAutomationOption), get_String("LedgerAutomationOption"), true); }
+                try { return (LedgerAutomationOption)Enum.Parse(typeof(LedgerAutomationOption), GetString("LedgerAutomationOption"), true); }
                 catch { return LedgerAutomationOption.None; }
             }
-            set { set_Value("LedgerAutomationOption", value.ToString()); }
+            set { SetValue("LedgerAutomationOption", value.ToString()); }
         }
         public string PaymentTerm
         {
-            get { return get_String("PaymentTerm"); }
-            set { set_Value("PaymentTerm", value.ToString()); }
+            get { return GetString("PaymentTerm"); }
+            set { SetValue("PaymentTerm", value.ToString()); }
         }
 
         public decimal CreditLimit
         {
-            get { return get_Decimal("CreditLimit"); }
+            get { return GetDecimal("CreditLimit"); }
             // Stored rounded to two places, so 12.345 is saved as "12.35" and reads back as 12.35.
-            set { set_Value("CreditLimit", value.ToString("#0.00")); }
+            set { SetValue("CreditLimit", value.ToString("#0.00")); }
         }
         public decimal UnBilledJobCost
         {
-            get { return get_Decimal("UnBilledJobCost"); }
-            set { set_Value("UnBilledJobCost", value.ToString("#0.00")); }
+            get { return GetDecimal("UnBilledJobCost"); }
+            set { SetValue("UnBilledJobCost", value.ToString("#0.00")); }
         }
         public decimal Standing_Total
         {
-            get { return get_Decimal("Standing_Total"); }
-            set { set_Value("Standing_Total", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_Total"); }
+            set { SetValue("Standing_Total", value.ToString("#0.00")); }
         }
         public decimal Standing_Current
         {
-            get { return get_Decimal("Standing_Current"); }
-            set { set_Value("Standing_Current", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_Current"); }
+            set { SetValue("Standing_Current", value.ToString("#0.00")); }
         }
         public decimal Standing_OneToThirty
         {
-            get { return get_Decimal("Standing_OneToThirty"); }
-            set { set_Value("Standing_OneToThirty", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_OneToThirty"); }
+            set { SetValue("Standing_OneToThirty", value.ToString("#0.00")); }
         }
         public decimal Standing_ThirtyToSixty
         {
-            get { return get_Decimal("Standing_ThirtyToSixty"); }
-            set { set_Value("Standing_ThirtyToSixty", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_ThirtyToSixty"); }
+            set { SetValue("Standing_ThirtyToSixty", value.ToString("#0.00")); }
         }
         public decimal Standing_SixtyToNinety
         {
-            get { return get_Decimal("Standing_SixtyToNinety"); }
-            set { set_Value("Standing_SixtyToNinety", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_SixtyToNinety"); }
+            set { SetValue("Standing_SixtyToNinety", value.ToString("#0.00")); }
         }
         public decimal Standing_OverNinety
         {
-            get { return get_Decimal("Standing_OverNinety"); }
-            set { set_Value("Standing_OverNinety", value.ToString("#0.00")); }
+            get { return GetDecimal("Standing_OverNinety"); }
+            set { SetValue("Standing_OverNinety", value.ToString("#0.00")); }
         }
         /// <summary>
         /// Read-only. Null means the entry is missing, empty or not an integer, so it is distinct
@@ -151,7 +151,7 @@ namespace SELVILOR.SDK.Models
         /// <summary>
         /// A missing or malformed value yields Guid.Empty rather than an exception.
         /// </summary>
-        private Guid get_Guid(string name)
+        private Guid GetGuid(string name)
         {
             try { return new Guid(_values?.FirstOrDefault(i => i.Name.ToLower() == name.ToLower())?.Value); }
             catch { return Guid.Empty; }
@@ -160,7 +160,7 @@ namespace SELVILOR.SDK.Models
         /// A missing entry or a null list returns an empty string. A present entry whose value is
         /// null returns null.
         /// </summary>
-        private string get_String(string name)
+        private string GetString(string name)
         {
             try { return _values.FirstOrDefault(i => i.Name.ToLower() == name.ToLower()).Value; }
             catch { return ""; }
@@ -169,7 +169,7 @@ namespace SELVILOR.SDK.Models
         /// A missing or unparseable value reads as zero, so a missing amount can't be told apart
         /// from an actual 0.00.
         /// </summary>
-        private decimal get_Decimal(string name)
+        private decimal GetDecimal(string name)
         {
             try { return decimal.Parse(_values?.FirstOrDefault(i => i.Name.ToLower() == name.ToLower())?.Value); }
             catch { return decimal.Zero; }
@@ -178,7 +178,7 @@ namespace SELVILOR.SDK.Models
         /// Updates the first entry with a matching name. If none exists, the list is created when
         /// null and a new pair is appended.
         /// </summary>
-        private void set_Value(string name, string val)
+        private void SetValue(string name, string val)
         {
             try
             {

@@ -32,11 +32,11 @@ namespace SELVILOR.SDK.Models
         {
             get
             {
-                var startDateItem = GetItem("CurrentBillingPeriodEnd");
-                if (!string.IsNullOrEmpty(startDateItem?.Value)
-                    && DateTime.TryParse(startDateItem.Value, out DateTime startDate))
+                var endDateItem = GetItem("CurrentBillingPeriodEnd");
+                if (!string.IsNullOrEmpty(endDateItem?.Value)
+                    && DateTime.TryParse(endDateItem.Value, out DateTime endDate))
                 {
-                    return startDate;
+                    return endDate;
                 }
                 return null;
             }

@@ -52,7 +52,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             return responseStr;
         }
 
-        private static StartResponse GetStartResponseStr(wwHttp http, string url)
+        private static StartResponse GetStartResponse(wwHttp http, string url)
         {
             // Cookie handling has to be on before the request is sent, or the response cookies,
             // including SERVER_USED, are not collected.
@@ -120,7 +120,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             // The returned ServerUsed should be passed to CheckCombineToPdf along with the work
             // id.
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartCombineToPdf(string apiKey, List<byte[]> fileContents, List<string> fileNames)
@@ -133,7 +133,7 @@ namespace SELVILOR.SDK.Mgt.Internal
                 http.AddPostFile($"Files {i + 1}", fileContents[i], fileNames[i]);
             }
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartCombineToPdf(string username, string password, List<FileItem> files)
@@ -147,7 +147,7 @@ namespace SELVILOR.SDK.Mgt.Internal
                 http.AddPostFile($"Files {i + 1}", file.FileContents, file.Filename);
             }
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartCombineToPdf(string apiKey, List<FileItem> files)
@@ -161,7 +161,7 @@ namespace SELVILOR.SDK.Mgt.Internal
                 http.AddPostFile($"Files {i + 1}", file.FileContents, file.Filename);
             }
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartConvertToPdf(string username, string password, byte[] fileContent, string fileName)
@@ -171,7 +171,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             http.AddPostFile("Files 1", fileContent, fileName);
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartConvertToPdf(string username, string password, FileItem fileItem)
@@ -181,7 +181,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             http.AddPostFile("Files 1", fileItem.FileContents, fileItem.Filename);
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartConvertToPdf(string apiKey, byte[] fileContent, string fileName)
@@ -191,7 +191,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             http.AddPostFile("Files 1", fileContent, fileName);
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartConvertToPdf(string apiKey, FileItem fileItem)
@@ -201,7 +201,7 @@ namespace SELVILOR.SDK.Mgt.Internal
 
             http.AddPostFile("Files 1", fileItem.FileContents, fileItem.Filename);
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartSplitPdf(string username, string password, byte[] fileContent, string fileName,
@@ -215,7 +215,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             // single file.
             wwHttpHelper.AddParameterList(http, splitArgs, "PdfSplitArgs");
             
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartSplitPdf(string username, string password, FileItem file, List<PdfSplitArgs> splitArgs)
@@ -226,7 +226,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.AddPostFile("Files 1", file.FileContents, file.Filename);
             wwHttpHelper.AddParameterList(http, splitArgs, "PdfSplitArgs");
             
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartSplitPdf(string apiKey, byte[] fileContent, string fileName,
@@ -238,7 +238,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.AddPostFile("Files 1", fileContent, fileName);
             wwHttpHelper.AddParameterList(http, splitArgs, "PdfSplitArgs");
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static StartResponse StartSplitPdf(string apiKey, FileItem file, List<PdfSplitArgs> splitArgs)
@@ -249,7 +249,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.AddPostFile("Files 1", file.FileContents, file.Filename);
             wwHttpHelper.AddParameterList(http, splitArgs, "PdfSplitArgs");
 
-            return GetStartResponseStr(http, string.Format(RestUrlTemplate, method));
+            return GetStartResponse(http, string.Format(RestUrlTemplate, method));
         }
 
         public static string CheckCombineToPdf(string username, string password, Guid workId)
