@@ -56,22 +56,22 @@ namespace SELVILOR.SDK.Mgt
             string response = ProfileInterfaceRaw.GetFaxDestinations(username, password, productId);
 
             // Entries arrive as ContainerItem and are mapped one by one with FaxDest.Create.
-            ApiResult<List<ContainerItem>> callbacks = JSONSerializerHelper.Deserialize<ApiResult<List<ContainerItem>>>(response, true);
+            ApiResult<List<ContainerItem>> destinations = JSONSerializerHelper.Deserialize<ApiResult<List<ContainerItem>>>(response, true);
 
             ApiResult<List<FaxDest>> result = new ApiResult<List<FaxDest>>();
 
-            if (callbacks.Success)
+            if (destinations.Success)
             {
                 result.Success = true;
                 result.ErrorString = "";
-                // On success the list is built from callbacks.Result without a null check, so a
+                // On success the list is built from destinations.Result without a null check, so a
                 // success reply with no result list throws here.
-                result.Result = callbacks.Result.Select(i => FaxDest.Create(i)).ToList();
+                result.Result = destinations.Result.Select(i => FaxDest.Create(i)).ToList();
             }
             else
             {
                 result.Success = false;
-                result.ErrorString = callbacks.ErrorString;
+                result.ErrorString = destinations.ErrorString;
                 // On failure callers get an empty list rather than null, so they can enumerate the
                 // result without checking Success.
                 result.Result = new List<FaxDest>();
@@ -94,10 +94,9 @@ namespace SELVILOR.SDK.Mgt
             // fails here before any request is made.
             string response = ProfileInterfaceRaw.SetFaxDestinations(username, password, productId, receivers.ToGenericItemList());
 
-            ApiResult<bool> callbacks = JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
             // The deserialized envelope is returned as is; there is no catch, so a malformed reply
             // propagates whatever the deserializer does.
-            return callbacks;
+            return JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
         }
 
         #endregion
@@ -116,8 +115,7 @@ namespace SELVILOR.SDK.Mgt
         {
             string response = ProfileInterfaceRaw.SetAllowedSenders(username, password, productId, senders.ToGenericItemList());
 
-            ApiResult<bool> callbacks = JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
-            return callbacks;
+            return JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
         }
 
         public static ApiResult<bool> AddAllowedSender(string username, string password, AllowedSender sender)
@@ -177,8 +175,7 @@ namespace SELVILOR.SDK.Mgt
             // FaxCallback in the list is silently dropped from the request.
             string response = ProfileInterfaceRaw.SetOutboundCompleteCallbacks(username, password, productId, callbacks.OfType<FaxDest>().ToList().ToGenericItemList());
 
-            ApiResult<bool> callback = JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
-            return callback;
+            return JSONSerializerHelper.Deserialize<ApiResult<bool>>(response, true);
         }
 
         #endregion
@@ -700,8 +697,8 @@ namespace SELVILOR.SDK.Mgt
         {
             var dict = ConvertListNameValuePairToDictionary(list);
             DeliveryMethodType deliveryType;
-            DeliveryType gimmickType;
-            var deliveryDesinationId = Guid.Empty;
+            DeliveryType deliveryContentType;
+            var deliveryDestinationId = Guid.Empty;
             if (!dict.ContainsKey("DeliveryType"))
             {
                 return null;
@@ -715,20 +712,20 @@ namespace SELVILOR.SDK.Mgt
             {
                 return null;
             }
-            var temp = ConvertStringToDeliveryType(dict["GimmickType"]);
-            if (!temp.HasValue)
+            var parsedContentType = ConvertStringToDeliveryType(dict["GimmickType"]);
+            if (!parsedContentType.HasValue)
             {
                 return null;
             }
             else
             {
-                gimmickType = temp.Value;
+                deliveryContentType = parsedContentType.Value;
             }
 
             // A missing or unparsable id leaves Guid.Empty.
             if (dict.ContainsKey("DeliveryDestinationId"))
             {
-                Guid.TryParse(dict["DeliveryDestinationId"], out deliveryDesinationId);
+                Guid.TryParse(dict["DeliveryDestinationId"], out deliveryDestinationId);
             }
 
             switch (deliveryType)
@@ -753,7 +750,7 @@ namespace SELVILOR.SDK.Mgt
                     if (dict.ContainsKey("UseSSOLink"))
                     {
                         emailDest.UseSSOLink = false;
-                        var temp_success = bool.TryParse(dict["UseSSOLink"], out emailDest.UseSSOLink);
+                        bool.TryParse(dict["UseSSOLink"], out emailDest.UseSSOLink);
                     }
                     {
                         // Recipients are stored under indexed keys "Cc.0", "Cc.1" and so on.
@@ -796,8 +793,8 @@ namespace SELVILOR.SDK.Mgt
                     }
 
                     emailDest.DeliveryType = deliveryType;
-                    emailDest.DeliveryContentType = gimmickType;
-                    emailDest.Id = deliveryDesinationId;
+                    emailDest.DeliveryContentType = deliveryContentType;
+                    emailDest.Id = deliveryDestinationId;
 
                     return new EmailDeliveryDestination(emailDest);
 
@@ -844,8 +841,8 @@ namespace SELVILOR.SDK.Mgt
                     }
 
                     ftpDest.DeliveryType = deliveryType;
-                    ftpDest.DeliveryContentType = gimmickType;
-                    ftpDest.Id = deliveryDesinationId;
+                    ftpDest.DeliveryContentType = deliveryContentType;
+                    ftpDest.Id = deliveryDestinationId;
 
                     return new FtpDeliveryDestination(ftpDest);
 
@@ -866,9 +863,9 @@ namespace SELVILOR.SDK.Mgt
                     }
 
                     httpDest.DeliveryType = deliveryType;
-                    httpDest.DeliveryContentType = gimmickType;
+                    httpDest.DeliveryContentType = deliveryContentType;
 
-                    httpDest.Id = deliveryDesinationId;
+                    httpDest.Id = deliveryDestinationId;
                     return new HttpDeliveryDestination(httpDest);
 
                 case DeliveryMethodType.Http_Upload_:
@@ -912,7 +909,7 @@ namespace SELVILOR.SDK.Mgt
                             continue;
                         }
 
-                        if (!key.ToString().StartsWith("Header."))
+                        if (!key.StartsWith("Header."))
                         {
                             continue;
                         }
@@ -925,8 +922,8 @@ namespace SELVILOR.SDK.Mgt
 
                     httpUploadDest.Headers = headers;
                     httpUploadDest.DeliveryType = deliveryType;
-                    httpUploadDest.DeliveryContentType = gimmickType;
-                    httpUploadDest.Id = deliveryDesinationId;
+                    httpUploadDest.DeliveryContentType = deliveryContentType;
+                    httpUploadDest.Id = deliveryDestinationId;
 
                     return new UploadDeliveryDestination(httpUploadDest);
 
@@ -947,8 +944,8 @@ namespace SELVILOR.SDK.Mgt
                     }
 
                     boxDest.DeliveryType = deliveryType;
-                    boxDest.DeliveryContentType = gimmickType;
-                    boxDest.Id = deliveryDesinationId;
+                    boxDest.DeliveryContentType = deliveryContentType;
+                    boxDest.Id = deliveryDestinationId;
 
                     return new BoxDeliveryDestination(boxDest);
 
@@ -1313,17 +1310,17 @@ namespace SELVILOR.SDK.Mgt
 
         internal static ApiResult<List<AllowedSender>> ParseAllowedSendersResponse(String response)
         {
-            ApiResult<List<GenericItem>> callbacks = ParseDirectResponse<List<GenericItem>>(response);
+            ApiResult<List<GenericItem>> senders = ParseDirectResponse<List<GenericItem>>(response);
 
             // The server's error and info texts are kept, and the Result is an empty list rather
             // than null.
-            if (!callbacks.Success)
+            if (!senders.Success)
             {
                 return new ApiResult<List<AllowedSender>>()
                 {
                     Success = false,
-                    ErrorString = callbacks.ErrorString,
-                    InfoString = callbacks.InfoString,
+                    ErrorString = senders.ErrorString,
+                    InfoString = senders.InfoString,
                     Result = new List<AllowedSender>()
                 };
             }
@@ -1336,8 +1333,8 @@ namespace SELVILOR.SDK.Mgt
                 {
                     Success = true,
                     ErrorString = string.Empty,
-                    InfoString = callbacks.InfoString,
-                    Result = callbacks.Result.Select(item => new AllowedSender(item)).ToList()
+                    InfoString = senders.InfoString,
+                    Result = senders.Result.Select(item => new AllowedSender(item)).ToList()
                 };
             }
             catch (Exception)

@@ -346,8 +346,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             wwHttp http = GetHttp(username, password, accountId: accountId);
             // DocumentType is sent twice: as a method parameter and as a plain post key. Both
             // carry the enum name.
-            var nObj = new NameValueItem("DocumentType", documentType.ToString());
-            var parms = new List<NameValueItem>() { nObj };
+            var parms = new List<NameValueItem>() { new NameValueItem("DocumentType", documentType.ToString()) };
             wwHttpHelper.AddParameterList(http, parms, "MethodParams");
             http.AddPostKey("DocumentType", documentType.ToString());
             string url = string.Format(RestUrlTemplate, action);
@@ -425,8 +424,7 @@ namespace SELVILOR.SDK.Mgt.Internal
         public static string CreateAccountCharge(Credential cred, Guid accountId, Guid? planId, ProductType type, Billing20Charge charge, TimePeriod tp = null)
         {
             string action = "Accounting_CreateLedgerCharge";
-            Credential c = cred;
-            wwHttp http = GetHttp(c, accountId: accountId);
+            wwHttp http = GetHttp(cred, accountId: accountId);
             // PlanId is posted only when it has a value. With no planId the field is left out
             // entirely and is not sent empty.
             if (planId.HasValue)
@@ -450,8 +448,7 @@ namespace SELVILOR.SDK.Mgt.Internal
         public static string GetPlanInfo(Credential cred, Guid accountId, Guid? planId)
         {
             string action = "Accounting_GetPlanInfo";
-            Credential c = cred;
-            wwHttp http = GetHttp(c, accountId: accountId);
+            wwHttp http = GetHttp(cred, accountId: accountId);
             // As in CreateAccountCharge, PlanId is posted only when it has a value.
             if (planId.HasValue)
                 http.AddPostKey("PlanId", planId.Value.ToString());

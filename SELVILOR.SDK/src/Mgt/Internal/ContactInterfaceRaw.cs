@@ -87,8 +87,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             }
             http.AddParameterList(parames, "MethodParams");
 
-            var s = http.GetUrl(url);
-            return s;
+            return http.GetUrl(url);
         }
 
         /// <summary>
@@ -127,8 +126,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             }
             http.AddParameterList(parames, "MethodParams");
 
-            var s = http.GetUrl(url);
-            return s;
+            return http.GetUrl(url);
 
         }
 
@@ -166,8 +164,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             var http = GetHttp(username, password, productId);
             // The contact goes as a JSON post field rather than as a method parameter.
             http.AddPostKey("CrmContact", JSONSerializerHelper.SerializeToString(contact));
-            var s = http.GetUrl(url);
-            return s;
+            return http.GetUrl(url);
         }
 
         /// <summary>
@@ -184,8 +181,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             // No productId is passed, so deletion is not scoped to a product.
             var http = GetHttp(username, password);
             http.AddPostKey("CrmContact", JSONSerializerHelper.SerializeToString(contact));
-            var s = http.GetUrl(url);
-            return s;
+            return http.GetUrl(url);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace SELVILOR.SDK.Mgt.Internal
         /// This is the REST API equivalent to 
         /// the REST.Report.GetF2EPeriodicDetailReport() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -82,15 +82,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             http.AddPostKey("StartDate", startDateUTC.ToApiString());
             http.AddPostKey("EndDate", endDateUTC.ToApiString());
             // Returns the raw response body as-is. No parsing or result checking happens here.
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetResellerPlanCatalogueWithTokenMatrixPdf() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -102,15 +101,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // Scoped to the reseller only. The positional nulls keep the product and account
             // scopes unset.
             var http = GetHttp(username, password, null, false, null, resellerId);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetResellerTokenMatrixPdf() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -120,15 +118,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             var method = "Report_GetResellerTokenMatrixPdf";
             var url = string.Format(RestUrlTemplate, method);
             var http = GetHttp(username, password, null, false, null, resellerId);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetResellerPlanCataloguePdf() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -152,15 +149,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // CreditMode and the optional PlanName travel together as one parameter list named
             // "MethodParams", not as separate post keys.
             http.AddParameterList(parms, "MethodParams");
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetF2EPeriodicExceptionReport() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -173,15 +169,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // Same date handling as the periodic detail report. Only the method name differs.
             http.AddPostKey("StartDate", startDateUTC.ToApiString());
             http.AddPostKey("EndDate", endDateUTC.ToApiString());
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetF2EUserMfaReport() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -193,15 +188,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // No product, account or reseller scope is set, unlike the overload that takes an
             // accountId.
             var http = GetHttp(username, password);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetF2EUserMfaReport() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -213,15 +207,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // Scoped to the given account. The method name is the same as in the unscoped
             // overload.
             var http = GetHttp(username, password, null, false, accountId);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetReport() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -239,15 +232,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             // Unlike the date reports, report parameters go in the "MethodParams" list rather than
             // as individual post keys.
             http.AddParameterList(parms, "MethodParams");
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetAccountDashboard() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -258,15 +250,14 @@ namespace SELVILOR.SDK.Mgt.Internal
             var url = string.Format(RestUrlTemplate, method);
             // Scoped to the given account only.
             var http = GetHttp(username, password, null, false, accountId);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
 
         /// <summary>
         /// This is the REST API equivalent to 
         /// the REST.Report.GetResellerDashboard() method.
         ///
-        /// This is the RAW REST interface. It returns the XML response from the Web service while the non-Raw REST classes 
+        /// This is the RAW REST interface. It returns the JSON response from the Web service while the non-Raw REST classes 
         /// parse the Http result into the appropriate .NET result object that you can access through its properties:
         ///
         /// <seealso cref="SELVILOR.SDK.Models.Internal.RestResultBase" /> - Base class that all REST Result classes implement
@@ -277,8 +268,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             var url = string.Format(RestUrlTemplate, method);
             // Scoped to the given reseller only.
             var http = GetHttp(username, password, null, false, null, resellerId);
-            var xml = http.GetUrl(url);
-            return xml;
+            return http.GetUrl(url);
         }
     }
 }

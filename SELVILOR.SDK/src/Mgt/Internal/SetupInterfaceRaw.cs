@@ -79,8 +79,7 @@ namespace SELVILOR.SDK.Mgt.Internal
             ret.Success = false;
             ret.ErrorString = errorMessage;
             ret.InfoString = "Error Calling API.";
-            var reponse = JsonConvert.SerializeObject(ret);
-            return reponse;
+            return JsonConvert.SerializeObject(ret);
         }
 
         /// <summary>
