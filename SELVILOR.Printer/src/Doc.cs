@@ -229,7 +229,6 @@ namespace SELVILOR.Printer
                     List<PageImage> smallImages = ImageUtility.LoadImage(origFileName);
                     for (int j = 0; j < smallImages.Count; j++)
                     {
-                        PageImage image = smallImages[j];
                         string outFileName = Path.Combine(destPath, string.Format(name, j.ToString()));
                         ImageUtility.SaveAsFaxTiff(smallImages[j], outFileName, FaxQuality.Fine, SELVILOR.SDK.Common.Imaging.PaperSize.Auto);
 
@@ -258,9 +257,9 @@ namespace SELVILOR.Printer
 
                 ImageUtility.SaveAsFaxTiff(putTogether, destFilePath, FaxQuality.Fine, SELVILOR.SDK.Common.Imaging.PaperSize.Auto);
             }
-            catch(Exception ex1)
+            catch(Exception ex)
             {
-                AppState.Debug_WriteLine("Failed to save pages in Doc.CombineAndSaveAs(): " + ex1.Message);
+                AppState.Debug_WriteLine("Failed to save pages in Doc.CombineAndSaveAs(): " + ex.Message);
                 throw;
             }
         }

@@ -21,10 +21,9 @@ namespace SELVILOR.Printer
             // added, so a 40-character path shows 25 characters and len=40. Only the first 12
             // characters of the Id are shown.
             var msgToLog = Content.Length > 25 ? Content.Substring(0, 25) + "..." : Content;
-            var str = Id.ToString().Substring(0, 12) + "... "
+            return Id.ToString().Substring(0, 12) + "... "
                 + UtcTimestamp.ToShortTimeString() + " msg=" + msgToLog
                 + " len=" + Content.Length.ToString();
-            return (str);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace SELVILOR.Printer
         private static void SendMessage_Impl(object message)
         {
             // The server must listen on this exact name on the local machine.
-            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream("99073F34DF414861970DC35690876B7E"))
+            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(PipeServer.PipeName))
             {
                 // Connect to the pipe or wait until the pipe is available.
                 pipeClient.Connect();

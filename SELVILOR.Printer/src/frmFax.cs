@@ -146,8 +146,6 @@ namespace SELVILOR.Printer
                 this.Size = new Size(MinimumWidth, this.Size.Height);
             }
             else {
-                int MinimumWidth =  pnlSend.Width + pnlSplit1.Width + pnlImageView.Width + pnlSplit2.Width + pnlPreview.Width + 7;  //7 is the splitter panel widths, 1ea.
-
                 // A MaximumSize of (0, 0) means no limit. It is lifted before Size is set, because
                 // the fixed maximum from the hidden state would otherwise clamp the form back to
                 // the narrow width.

@@ -290,7 +290,7 @@ namespace SELVILOR.Printer
         {
             // Only ApiFailed decides whether the error box is shown; Update_StatusBar then reports
             // the other auth states.
-            var startUpOk = AppState.AppAuth.StartupProcessing();
+            AppState.AppAuth.StartupProcessing();
 
             if (AppState.AppAuth.ApiFailed)
             {
@@ -542,9 +542,9 @@ namespace SELVILOR.Printer
                 {
                     try
                     {
-                        var sourcePath = sfd.FileName;
+                        var destFilePath = sfd.FileName;
 
-                        Doc.CombineAndSaveAs(doc, sourcePath);
+                        Doc.CombineAndSaveAs(doc, destFilePath);
 
                         Set_StatusBar("Status: Document Saved.");
 
