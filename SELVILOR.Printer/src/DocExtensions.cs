@@ -9,45 +9,45 @@ namespace SELVILOR.Printer
 		/// <summary>
 		/// Flattens documents into pages, ordered by document and then by file.
 		/// </summary>
-		public static List<DocPage> ToDocPageList(this List<Doc> obj)
+		public static List<DocPage> ToDocPageList(this List<Doc> docs)
 		{
 			var ret = new List<DocPage>();
-			obj.ForEach(i => ret.AddRange(i.ToDocPageList()));
+			docs.ForEach(i => ret.AddRange(i.ToDocPageList()));
 			return ret;
 		}
 
-		public static List<DocPage> ToDocPageList(this Doc obj)
+		public static List<DocPage> ToDocPageList(this Doc doc)
 		{
 			var ret = new List<DocPage>();
-			for (int i = 0; i < obj.Files.Count; i++)
+			for (int i = 0; i < doc.Files.Count; i++)
 			{
 				// Page numbers are 1-based; DocPage subtracts 1 to index Files.
-				ret.Add(new DocPage(obj, i + 1));
+				ret.Add(new DocPage(doc, i + 1));
 			}
 			return ret;
 		}
 
-		public static List<string> ToFilePaths(this List<DocPage> obj)
+		public static List<string> ToFilePaths(this List<DocPage> pages)
 		{
 			var ret = new List<string>();
-			foreach (var i in obj)
+			foreach (var i in pages)
 			{
-				var a = i.ToFilePath();
+				var path = i.ToFilePath();
 				// Pages whose path is empty or missing on disk are dropped, so the result can be
 				// shorter than the input.
-				if (!string.IsNullOrEmpty(a) && File.Exists(a))
+				if (!string.IsNullOrEmpty(path) && File.Exists(path))
 				{
-					ret.Add(a);
+					ret.Add(path);
 				}
 			}
 			return ret;
 		}
 
-		public static string ToFilePath(this DocPage obj)
+		public static string ToFilePath(this DocPage page)
 		{
-			if (obj != null)
+			if (page != null)
 			{
-				return obj.PagePath;
+				return page.PagePath;
 			}
 			return null;
 		}

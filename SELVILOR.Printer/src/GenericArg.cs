@@ -72,13 +72,13 @@ namespace SELVILOR.Printer
             {
                 this.actionMethod = null;
             }
-            catch (Exception ex1)
+            catch (Exception)
             { }
             try
             {
                 this.callbackMethod = null;
             }
-            catch (Exception ex2)
+            catch (Exception)
             { }
         }
     }

@@ -33,13 +33,13 @@ namespace SELVILOR.Printer
         /// <summary>
         /// Keeps list order, so index i in both projections refers to the same recipient.
         /// </summary>
-        public static List<string> ToFaxNumberList(this List<Recipient> obj)
+        public static List<string> ToFaxNumberList(this List<Recipient> recipients)
         {
-            return obj.Select(i => i.Fax).ToList();
+            return recipients.Select(i => i.Fax).ToList();
         }
-        public static List<string> ToNameList(this List<Recipient> obj)
+        public static List<string> ToNameList(this List<Recipient> recipients)
         {
-            return obj.Select(i => i.Name).ToList();
+            return recipients.Select(i => i.Name).ToList();
         }
     }
 }

@@ -413,13 +413,13 @@ namespace SELVILOR.Printer
         private void ctx_ItemClicked(object sender, ToolStripItemClickedEventArgs evtArgs)
         {
             ctx.Close();
-            Contact r = null;
+            Contact selectedContact = null;
             if (olv.SelectedObject is Contact)
             {
-                r = (Contact)olv.SelectedObject; 
+                selectedContact = (Contact)olv.SelectedObject; 
             }
 
-            if (r == null) return;
+            if (selectedContact == null) return;
 
             switch (evtArgs.ClickedItem.Text.ToLower())
             {

@@ -201,8 +201,8 @@ namespace SELVILOR.Printer
         private void cmdAddContact_Click(object sender, EventArgs e)
         {
 
-            var res = new frmContactDetails(ViewMode.Create, new SDK.Models.Contact());
-            var dlgRes = res.ShowDialog();
+            var contactDetail = new frmContactDetails(ViewMode.Create, new SDK.Models.Contact());
+            var dlgRes = contactDetail.ShowDialog();
             if (dlgRes == System.Windows.Forms.DialogResult.OK)
             {
 
@@ -211,7 +211,7 @@ namespace SELVILOR.Printer
             }
 
             // Forms shown with ShowDialog are not disposed on close, so this is done here.
-            res.Dispose();
+            contactDetail.Dispose();
         }
 
         private void cmdEditContact_Click(object sender, EventArgs e)
